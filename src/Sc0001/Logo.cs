@@ -1,0 +1,245 @@
+using System;
+using UnityEngine;
+using System.Collections;
+using System.IO;
+using Lantatix.Utils;
+
+namespace Lantatix.Sc0001{
+	public class Logo : MonoBehaviour {
+	public GameObject plane;
+	public GameObject share;
+	private string imageUrl = string.Empty;
+	private string shareUrl = string.Empty;
+	private WWW www;
+	private WWW www1;
+	private WWW www2;
+	private WWW www3;
+	private string filePath ;
+	private string filePath1 ;
+	private bool isOk = true;
+	private Texture2D advertise ;
+	private Texture2D newTexture;
+	private Texture2D newTexture1;
+    private int imageCode;
+	private int shareCode;
+    public GameObject WebOutTime;
+	private bool shareChage;
+	private bool isShareOK ;
+	private bool isImageOk;
+
+	/// <summary>
+	/// Both version checks run at once, and each sets its own ready flag when it finishes.
+	/// </summary>
+	void Awake(){
+		Debuger.EnableLog = false;
+		imageUrl = Application.persistentDataPath + "/picture.jpg";
+		shareUrl = Application.persistentDataPath + "/share.jpg";
+		StartCoroutine(getImageCode());
+		StartCoroutine(getShareCode());
+	}
+	
+	void Start () {
+	}
+
+	void Update(){
+		// On a first run, or when the share picture was replaced, isShareOK is cleared here. The
+		// second block is then skipped and the scene changes only through the 8-second path below.
+		if(isImageOk&&isShareOK){
+			if (PlayerPrefs.GetInt("version")!=10||shareChage) {
+				isShareOK = false;
+				plane.SetActive(false);
+				PlayerPrefs.SetInt("version",10);
+				StartCoroutine(waitLoad(2f));
+			}
+		}
+		if(isImageOk&&isShareOK){
+			// Clearing the flag keeps LoadLevel from being called again on later frames.
+			isShareOK = false;
+			Application.LoadLevel("Sc0002");
+		}
+
+		// Fallback when a check never finishes, for example with no network or unreadable code
+		// text. isOk makes it fire only once.
+		if (Time.timeSinceLevelLoad>8f&&isOk) {
+			isOk = false;
+			if (PlayerPrefs.GetInt("version")!=10) {
+				plane.SetActive(false);
+				PlayerPrefs.SetInt("version",10);
+				StartCoroutine(waitLoad(2f));
+			}else{
+				Application.LoadLevel("Sc0002");
+			}
+		}
+		if (Input.GetKeyDown(KeyCode.Escape)) {
+			Application.Quit();
+		}
+	}
+	//图片替换完成，调动下一场景
+	IEnumerator waitReplace(float waitTime) {
+		// Keeps the picture on screen at least 2 seconds before the scene may change.
+		yield return new WaitForSeconds(waitTime);
+		isImageOk = true;
+	}
+
+	IEnumerator waitLoad(float waitTime) {
+		yield return new WaitForSeconds(waitTime);
+	}
+
+	IEnumerator GetImage () { 
+
+		string url=PlayerPrefs.GetString("imageCodeUrl")+"/picture.jpg";
+
+		www = new WWW(url); 
+		yield return www;
+		newTexture = www.texture;
+		filePath = Application.persistentDataPath + "/picture.jpg";
+		Debuger.Log("--------------image---------------"+filePath);
+		byte[] pngData = newTexture.EncodeToPNG();
+		File.WriteAllBytes(filePath, pngData);
+		plane.GetComponent<UITexture>().material.mainTexture = newTexture;
+
+		// The code is stored only after the file is written, so an interrupted download is tried
+		// again on the next launch.
+		PlayerPrefs.SetInt("imageCode",imageCode);
+		StartCoroutine(waitReplace(2f));
+	}
+	
+	IEnumerator getImageCode(){
+	if (Application.internetReachability == NetworkReachability.NotReachable)
+	   {
+		  
+		  Debug.Log("网络1不可用");
+		 WebOutTime.SetActive(true);
+	   } else {
+			
+			
+				WebOutTime.SetActive(false);
+				if (PlayerPrefs.GetString("imageCodeUrl")==string.Empty) {
+					PlayerPrefs.SetString("imageCodeUrl","http://ads.example/banner");
+				}
+				string codeUrl=PlayerPrefs.GetString("imageCodeUrl")+"/ImageCode.txt";
+				www1=new WWW(codeUrl);
+				yield return www1;			
+				// Text that is not a number makes int.Parse throw and ends this coroutine. Only
+				// the 8-second path then leaves the scene.
+				imageCode=int.Parse(www1.text);
+				isUpdateImage();
+		}
+	}
+
+	void isUpdateImage(){
+		// Downloads again if the server code differs from the stored one (0 when never stored) or
+		// the cached file is missing.
+		if (int.Parse(www1.text)!=PlayerPrefs.GetInt("imageCode")) {
+			Debuger.Log("文件1开始下载");
+			StartCoroutine(GetImage());
+		}else  if(!File.Exists(imageUrl)){
+			Debuger.Log("文件1不存在");
+			StartCoroutine(GetImage());
+		}else{
+			Debuger.Log("文件1已存在");			
+			resetMaterial();
+		}
+	}
+	
+	void resetMaterial() {
+		advertise = imageByterToTextrue(ResourcesBytes(imageUrl));
+		plane.GetComponent<UITexture>().material.mainTexture = advertise;
+		StartCoroutine(waitReplace(2f));
+	}
+	
+	public byte[] ResourcesBytes(string path)
+	{
+		try
+		{
+			FileStream fileStream = new System.IO.FileStream(path, FileMode.Open, FileAccess.Read);
+			
+			byte[] byteRead = new Byte[fileStream.Length];
+			
+			fileStream.Read(byteRead, 0, (int)fileStream.Length);
+			
+			return byteRead;
+		} catch (Exception) {
+			Application.LoadLevel("Sc0002");
+			return null;
+		}
+	}
+	
+	public Texture2D imageByterToTextrue(byte[] imagebytes) {
+		try{
+			Texture2D texture = new Texture2D(10, 10);
+			texture.LoadImage(imagebytes);
+			return texture;
+		}
+		catch(Exception){
+			Application.LoadLevel("Sc0002");
+			return null;
+		}
+	}	
+
+	//第二张广告图片
+	IEnumerator getShareCode() { 
+		if (Application.internetReachability == NetworkReachability.NotReachable)
+		{
+			
+			Debug.Log("网络2不可用");
+			WebOutTime.SetActive(true);
+		} else {
+			
+			
+			WebOutTime.SetActive(false);
+			if (PlayerPrefs.GetString("imageCodeUrl")==string.Empty) {
+				PlayerPrefs.SetString("imageCodeUrl","http://ads.example/banner");
+			}
+			string codeUrl=PlayerPrefs.GetString("imageCodeUrl")+"/ShareCode.txt";
+			www2=new WWW(codeUrl);
+			yield return www2;			
+			shareCode=int.Parse(www2.text);
+			isUpdateShare(); 
+		}
+	}
+
+	void isUpdateShare(){
+		// Uses the key "ShareCode", separate from "imageCode".
+		if (int.Parse(www2.text)!=PlayerPrefs.GetInt("ShareCode")) {
+			Debuger.Log("文件2开始下载");
+			StartCoroutine(GetShare());
+		}else  if(!File.Exists(shareUrl)){
+			Debuger.Log("文件2不存在");
+			StartCoroutine(GetShare());
+		}else{
+			Debuger.Log("文件2已存在");			
+			shareMaterial();
+		}
+	}
+
+	IEnumerator GetShare () { 
+		string url=PlayerPrefs.GetString("imageCodeUrl")+"/share.jpg";
+		
+		www3 = new WWW(url); 
+		yield return www3;
+		newTexture1 = www3.texture;
+		filePath1 = Application.persistentDataPath + "/share.jpg";
+		Debuger.Log("--------------share---------------"+filePath1);
+		byte[] pngData = newTexture1.EncodeToPNG();
+		File.WriteAllBytes(filePath1, pngData);
+		share.GetComponent<UITexture>().material.mainTexture = newTexture1;
+		PlayerPrefs.SetInt("ShareCode",shareCode);
+		// Makes Update take the path that delays the scene change.
+		shareChage = true;
+		isShareOK = true;
+	}
+
+	void shareMaterial() {
+		Texture2D texture1 = imageByterToTextrue(ResourcesBytes(shareUrl));
+		share.GetComponent<UITexture>().material.mainTexture = texture1;
+		isShareOK = true;
+	}
+	private void onNext(){
+		Application.LoadLevel("Sc0002");
+	}
+	private void onShare() {
+		StringUtil.ShareMethod();
+	}
+}
+}
