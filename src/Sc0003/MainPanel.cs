@@ -3,7 +3,6 @@ using SimpleJson;
 using System;
 using System.Linq;
 using UnityEngine;
-using Debuger = Debuger;
 using Lantatix.Utils;
 using Lantatix.Model;
 using LitJson;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using pomelo.area;
 using SimpleJson;
 using System;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using Pomelo.DotNetClient;
 using SimpleJson;
-using Lantatix.Net;
 using Lantatix.Model;
 using LitJson;
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Pomelo.DotNetClient;
 using UnityEngine;
 using LitJson;
+using SimpleJson;
 using Lantatix.Utils;
 using Lantatix.Sc0003;
 

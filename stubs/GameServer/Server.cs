@@ -37,7 +37,7 @@ public class Server
     }
 
     /// <summary>Each route file adds its routes through one of these.</summary>
-    public static readonly List<Action<Server>> Registrations = new() { CustRoutes.Register, TableRoutes.Register };
+    public static readonly List<Action<Server>> Registrations = new() { CustRoutes.Register, FriendsRoutes.Register, PayRoutes.Register, MatchRoutes.Register, FamousRoutes.Register, HallRoutes.Register, TableRoutes.Register };
 
     JsonObject Login(Session s, JsonObject b)
     {

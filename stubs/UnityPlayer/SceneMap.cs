@@ -1,0 +1,79 @@
+// Unity player stand-in: the scene map. No scene files exist, so this is what each scene holds:
+// the game's scripts, on the object the code names for them or else on a root object named
+// after the scene, plus only those inspector values that a script's own condition waits for.
+using UnityEngine;
+using Lantatix.Sc0001;
+using Lantatix.Sc0002;
+using Lantatix.Sc0003;
+using Lantatix.Sc0004;
+using Lantatix.Sc0005;
+using Lantatix.Sc0006;
+using Lantatix.Sc0007;
+using Lantatix.Sc0008;
+using Lantatix.Sc0009;
+using Lantatix.Sc0031;
+using Lantatix.Sc0032;
+using Lantatix.Sc0033;
+using Lantatix.Sc0034;
+using Lantatix.Sc0036;
+using Lantatix.Sc0037;
+using Lantatix.Sc0038;
+using Lantatix.Sc0039;
+using Lantatix.Sc00041;
+using Lantatix.Sc0042;
+using Lantatix.Sc0043;
+using Lantatix.Sc0091;
+using Lantatix.Sc0092;
+using Lantatix.Sc0093;
+using Lantatix.Sc0094;
+using Lantatix.Sc0361;
+using Lantatix.Sc0421;
+
+namespace UnityPlayer;
+
+public record Entry(string Object, Type Script, Action<Component> Inspector = null);
+
+public static class SceneMap
+{
+    static Entry On(string obj, Type script, Action<Component> inspector = null) => new(obj, script, inspector);
+
+    /// <summary>Scripts whose row buttons send their messages to "Camera" live on it.</summary>
+    public static readonly Dictionary<string, List<Entry>> Scenes = new()
+    {
+        ["Sc0001"] = new() { On("Sc0001", typeof(Logo)) },
+        ["Sc0002"] = new() { On("Sc0002", typeof(AudioStr)) },
+        ["Sc0003"] = new() { On("Sc0003", typeof(MainPanel)), On("PanelGg", typeof(PanelStretchMy)) },
+        ["Sc0004"] = new() { On("Sc0004", typeof(OnLine)) },
+        ["Sc0005"] = new()
+        {
+            On("Sc0005", typeof(WindowShows)), On("Sc0005", typeof(SceneSet)), On("Sc0005", typeof(PlayerCard)),
+            On("Sc0005", typeof(CardShow)), On("Sc0005", typeof(BiaoQDuihua)), On("Sc0005", typeof(Reconnection)),
+        },
+        ["Sc0006"] = new() { On("Camera", typeof(IniFriendData)), On("Sc0006", typeof(WindowManer)) },
+        ["Sc0007"] = new() { On("Camera", typeof(StarManList)) },
+        ["Sc0008"] = new() { On("Camera", typeof(WaringHint)) },
+        ["Sc0009"] = new() { On("Sc0009", typeof(Sc0009)) },
+        ["Sc0031"] = new() { On("Camera", typeof(GetZhanData)) },
+        ["Sc0032"] = new() { On("Sc0032", typeof(RankItemGuo)) },
+        ["Sc0033"] = new() { On("Sc0033", typeof(MallExchange)) },
+        ["Sc0034"] = new() { On("Sc0034", typeof(Sc0034)) },
+        ["Sc0036"] = new() { On("Sc0036", typeof(OnlineMall)) },
+        ["Sc0037"] = new() { On("Camera", typeof(TaskList)) },
+        ["Sc0038"] = new() { On("Camera", typeof(GloryList)) },
+        ["Sc0039"] = new() { On("Sc0039", typeof(MyPackageList)) },
+        ["Sc0041"] = new() { On("Sc0041", typeof(Sc0041)) },
+        ["Sc0042"] = new() { On("Sc0042", typeof(Sc0042)) },
+        ["Sc0043"] = new()
+        {
+            On("Sc0043", typeof(InitWindows)), On("Sc0043", typeof(MenuButton)), On("Sc0043", typeof(HuoDong1)),
+            On("Sc0043", typeof(HuoDong2)), On("Sc0043", typeof(HuoDong3)), On("Sc0043", typeof(HuoDong4)),
+            On("Sc0043", typeof(ChouJiang)), On("Sc0043", typeof(ChouJiangRMB)), On("Sc0043", typeof(PlateRevolve)),
+        },
+        ["Sc0091"] = new() { On("Sc0091", typeof(Sc0091)) },
+        ["Sc0092"] = new() { On("Sc0092", typeof(Sc0092)) },
+        ["Sc0093"] = new() { On("Sc0093", typeof(Sc0093)) },
+        ["Sc0094"] = new() { On("Sc0094", typeof(Sc0094)) },
+        ["Sc0361"] = new() { On("Sc0361", typeof(Recharge)) },
+        ["Sc0421"] = new() { On("Sc0421", typeof(Sc0421)) },
+    };
+}
