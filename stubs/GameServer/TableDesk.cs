@@ -223,7 +223,7 @@ public class Desk
     public bool Act(int seat, int action, int cardId)
     {
         var (pseat, acts, _) = Prompt();
-        if (seat != pseat || action == 1 || !(acts.Contains(action) || action == 8)) return false;
+        if (seat != pseat || !acts.Contains(action)) return false;
         var s = Seats[seat];
         bool claim = !acts.Contains(2);
         int tile = claim ? ClaimTile : DrawnCard;

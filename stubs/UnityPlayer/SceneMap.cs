@@ -41,7 +41,7 @@ public static class SceneMap
     public static readonly Dictionary<string, List<Entry>> Scenes = new()
     {
         ["Sc0001"] = new() { On("Sc0001", typeof(Logo)) },
-        ["Sc0002"] = new() { On("Sc0002", typeof(AudioStr)) },
+        ["Sc0002"] = new() { On("Sc0002", typeof(AudioStr)), On("Sc0002", typeof(Lantatix.Sc0002.Sc0002)) },
         ["Sc0003"] = new() { On("Sc0003", typeof(MainPanel)), On("PanelGg", typeof(PanelStretchMy)) },
         ["Sc0004"] = new() { On("Sc0004", typeof(OnLine)) },
         ["Sc0005"] = new()
