@@ -48,6 +48,7 @@ public static class SceneMap
         {
             On("Sc0005", typeof(WindowShows)), On("Sc0005", typeof(SceneSet)), On("Sc0005", typeof(PlayerCard)),
             On("Sc0005", typeof(CardShow)), On("Sc0005", typeof(BiaoQDuihua)), On("Sc0005", typeof(Reconnection)),
+            On("Sc0005", typeof(AutoCard)),
         },
         ["Sc0006"] = new() { On("Camera", typeof(IniFriendData)), On("Sc0006", typeof(WindowManer)) },
         ["Sc0007"] = new() { On("Camera", typeof(StarManList)) },
