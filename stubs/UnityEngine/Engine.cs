@@ -214,7 +214,9 @@ namespace UnityEngine
 
         internal static void QueueDestroy(Object o) { lock (Sync) if (!destroyQueue.Contains(o)) destroyQueue.Add(o); }
 
-        static void FlushDestroys()
+        /// <summary>Destroys what was queued; the player also calls it after a command, since in Unity a
+        /// click's frame ends (and its Destroy takes effect) before the next frame.</summary>
+        public static void FlushDestroys()
         {
             var list = destroyQueue.ToList();
             destroyQueue.Clear();

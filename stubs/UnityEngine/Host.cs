@@ -137,8 +137,30 @@ namespace UnityEngine
 
     public static class Resources
     {
-        /// <summary>A blank prefab named after the path's last part.</summary>
-        public static Object Load(string path) => new GameObject(path.Split('/').Last(), false);
+        /// <summary>
+        /// What a prefab holds where a script relies on its layout (a child and its components, by
+        /// path; "" is the prefab itself), as the player's scene map says.
+        /// </summary>
+        public static Dictionary<string, (string Child, Type[] Components)[]> Prefabs = new();
+
+        /// <summary>A prefab named after the path's last part: blank, or as Prefabs says.</summary>
+        public static Object Load(string path)
+        {
+            var go = new GameObject(path.Split('/').Last(), false);
+            if (Prefabs.TryGetValue(path, out var parts))
+                foreach (var (child, types) in parts)
+                {
+                    var c = go;
+                    foreach (var name in child.Split('/', StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        var next = c.transform.children.FirstOrDefault(t => t.name == name)?.gameObject;
+                        if (next is null) { next = new GameObject(name, false); next.transform.parent = c.transform; }
+                        c = next;
+                    }
+                    foreach (var t in types) c.AddComponent(t);
+                }
+            return go;
+        }
         public static Object Load(string path, Type type) => Load(path);
     }
 

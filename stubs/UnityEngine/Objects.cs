@@ -168,11 +168,13 @@ namespace UnityEngine
                 var found = Engine.Objects.Where(o => Matches(o, parts)).ToList();
                 var hit = found.FirstOrDefault(o => o.activeInHierarchy) ?? found.FirstOrDefault();
                 if (hit is not null) return hit;
+                // As in Unity, a path without a leading '/' may start at any depth (a row under a grid).
+                var starts = Engine.Objects.Where(o => o.name == parts[0] && (o.transform.parent == null || !path.StartsWith("/"))).ToList();
                 Transform parent = null;
                 for (int i = 0; i < parts.Length; i++)
                 {
                     var next = parent == null
-                        ? (i == 0 ? Engine.Objects.FirstOrDefault(o => o.transform.parent == null && o.name == parts[0])?.transform : null)
+                        ? (i == 0 ? (starts.FirstOrDefault(o => o.activeInHierarchy) ?? starts.FirstOrDefault())?.transform : null)
                         : parent.children.FirstOrDefault(c => c.name == parts[i]);
                     if (next is null)
                     {

@@ -19,6 +19,7 @@ public class Player
     public Player(string firstScene = "Sc0001")
     {
         Engine.SceneBuilder = Build;
+        Resources.Prefabs = SceneMap.Prefabs;
         Engine.LevelLoaded = name => Output("scene " + name);
         Engine.LoadFirst(firstScene);
     }
@@ -100,6 +101,7 @@ public class Player
                     Output("unknown command: " + line);
                     break;
             }
+        lock (Engine.Sync) Engine.FlushDestroys();
     }
 
     /// <summary>Each active object's path with its label text, sprite name or input text, where set.</summary>

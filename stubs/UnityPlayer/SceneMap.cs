@@ -76,4 +76,12 @@ public static class SceneMap
         ["Sc0361"] = new() { On("Sc0361", typeof(Recharge)) },
         ["Sc0421"] = new() { On("Sc0421", typeof(Sc0421)) },
     };
+
+    /// <summary>Prefabs whose layout a script relies on (Resources.Prefabs).</summary>
+    public static readonly Dictionary<string, (string Child, Type[] Components)[]> Prefabs = new()
+    {
+        // A task row: its state icon (UISprite [1], after the row's own) is the claim button's sprite,
+        // which OnGetPrize reads.
+        ["Sc0037/TaskItem"] = new[] { ("", new[] { typeof(UISprite) }), ("Button", new[] { typeof(UIButton), typeof(UISprite) }) },
+    };
 }
