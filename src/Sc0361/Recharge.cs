@@ -92,6 +92,13 @@ namespace Lantatix.Sc0361
 				infoWindow.SetActive(true);
 				infoLable.text = message;
 			}
+			
+			if(isUpdate)
+			{
+				isUpdate = false;
+				infoWindow.SetActive(true);
+				infoLable.text = "充值成功，获得" + jinbi + "豆豆";
+			}
 		}
 		
 		private void onBack() {
@@ -248,8 +255,7 @@ namespace Lantatix.Sc0361
 					pclient = PomeloClientUtils.getPclient();
 		
 					JsonObject msg = new JsonObject();
-					// orderInfo here is the whole order string built by createOrderInfo.
-					msg.Add("outTradeNo", orderInfo);
+					msg.Add("outTradeNo", tradeNo);
 					msg.Add("playerId", AppData.playerId);
 					
 					pclient.request("area.payHandler.getRecgInfo", msg, (JsonObject data) => {

@@ -1,7 +1,6 @@
 // Stand-in game server: area.payHandler.* routes (recharge orders; no real payment: a known
 // trade number counts as paid the first time getRecgInfo asks for it).
 using System.Text.Json.Nodes;
-using System.Text.RegularExpressions;
 using static GameServer.CustRoutes;
 
 namespace GameServer;
@@ -24,10 +23,7 @@ public static class PayRoutes
 
         On(server, R + "getRecgInfo", (p, b) =>
         {
-            // Recharge.cs sends the whole order string; its out_trade_no="..." holds the number.
             string no = Str(b, "outTradeNo");
-            var m = Regex.Match(no, "out_trade_no=\"([^\"]*)\"");
-            if (m.Success) no = m.Groups[1].Value;
             var t = st.Trades.FirstOrDefault(x => x.TradeNo == no);
             if (t == null) return Msg(500, "订单不存在");
             if (t.Paid) return Msg(500, "订单已处理");

@@ -60,7 +60,8 @@ public static class SceneMap
         ["Sc0036"] = new() { On("Sc0036", typeof(OnlineMall)) },
         ["Sc0037"] = new() { On("Camera", typeof(TaskList)) },
         ["Sc0038"] = new() { On("Camera", typeof(GloryList)) },
-        ["Sc0039"] = new() { On("Sc0039", typeof(MyPackageList)) },
+        // The bag's eight item slots, placed under PropGrid in the scene file, which MyPackageList fills.
+        ["Sc0039"] = new() { On("Sc0039", typeof(MyPackageList), _ => { for (int i = 1; i <= 8; i++) GameObject.Find("PropGrid/Prop" + i); }) },
         ["Sc0041"] = new() { On("Sc0041", typeof(Sc0041)) },
         ["Sc0042"] = new() { On("Sc0042", typeof(Sc0042)) },
         ["Sc0043"] = new()
