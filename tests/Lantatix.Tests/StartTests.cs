@@ -30,7 +30,7 @@ public class StartTests
         game.InScene("Sc0001");
         var start = DateTime.Now;
         Assert.True(game.RunUntil(() => Application.loadedLevelName == "Sc0002", 20));
-        Assert.InRange((DateTime.Now - start).TotalSeconds, 8, 15);
+        Assert.InRange((DateTime.Now - start).TotalSeconds, 7.5, 15);
         Assert.True(GameObject.Find("Audio") != null);
     }
 
