@@ -61,7 +61,8 @@ public static class SceneMap
         ["Sc0036"] = new() { On("Sc0036", typeof(OnlineMall)) },
         ["Sc0037"] = new() { On("Camera", typeof(TaskList)) },
         ["Sc0038"] = new() { On("Camera", typeof(GloryList)) },
-        ["Sc0039"] = new() { On("Sc0039", typeof(MyPackageList)) },
+        // The bag's eight item slots, placed under PropGrid in the scene file, which MyPackageList fills.
+        ["Sc0039"] = new() { On("Sc0039", typeof(MyPackageList), _ => { for (int i = 1; i <= 8; i++) GameObject.Find("PropGrid/Prop" + i); }) },
         ["Sc0041"] = new() { On("Sc0041", typeof(Sc0041)) },
         ["Sc0042"] = new() { On("Sc0042", typeof(Sc0042)) },
         ["Sc0043"] = new()
@@ -76,5 +77,13 @@ public static class SceneMap
         ["Sc0094"] = new() { On("Sc0094", typeof(Sc0094)) },
         ["Sc0361"] = new() { On("Sc0361", typeof(Recharge)) },
         ["Sc0421"] = new() { On("Sc0421", typeof(Sc0421)) },
+    };
+
+    /// <summary>Prefabs whose layout a script relies on (Resources.Prefabs).</summary>
+    public static readonly Dictionary<string, (string Child, Type[] Components)[]> Prefabs = new()
+    {
+        // A task row: its state icon (UISprite [1], after the row's own) is the claim button's sprite,
+        // which OnGetPrize reads.
+        ["Sc0037/TaskItem"] = new[] { ("", new[] { typeof(UISprite) }), ("Button", new[] { typeof(UIButton), typeof(UISprite) }) },
     };
 }
