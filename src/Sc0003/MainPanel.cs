@@ -29,7 +29,6 @@ namespace Lantatix.Sc0003
 
         private String version = String.Empty;
         private bool isOk = false;
-        private GameObject selectBeans;
         private GameObject beansWindow;
         private UILabel enterInfo;
         private UILabel loggerMsg;
@@ -1051,7 +1050,7 @@ namespace Lantatix.Sc0003
             seacherRoom.SetActive(true);
 
             roomNum.text = string.Empty;
-            selectBeans.SetActive(false);
+            beansWindow.SetActive(false);
             buttonJiying(seacherRoom);
         }
 
