@@ -1,0 +1,122 @@
+using Lantatix.Sc0003;
+using Lantatix.Utils;
+using UnityEngine;
+using Xunit;
+
+namespace Lantatix.Tests;
+
+/// <summary>Entering halls and private rooms from the lobby (Sc0003), the hall list (Sc0041) and the private rooms (Sc0042, Sc0421).</summary>
+public class HallTests
+{
+    static bool Active(string path) => GameObject.Find(path).activeSelf;
+    static GameServer.Player Player(Game game, string username) => game.Server.State.Players.First(p => p.Username == username);
+
+    [Fact]
+    public void PlayAgainstRobotsLoadsTheTable()
+    {
+        using var game = new Game("Sc0002");
+        game.Login("alice", "pw");
+        game.Do("send danjiOne");
+        Assert.True(game.InScene("Sc0005"));
+        var desk = Player(game, "alice").Desk;
+        Assert.Equal((1, 1), (desk.Hall, desk.Model));
+        Assert.Equal(3, desk.Seats.Count(s => s.P.Robot));
+        Assert.Equal("Sc0003", AppData.sceneName);
+    }
+
+    [Fact]
+    public void HallsEightAndNineEnterAndOfferToRejoinTheDesk()
+    {
+        using var game = new Game("Sc0002");
+        game.Login("alice", "pw");
+        game.Do("send five", "wait 0.5");
+        Assert.True(Active("Panel_selectBeans"));
+        game.Do("send beansSubmint");
+        Assert.True(game.InScene("Sc0005"));
+        var desk = Player(game, "alice").Desk;
+        Assert.Equal((8, 2), (desk.Hall, desk.Model));
+        Application.LoadLevel("Sc0003");
+        Assert.True(game.InScene("Sc0003"));
+        game.Do("send six", "wait 0.5");
+        Assert.True(Active("outWindow") && Active("outWindow/Button_makeSuer"));
+        Assert.Equal("您已在牌桌中，是否返回牌桌？", Game.Text("message_logger"));
+        game.Do("send userDouPay");
+        Assert.True(game.InScene("Sc0005"));
+        Assert.Same(desk, Player(game, "alice").Desk);
+        Assert.Equal(8, MainPanel.hallId);
+    }
+
+    [Fact]
+    public void PrivateRoomFromTheLobbyIsPaidForAfterThreeAndFoundBySearch()
+    {
+        using var game = new Game("Sc0002");
+        var alice = game.Server.State.Register("alice", "pw");
+        (alice.RoomOpens, alice.RoomOpenDay) = (3, DateTime.Now.ToString("yyyy-MM-dd"));
+        game.Login("alice", "pw");
+        game.Do("send five", "wait 0.5", "send openRoom", "wait 1");
+        Assert.StartsWith("今天3次免费开房已用完", Game.Text("message_logger"));
+        game.Do("send userDouPay", "wait 1");
+        var room = game.Server.State.Desks.Single(d => d.Model == 3);
+        Assert.Equal((8, 49000), (room.Hall, alice.DouNum));
+        Assert.StartsWith("开房成功，房间号：" + room.Num, Game.Text("message_logger"));
+        game.Do("send closeOutWindow", "send searchRoom");
+        Assert.True(Active("seacherRoom"));
+        Assert.False(Active("Panel_selectBeans"));
+        game.Do("type Input_room " + room.Num, "send submitRoom", "wait 1");
+        Assert.Equal("找到房间" + room.Num + "，是否进入？", Game.Text("message_logger"));
+        game.Do("send userDouPay");
+        Assert.True(game.InScene("Sc0005"));
+        Assert.Same(room, alice.Desk);
+    }
+
+    [Fact]
+    public void RoomSearchRefusesAnEmptyNumberAndReportsAMiss()
+    {
+        using var game = new Game("Sc0002");
+        game.Login("alice", "pw");
+        game.Do("send five", "wait 0.5", "send searchRoom", "send submitRoom", "wait 0.5");
+        Assert.Equal("请输入房间号", Game.Text("seachRoomMsg"));
+        Assert.False(Active("outWindow"));
+        game.Do("type Input_room 99999", "send submitRoom", "wait 1");
+        Assert.True(Active("outWindow") && Active("outWindow/Button_OK"));
+        Assert.Equal("房间99999不存在", Game.Text("message_logger"));
+        game.Do("send three");
+        Assert.True(game.InScene("Sc0042"));
+        game.Do("send onSeach");
+        Assert.Equal("包房名不能为空！请输入您要搜索的房间号", Game.Text("outInfo"));
+        game.Do("send closeWindow", "type InputSeach 99999", "send onSeach");
+        Assert.Equal("请选择左边的大厅！", Game.Text("outInfo"));
+        game.Do("send closeWindow", "send onThree", "send onSeach", "wait 1");
+        Assert.True(Active("OutWindow") && Active("Button_OK"));
+        Assert.Equal("房间99999不存在", Game.Text("outInfo"));
+        Assert.Null(Player(game, "alice").Desk);
+    }
+
+    [Fact]
+    public void HallListShowsTheHallsAndEntersEachOne()
+    {
+        using var game = new Game("Sc0002");
+        game.Login("alice", "pw");
+        var alice = Player(game, "alice");
+        game.Do("send one");
+        Assert.True(game.InScene("Sc0041"));
+        game.RunUntil(() => Game.Text("beishu6") != "", 3);
+        for (int i = 1; i <= 6; i++)
+            Assert.Equal(game.Server.State.InHall(i + 3).ToString(), Game.Text($"itme{i}/Label"));
+        Assert.Equal(("5倍积分", "50倍积分"), (Game.Text("beishu3"), Game.Text("beishu6")));
+        Assert.False(Active("beishu1"));
+        game.Do("send onBack");
+        Assert.True(game.InScene("Sc0003"));
+        var buttons = new[] { "buildingSquare", "guizhouLingshan", "qingYan", "honfengLake", "wenchangge", "finestTower" };
+        for (int i = 0; i < 6; i++)
+        {
+            Application.LoadLevel("Sc0041");
+            Assert.True(game.InScene("Sc0041"));
+            game.Do("send " + buttons[i]);
+            Assert.True(game.InScene("Sc0005"), buttons[i]);
+            Assert.Equal((i + 4, 2), (alice.Desk.Hall, alice.Desk.Model));
+            Assert.Equal(2, MainPanel.model);
+            alice.Desk.Unseat(alice);
+        }
+    }
+}
