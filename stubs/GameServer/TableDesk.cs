@@ -22,6 +22,9 @@ public partial class Player
 public partial class State
 {
     [System.Text.Json.Serialization.JsonIgnore] public List<Desk> Desks = new();
+
+    partial void CountInHall(int hallId, ref int count) => count = Desks.Where(d => d.Hall == hallId).Sum(d => d.Seats.Count(s => s.Human));
+    partial void RoomOpen(int hallId, string deskNum, ref bool open) => open = Desks.Any(d => d.Model == 3 && d.Hall == hallId && d.Num == deskNum);
 }
 
 public class Seat

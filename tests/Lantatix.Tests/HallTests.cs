@@ -1,3 +1,4 @@
+using System.Text.Json.Nodes;
 using Lantatix.Sc0003;
 using Lantatix.Utils;
 using UnityEngine;
@@ -98,11 +99,13 @@ public class HallTests
         using var game = new Game("Sc0002");
         game.Login("alice", "pw");
         var alice = Player(game, "alice");
+        var lisi = new GameServer.Session { Player = Player(game, "lisi") };
+        game.Server.Routes["area.playerHandler.entryDesk"](lisi, new JsonObject { ["hallId"] = 5, ["model"] = 2, ["deskNum"] = "00000" });
         game.Do("send one");
         Assert.True(game.InScene("Sc0041"));
         game.RunUntil(() => Game.Text("beishu6") != "", 3);
         for (int i = 1; i <= 6; i++)
-            Assert.Equal(game.Server.State.InHall(i + 3).ToString(), Game.Text($"itme{i}/Label"));
+            Assert.Equal(i == 2 ? "1" : "0", Game.Text($"itme{i}/Label"));
         Assert.Equal(("5倍积分", "50倍积分"), (Game.Text("beishu3"), Game.Text("beishu6")));
         Assert.False(Active("beishu1"));
         game.Do("send onBack");
@@ -118,5 +121,37 @@ public class HallTests
             Assert.Equal(2, MainPanel.model);
             alice.Desk.Unseat(alice);
         }
+    }
+
+    [Fact]
+    public void PrivateRoomsOpenARoomThatComesBackNextTimeAndListTheRecords()
+    {
+        using var game = new Game("Sc0002");
+        game.Login("zhangsan", "123456");
+        game.Do("send three");
+        Assert.True(game.InScene("Sc0042"));
+        game.Do("wait 0.5", "send onTwo");
+        Assert.Equal("红枫湖", Game.Text("daTing"));
+        game.Do("send onOpen", "wait 1");
+        var room = game.Server.State.Desks.Single(d => d.Model == 3);
+        Assert.Equal("开房成功，房间号：" + room.Num, Game.Text("outInfo"));
+        Assert.Equal((room.Num, 7), (PlayerPrefs.GetString("roomNum"), PlayerPrefs.GetInt("roomId")));
+        game.Do("send closeWindow", "send onOpenRecord");
+        Assert.True(game.InScene("Sc0421"));
+        Assert.True(game.RunUntil(() => Game.Text("record0/Label") == "1、从05月20日12:34至05月20日14:34", 3));
+        game.Do("send onBack");
+        Assert.True(game.InScene("Sc0042"));
+        Assert.True(game.RunUntil(() => Game.Text("daTing") == "红枫湖", 3));
+        Assert.Equal(room.Num, GameObject.Find("InputSeach").GetComponent<UIInput>().text);
+        game.Do("send onSeach", "wait 1");
+        Assert.Equal("找到房间" + room.Num + "，是否进入？", Game.Text("outInfo"));
+        game.Do("send enter");
+        Assert.True(game.InScene("Sc0005"));
+        Assert.Same(room, Player(game, "zhangsan").Desk);
+        Assert.Equal(3, MainPanel.model);
+        Application.LoadLevel("Sc0042");
+        Assert.True(game.InScene("Sc0042"));
+        game.Do("send onBack");
+        Assert.True(game.InScene("Sc0003"));
     }
 }
