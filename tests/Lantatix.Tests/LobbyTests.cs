@@ -19,6 +19,7 @@ public class LobbyTests
         game.Login("alice", "pw");
         Assert.Equal("alice", Game.Text("nickname"));
         Assert.Equal("50000", Game.Text("Label_Beans"));
+        Assert.Equal("head1", GameObject.Find("MyHead").GetComponent<UISprite>().spriteName);
         Assert.Equal("当前在线人数:  1", Game.Text("Label_num"));
         Assert.Equal(game.Server.State.Notice, Game.Text("Label_gg"));
         var client = PomeloClientUtils.pclient;
