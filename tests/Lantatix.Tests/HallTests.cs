@@ -100,7 +100,7 @@ public class HallTests
         game.Login("alice", "pw");
         var alice = Player(game, "alice");
         var lisi = new GameServer.Session { Player = Player(game, "lisi") };
-        game.Server.Routes["area.playerHandler.entryDesk"](lisi, new JsonObject { ["hallId"] = 5, ["model"] = 2, ["deskNum"] = "00000" });
+        lock (game.Server.Lock) game.Server.Routes["area.playerHandler.entryDesk"](lisi, new JsonObject { ["hallId"] = 5, ["model"] = 2, ["deskNum"] = "00000" });
         game.Do("send one");
         Assert.True(game.InScene("Sc0041"));
         game.RunUntil(() => Game.Text("beishu6") != "", 3);
@@ -119,7 +119,7 @@ public class HallTests
             Assert.True(game.InScene("Sc0005"), buttons[i]);
             Assert.Equal((i + 4, 2), (alice.Desk.Hall, alice.Desk.Model));
             Assert.Equal(2, MainPanel.model);
-            alice.Desk.Unseat(alice);
+            lock (game.Server.Lock) alice.Desk.Unseat(alice);
         }
     }
 
