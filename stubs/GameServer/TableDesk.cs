@@ -27,9 +27,10 @@ public partial class State
 public class Seat
 {
     public Player P;
-    public bool Ready, Left, NeedSnapshot;
+    public bool Ready, Left, NeedSnapshot, Again;
     public Session Session;
     public int LastMyActId;
+    public DateTime LastPoll;
     public List<int> Hand = new(), Dealt = new(), Out = new(), Peng = new(), Gang = new(), DarkGang = new(), TurnGang = new(), NoGang = new();
     public bool Human => P != null && !P.Robot;
     public int Melds => Peng.Count + Gang.Count + DarkGang.Count + TurnGang.Count + NoGang.Count;
@@ -48,7 +49,7 @@ public class Desk
 {
     public static TimeSpan Delay = TimeSpan.FromSeconds(1);        // between automatic moves
     public static TimeSpan BankerDelay = TimeSpan.FromSeconds(5);  // robot dealer's first discard
-    public static TimeSpan HumanTimeout = TimeSpan.FromSeconds(30); // the server plays for an idle human
+    public static TimeSpan HumanTimeout = TimeSpan.FromSeconds(30); // the server plays for a human who left
 
     public State State;
     public int Hall, Model, Stake;
@@ -69,7 +70,7 @@ public class Desk
     public int[] Dou = new int[4];
     public List<int>[] Reveal = new List<int>[4];
 
-    static readonly string[] RobotNames = { "小明", "阿黄", "老王", "张三", "李四", "王五", "赵六", "钱七", "孙八", "周九" };
+    static readonly string[] RobotNames = { "阿福", "小翠", "大壮", "老刘", "二妹", "胖虎", "阿珍", "石头", "小龙", "老周", "阿花", "铁蛋" };
 
     public int SeatOf(Player p) => Array.FindIndex(Seats, s => s.P == p);
     public static int Rel(int abs, int viewer) => ((abs - viewer + 4) % 4) + 1;
@@ -84,7 +85,7 @@ public class Desk
             if (r == null)
             {
                 int n = State.Players.Count(p => p.Robot);
-                r = State.Register("robot" + (n + 1), "robot");
+                r = State.Register("robot#" + (n + 1), Guid.NewGuid().ToString("N"));
                 r.Robot = true;
                 r.Nickname = RobotNames[n % RobotNames.Length] + (n >= RobotNames.Length ? (n / RobotNames.Length).ToString() : "");
                 r.RoleId = 1 + State.Random.Next(4);
@@ -120,7 +121,18 @@ public class Desk
 
     // ---- hand life cycle ----
 
-    /// <summary>Back to the waiting room: a fresh hand, humans not ready.</summary>
+    /// <summary>Back to the waiting room for a fresh hand, once every human has left the result
+    /// (againPlay, a reload, or gone); humans who left during the hand lose their seat.</summary>
+    public void MaybeReset()
+    {
+        if (Phase != Phase.Over) return;
+        var now = DateTime.UtcNow;
+        if (!Seats.All(s => !s.Human || s.Again || s.Left || now - s.LastPoll >= TimeSpan.FromSeconds(10))) return;
+        Reset();
+        foreach (var s in Seats.Where(s => s.Human && s.Left).ToList()) Unseat(s.P);
+        DealIfReady();
+    }
+
     public void Reset()
     {
         Phase = Phase.Waiting;
@@ -130,7 +142,8 @@ public class Desk
         {
             s.Hand.Clear(); s.Dealt.Clear(); s.Out.Clear(); s.Peng.Clear(); s.Gang.Clear();
             s.DarkGang.Clear(); s.TurnGang.Clear(); s.NoGang.Clear();
-            s.Ready = s.P != null && s.P.Robot; s.NeedSnapshot = false; s.LastMyActId = 0;
+            if (s.P != null && s.P.Robot) s.Ready = true;
+            s.NeedSnapshot = false; s.Again = false;
         }
     }
 
@@ -187,7 +200,8 @@ public class Desk
         if (acts.Count == 1 && acts[0] == 1) { Draw(seat); return; }
         if (s.Human)
         {
-            if (now - LastStep >= HumanTimeout) Act(seat, acts.Contains(9) ? 9 : acts.Contains(2) ? 2 : 8,
+            // A client that still polls plays for itself (its own 16 s countdown); one that left is played for.
+            if (now - LastStep >= HumanTimeout && (s.Left || now - s.LastPoll >= TimeSpan.FromSeconds(10))) Act(seat, acts.Contains(9) ? 9 : acts.Contains(2) ? 2 : 8,
                 s.Hand.Contains(DrawnCard) ? DrawnCard : s.Hand.Max());
             return;
         }
@@ -317,6 +331,7 @@ public class Desk
     {
         Moves[^1].End = true;
         Phase = Phase.Over;
+        foreach (var s in Seats.Where(s => s.Human)) s.Ready = s.Again = false;
         Winner = winner;
         Dou = new int[4];
         OverType = winner < 0 ? 1 : selfDraw ? 2 : 3;
@@ -351,7 +366,7 @@ public class Desk
         return new JsonObject
         {
             ["playerId"] = p?.Id ?? 0, ["roleId"] = p?.RoleId ?? 0, ["nickname"] = p?.Nickname ?? "",
-            ["isReady"] = p != null && (s.Ready || Phase != Phase.Waiting) ? 1 : 0, ["isLeave"] = s.Left ? 1 : 0,
+            ["isReady"] = p != null && (s.Ready || Phase == Phase.Playing) ? 1 : 0, ["isLeave"] = s.Left ? 1 : 0,
             ["douNum"] = p?.DouNum ?? 0, ["honour"] = 0
         };
     }

@@ -132,7 +132,7 @@ public static class TableRoutes
         {
             var (p, d, seat) = Seated(server, s, b);
             if (d == null) return Code(500, "您不在牌桌中");
-            seat.Ready = true;
+            if (d.Phase != Phase.Playing) seat.Ready = true;
             seat.Session = s;
             d.DealIfReady();
             return new JsonObject { ["code"] = 200 };
@@ -142,9 +142,10 @@ public static class TableRoutes
         {
             var (p, d, seat) = Seated(server, s, b);
             if (d == null) return Code(500, "牌桌已解散，请重新进入");
-            if (d.Phase == Phase.Over) d.Reset();
-            else if (d.Phase == Phase.Playing) seat.NeedSnapshot = true;
+            if (d.Phase == Phase.Playing) seat.NeedSnapshot = true;
+            seat.Again = true;
             seat.LastMyActId = 0;
+            d.MaybeReset();
             return new JsonObject { ["code"] = 200, ["info"] = "" };
         };
 
@@ -154,7 +155,7 @@ public static class TableRoutes
             if (d != null)
             {
                 if (d.Phase == Phase.Playing) seat.Left = true;
-                else d.Unseat(p);
+                else { d.Unseat(p); d.MaybeReset(); }
             }
             return new JsonObject { ["code"] = 200 };
         };
@@ -165,7 +166,8 @@ public static class TableRoutes
             if (d == null) return Code(500, "您不在牌桌中");
             int v = d.SeatOf(p), id = Int(b, "actionId"), action = Int(b, "action");
             seat.Left = false;
-            if (id == 0 && d.Phase == Phase.Over) d.Reset(); // the scene was reloaded without againPlay
+            seat.LastPoll = DateTime.UtcNow;
+            if (id == 0 && d.Phase == Phase.Over) { seat.Again = true; d.MaybeReset(); } // the result screen is gone
             if (action != 0 && d.Prompt().Seat == v && d.Prompt().Len == Int(b, "actionLen"))
                 d.Act(v, action, Int(b, "cardId"));
             d.Advance();
