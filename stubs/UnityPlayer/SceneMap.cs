@@ -46,7 +46,9 @@ public static class SceneMap
         ["Sc0004"] = new() { On("Sc0004", typeof(OnLine)) },
         ["Sc0005"] = new()
         {
-            On("Sc0005", typeof(WindowShows)), On("Sc0005", typeof(SceneSet)), On("Sc0005", typeof(PlayerCard)),
+            On("Sc0005", typeof(WindowShows)), On("Sc0005", typeof(SceneSet)),
+            // the own avatar's slide-in target: the hand is laid out once it has passed x = -260
+            On("Sc0005", typeof(PlayerCard), _ => GameObject.Find("playeruser").GetComponent<TweenPosition>().to = new Vector3(-300, 0, 0)),
             On("Sc0005", typeof(CardShow)), On("Sc0005", typeof(BiaoQDuihua)), On("Sc0005", typeof(Reconnection)),
             On("Sc0005", typeof(AutoCard)),
         },

@@ -1,5 +1,6 @@
 using System.Collections;
 using Lantatix.Sc0005;
+using UnityEngine;
 using Xunit;
 
 namespace Lantatix.Tests;
@@ -8,6 +9,30 @@ namespace Lantatix.Tests;
 public class AutoPlayTests
 {
     static ArrayList Hand(params int[] ids) => new(ids);
+
+    [Fact]
+    public void TimedOutTurnDiscardsTheTileTheRulesChose()
+    {
+        using var game = new Game("Sc0002");
+        game.Login("alice", "pw");
+        game.Do("send danjiOne");
+        Assert.True(game.InScene("Sc0005"));
+        game.Do("send onStart");
+        var desk = game.Server.State.Players.First(p => p.Username == "alice").Desk;
+        int me = desk.SeatOf(desk.Seats.First(s => s.Human).P);
+        ArrayList hand = null;
+        // the hand as the rules see it on the local turn, until the discard reaches the server
+        Assert.True(game.RunUntil(() =>
+        {
+            if (PlayerCard.stand.Count % 3 == 2) hand = new ArrayList(PlayerCard.stand);
+            lock (game.Server.Lock) return desk.Moves.Any(m => m.Actor == me && m.Action == 2);
+        }, 60));
+        int chosen = AutoOutCard.jiaoPai(hand);
+        if (chosen < 0) chosen = AutoOutCard.outCard(hand);
+        lock (game.Server.Lock) Assert.Equal(chosen, desk.Moves.First(m => m.Actor == me && m.Action == 2).Card);
+        // AutoCard's hosting (robot shown, istg cleared), not the 16 s fallback that sets istg
+        Assert.True(WindowShows.robot.activeSelf && !SceneSet.istg);
+    }
 
     [Fact]
     public void ReadyHandsAreToldFromOthersOfAnySize()
