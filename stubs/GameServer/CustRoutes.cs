@@ -297,14 +297,14 @@ public static class CustRoutes
         });
 
         On(server, R + "newCanPrize", (p, b) => CanDraw(p, Int(b, "drawType")) ?? Msg(200,
-            Int(b, "drawType") == 0 ? $"本次抽奖将消耗{State.DrawPrice}积分" : $"您还有{p.DrawCount}次免费抽奖机会"));
+            Int(b, "drawType") == 2 ? $"本次抽奖将消耗{State.DrawPrice}积分" : $"您还有{p.DrawCount}次免费抽奖机会"));
 
         On(server, R + "newGetPrize", (p, b) =>
         {
             int drawType = Int(b, "drawType");
             var refused = CanDraw(p, drawType);
             if (refused != null) return refused;
-            if (drawType == 0) p.UseScore -= State.DrawPrice;
+            if (drawType == 2) p.UseScore -= State.DrawPrice;
             else p.DrawCount--;
             int roll = st.Random.Next(State.Prizes.Sum(x => x.Weight)), type = 1;
             while (roll >= State.Prizes[type - 1].Weight) roll -= State.Prizes[type++ - 1].Weight;
@@ -335,10 +335,11 @@ public static class CustRoutes
     /// <summary>Qualified for the monthly final: top 10 of this month's match ranking.</summary>
     public static bool IsEnterYue(State st, Player p) { int r = st.MatchRank(p, 2); return r > 0 && r <= 10; }
 
-    /// <summary>null when p may draw: drawType 0 costs points, 1 and 2 use a free draw.</summary>
+    /// <summary>null when p may draw: drawType 0 and 1 use a free draw (300 when none is left, whose
+    /// Yes retries with 2), 2 is the paid draw, for points.</summary>
     static JsonObject CanDraw(Player p, int drawType)
     {
-        if (drawType == 0) return p.UseScore < State.DrawPrice ? Msg(500, $"积分不足，抽奖需要{State.DrawPrice}积分") : null;
-        return p.DrawCount <= 0 ? Msg(300, "您的免费抽奖次数已用完") : null;
+        if (drawType == 2) return p.UseScore < State.DrawPrice ? Msg(500, $"积分不足，抽奖需要{State.DrawPrice}积分") : null;
+        return p.DrawCount <= 0 ? Msg(300, $"今日免费抽奖次数已用完，是否花费{State.DrawPrice}积分抽奖？") : null;
     }
 }

@@ -63,11 +63,23 @@ public static class SceneMap
         ["Sc0039"] = new() { On("Sc0039", typeof(MyPackageList)) },
         ["Sc0041"] = new() { On("Sc0041", typeof(Sc0041)) },
         ["Sc0042"] = new() { On("Sc0042", typeof(Sc0042)) },
+        // Each tab's buttons send to the tab's own script (HuoDong1 and 3 both have ShuoMing/Close,
+        // HuoDong2 and 4 both Bisai/Guize). The three lotteries find the same "Zhen"/"shi"/"shi2"/
+        // "fou", so the lottery tab holds one of them: the lobby's way in chooses it, onDraw
+        // (drawType 1) the draw, onRotaryTable or a lottery message the wheel, four the reel.
         ["Sc0043"] = new()
         {
-            On("Sc0043", typeof(InitWindows)), On("Sc0043", typeof(MenuButton)), On("Sc0043", typeof(HuoDong1)),
-            On("Sc0043", typeof(HuoDong2)), On("Sc0043", typeof(HuoDong3)), On("Sc0043", typeof(HuoDong4)),
-            On("Sc0043", typeof(ChouJiang)), On("Sc0043", typeof(ChouJiangRMB)), On("Sc0043", typeof(PlateRevolve)),
+            On("Sc0043", typeof(InitWindows)), On("Sc0043", typeof(MenuButton)), On("Content/Content1", typeof(HuoDong1)),
+            On("Content/Content2", typeof(HuoDong2)), On("Content/Content3", typeof(HuoDong3)), On("Content/Content4", typeof(HuoDong4)),
+            On("Content/Content4/ChouJiang", typeof(ChouJiang), c =>
+            {
+                c.gameObject.SetActive(MainPanel.isChouj && ChouJiang.drawType == 1);
+                // The six highlight sprites' numeric names (UpdateChouj parses them): "3" is plain.
+                if (c.gameObject.activeSelf)
+                    foreach (var s in GameObject.Find("CjContent").GetComponentsInChildren<UISprite>()) s.spriteName = "3";
+            }),
+            On("Content/Content4/PlateRevolve", typeof(PlateRevolve), c => c.gameObject.SetActive(MainPanel.isChouj && ChouJiang.drawType != 1)),
+            On("Content/Content4/ChouJiangRMB", typeof(ChouJiangRMB), c => c.gameObject.SetActive(!MainPanel.isChouj)),
         },
         ["Sc0091"] = new() { On("Sc0091", typeof(Sc0091)) },
         ["Sc0092"] = new() { On("Sc0092", typeof(Sc0092)) },
