@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using Lantatix.Sc0036;
 using Lantatix.Sc0043;
 using UnityEngine;
@@ -12,12 +11,19 @@ public class ActivityTests
     static bool Active(string path) => GameObject.Find(path).activeInHierarchy;
     static GameServer.Player Player(Game game, string name) => game.Server.State.Players.First(p => p.Username == name);
 
-    const string Prize = "{\"code\":200,\"type\":";
-
-    /// <summary>The prize type of the server's last newGetPrize answer, as the client logged it.</summary>
-    static int LastPrizeType(Game game)
+    /// <summary>Watches the server's newGetPrize answers: the prize types drawn, in order.</summary>
+    static List<int> WatchDraws(Game game)
     {
-        lock (game.Output) return int.Parse(Regex.Match(game.Output.Last(l => l != null && l.Contains(Prize)), Regex.Escape(Prize) + "(\\d)").Groups[1].Value);
+        var drawn = new List<int>();
+        const string route = "area.custHandler.newGetPrize";
+        var draw = game.Server.Routes[route];
+        game.Server.Routes[route] = (s, b) =>
+        {
+            var r = draw(s, b);
+            lock (drawn) drawn.Add(r["type"] is { } t ? (int)t : 0);
+            return r;
+        };
+        return drawn;
     }
 
     [Fact]
@@ -126,6 +132,7 @@ public class ActivityTests
         using var game = new Game("Sc0002");
         game.Login("zhangsan", "123456");
         var me = Player(game, "zhangsan");
+        var drawn = WatchDraws(game);
         int[] wheel = { 0, 120, 180, 235, 60, 280 };   // the wheel's rest angle for prize type 1..6
 
         game.Do("send onDraw");   // the draw: a free draw (drawType 1), the highlight stops on the prize's slot
@@ -133,7 +140,7 @@ public class ActivityTests
         game.RunUntil(() => Game.Text("Cishu").EndsWith("2"));
         game.Do("send OnLuckDraw");
         Assert.True(game.RunUntil(() => Active("Dialog_window4") && Active("shi2"), 15));
-        int type = LastPrizeType(game);
+        int type = drawn.Last();
         var sprites = GameObject.Find("CjContent").GetComponentsInChildren<UISprite>();
         Assert.Equal(type - 1, Array.FindIndex(sprites, s => s.spriteName == "4"));
         Assert.Equal("恭喜您获得" + GameServer.State.Prizes[type - 1].Name, Game.Text("Dialog_window4/tipMsg"));
@@ -144,7 +151,7 @@ public class ActivityTests
         game.RunUntil(() => Game.Text("Cishu").EndsWith("1"));
         game.Do("send OnLuckDraw");
         Assert.True(game.RunUntil(() => Active("Dialog_window4") && Active("shi2"), 20));
-        type = LastPrizeType(game);
+        type = drawn.Last();
         Assert.Equal(wheel[type - 1], GameObject.Find("Pan").transform.eulerAngles.z, 2);
         Assert.StartsWith("恭喜您获得", Game.Text("Dialog_window4/tipMsg"));
         Assert.Equal("[191970]今日剩余免费抽奖次数：[-]0", Game.Text("Cishu"));
@@ -157,7 +164,7 @@ public class ActivityTests
         int score = me.UseScore;
         game.Do("send onQueding");
         Assert.True(game.RunUntil(() => Active("Dialog_window4") && Active("shi2"), 25));
-        type = LastPrizeType(game);
+        type = drawn.Last();
         Assert.Equal(1195 + 65 * (type - 1), GameObject.Find("RMBcj").transform.localPosition.y);
         Assert.StartsWith("恭喜您获得", Game.Text("Dialog_window4/tipMsg"));
         Assert.Equal(score - GameServer.State.DrawPrice, me.UseScore);
@@ -191,6 +198,7 @@ public class ActivityTests
     {
         using var game = new Game("Sc0002");
         game.RunUntil(() => Lantatix.Utils.PomeloClientUtils.isConnected, 5);
+        var drawn = WatchDraws(game);
         game.Do("send onQuick");
         Assert.True(game.InScene("Sc0003"));
         game.RunUntil(() => false, 1);
@@ -200,6 +208,6 @@ public class ActivityTests
         Assert.Equal("请先注册帐号", Game.Text("Dialog_window4/tipMsg"));
         Assert.True(Active("shi2"));
         Assert.Equal(1, Player(game, SystemInfo.deviceUniqueIdentifier).DrawCount);
-        Assert.False(game.Printed(Prize));
+        Assert.Empty(drawn);
     }
 }
