@@ -1,4 +1,3 @@
-using Lantatix.Sc0036;
 using Lantatix.Sc0043;
 using UnityEngine;
 using Xunit;
