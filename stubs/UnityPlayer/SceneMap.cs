@@ -41,7 +41,12 @@ public static class SceneMap
     public static readonly Dictionary<string, List<Entry>> Scenes = new()
     {
         ["Sc0001"] = new() { On("Sc0001", typeof(Logo)) },
-        ["Sc0002"] = new() { On("Sc0002", typeof(AudioStr)), On("Sc0002", typeof(Lantatix.Sc0002.Sc0002)) },
+        ["Sc0002"] = new()
+        {
+            // The music object "Audio" that the lobby and the table look up; AudioStr's `audio` is its own source.
+            On("Audio", typeof(AudioStr), c => ((AudioStr)c).audio = c.GetComponent<AudioSource>()),
+            On("Sc0002", typeof(Lantatix.Sc0002.Sc0002)),
+        },
         ["Sc0003"] = new() { On("Sc0003", typeof(MainPanel)), On("PanelGg", typeof(PanelStretchMy)) },
         ["Sc0004"] = new() { On("Sc0004", typeof(OnLine)) },
         ["Sc0005"] = new()

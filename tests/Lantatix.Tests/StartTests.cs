@@ -31,7 +31,11 @@ public class StartTests
         var start = DateTime.Now;
         Assert.True(game.RunUntil(() => Application.loadedLevelName == "Sc0002", 20));
         Assert.InRange((DateTime.Now - start).TotalSeconds, 7.5, 15);
-        Assert.True(GameObject.Find("Audio") != null);
+        game.RunUntil(() => false, 0.5);
+        var music = GameObject.Find("Audio");
+        Application.LoadLevel("Sc0004");
+        Assert.True(game.InScene("Sc0004"));
+        Assert.Same(music, GameObject.Find("Audio"));
     }
 
     [Fact]
