@@ -104,15 +104,24 @@ public class UITexture : UIWidget
 	}
 }
 
-/// <summary>A text input: holds the typed text (never null).</summary>
+/// <summary>
+/// A text input: holds the typed text (never null) and, as NGUI does, shows it on its label
+/// (the one set, else a UILabel already on its object), which scripts may read instead.
+/// </summary>
 public class UIInput : MonoBehaviour
 {
 	string mText = "";
+	public UILabel label;
 
 	public string text
 	{
 		get { return mText; }
-		set { mText = value ?? ""; }
+		set
+		{
+			mText = value ?? "";
+			if (label == null) { UILabel[] own = gameObject.GetComponents<UILabel>(); if (own.Length > 0) label = own[0]; }
+			if (label != null) label.text = mText;
+		}
 	}
 }
 

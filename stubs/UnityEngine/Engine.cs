@@ -67,6 +67,8 @@ namespace UnityEngine
             lock (Sync)
             {
                 Time.Tick();
+                // What a typed command destroyed between frames is gone, as a click's is in Unity.
+                FlushDestroys();
                 List<Action> posted;
                 lock (mainThreadQueue) { posted = mainThreadQueue.ToList(); mainThreadQueue.Clear(); }
                 foreach (var a in posted) Safe(a);

@@ -137,8 +137,19 @@ namespace UnityEngine
 
     public static class Resources
     {
-        /// <summary>A blank prefab named after the path's last part.</summary>
-        public static Object Load(string path) => new GameObject(path.Split('/').Last(), false);
+        /// <summary>
+        /// What a prefab holds where a script relies on its make-up (the scene map sets them):
+        /// path -> a step run on each load.
+        /// </summary>
+        public static readonly Dictionary<string, Action<GameObject>> Prefabs = new();
+
+        /// <summary>A blank prefab named after the path's last part, made up as Prefabs says.</summary>
+        public static Object Load(string path)
+        {
+            var go = new GameObject(path.Split('/').Last(), false);
+            if (Prefabs.TryGetValue(path, out var make)) make(go);
+            return go;
+        }
         public static Object Load(string path, Type type) => Load(path);
     }
 

@@ -168,19 +168,21 @@ namespace UnityEngine
                 var found = Engine.Objects.Where(o => Matches(o, parts)).ToList();
                 var hit = found.FirstOrDefault(o => o.activeInHierarchy) ?? found.FirstOrDefault();
                 if (hit is not null) return hit;
+                // What is missing is made under the longest leading part of the path that exists,
+                // found as Find finds (a prefab's row "Item0" anywhere for "Item0/Label"), else at the root.
                 Transform parent = null;
-                for (int i = 0; i < parts.Length; i++)
+                int have = parts.Length - 1;
+                for (; have > 0; have--)
                 {
-                    var next = parent == null
-                        ? (i == 0 ? Engine.Objects.FirstOrDefault(o => o.transform.parent == null && o.name == parts[0])?.transform : null)
-                        : parent.children.FirstOrDefault(c => c.name == parts[i]);
-                    if (next is null)
-                    {
-                        var go = new GameObject(parts[i]);
-                        if (parent != null) go.transform.parent = parent;
-                        parent = go.transform;
-                    }
-                    else parent = next.transform;
+                    var at = Engine.Objects.Where(o => Matches(o, parts[..have])).ToList();
+                    parent = (at.FirstOrDefault(o => o.activeInHierarchy) ?? at.FirstOrDefault())?.transform;
+                    if (parent is not null) break;
+                }
+                for (int i = have; i < parts.Length; i++)
+                {
+                    var go = new GameObject(parts[i]);
+                    if (parent != null) go.transform.parent = parent;
+                    parent = go.transform;
                 }
                 return parent.gameObject;
             }

@@ -49,7 +49,19 @@ public static class SceneMap
             On("Sc0005", typeof(WindowShows)), On("Sc0005", typeof(SceneSet)), On("Sc0005", typeof(PlayerCard)),
             On("Sc0005", typeof(CardShow)), On("Sc0005", typeof(BiaoQDuihua)), On("Sc0005", typeof(Reconnection)),
         },
-        ["Sc0006"] = new() { On("Camera", typeof(IniFriendData)), On("Sc0006", typeof(WindowManer)) },
+        ["Sc0006"] = new()
+        {
+            // Each tab's grid sits in its list panel, so a hidden tab's rows are not found by name;
+            // the confirm button, whose function the script sets, sends it to "Camera"; a gift item
+            // is itself the button holding its count label (OnSureSendGift reads it).
+            On("Camera", typeof(IniFriendData), c =>
+            {
+                for (int i = 1; i <= 3; i++) GameObject.Find("PanelList" + i + "/GoGrid" + i);
+                GameObject.Find("ButtonSure").GetComponent<UIButtonMessage>().target = c.gameObject;
+                Resources.Prefabs["Sc0006/PutItem"] = go => go.AddComponent<UIButton>();
+            }),
+            On("Sc0006", typeof(WindowManer)),
+        },
         ["Sc0007"] = new() { On("Camera", typeof(StarManList)) },
         ["Sc0008"] = new() { On("Camera", typeof(WaringHint)) },
         ["Sc0009"] = new() { On("Sc0009", typeof(Sc0009)) },
