@@ -120,4 +120,122 @@ public class FriendsTests
         Assert.True(game.RunUntil(() => Window("您没有洋芋粑，请先到商城购买")));
         Assert.DoesNotContain(3, me.Friends);
     }
+
+    static Game OpenMessages(string username, string password, Action<State, GamePlayer> setUp = null)
+    {
+        var game = new Game("Sc0002");
+        game.Login(username, password);
+        setUp?.Invoke(game.Server.State, Me(game, username));
+        game.Do("send getHnit");
+        Assert.True(game.InScene("Sc0008"));
+        return game;
+    }
+
+    /// <summary>The row of a message type as the screen names it: "index#type" (and "@data").</summary>
+    static string Row(Game game, GamePlayer me, int type)
+    {
+        var hints = game.Server.State.HintsOf(me);
+        int i = hints.FindIndex(h => h.Type == type);
+        var data = hints[i].Content.Split('@');
+        return i + "#" + type + (data.Length > 1 ? "@" + data[1] : "");
+    }
+
+    [Fact]
+    public void MessagesListRejectsAndBack()
+    {
+        using var game = OpenMessages("zhangsan", "123456", (_, me) => me.Hints.Add(new HintMessage { Type = 8, Content = "李四委托您代付18元@T9&18" }));
+        var me = Me(game);
+        Assert.True(game.RunUntil(() => Shows("1#11/Label: \"恭喜您完成今日任务，点击领取500豆豆\"")
+            && Shows("2#8@T9&18/Label: \"李四委托您代付18元\"") && Shows("3#5/skip: \"查看\"") && Shows("4#6/reject: \" 忽略\"")));
+        Assert.False(GameObject.Find("0#2/reject").activeSelf);
+
+        foreach (var (type, ask) in new[] { (5, "确定忽略全部好友信息？"), (6, "确定忽略全部陌生人信息？"), (8, "确定拒绝此委托支付？") })
+        {
+            Assert.True(game.RunUntil(() => Shows(Row(game, me, type) + "/Label")));
+            game.Do("send onReject " + Row(game, me, type) + "/reject");
+            Assert.Equal(ask, Game.Text("outInfo"));
+            game.Do("send onOk");
+            Assert.True(game.RunUntil(() => game.Server.State.HintsOf(me).All(h => h.Type != type)));
+        }
+        Assert.True(game.RunUntil(() => Shows("1#11/Label") && !Shows("2#")));
+        Assert.All(game.Server.State.Chats.Where(c => c.To == me.Id), c => Assert.True(c.Read));
+
+        game.Do("send onBack");
+        Assert.True(game.InScene("Sc0003"));
+    }
+
+    [Fact]
+    public void EachMessageTypeLeadsWhereItSays()
+    {
+        using var game = OpenMessages("hinter", "pw", (st, me) =>
+        {
+            foreach (int t in new[] { 1, 2, 3, 4, 7, 8, 9, 10, 11, 12 })
+                me.Hints.Add(new HintMessage { Type = t, Content = t == 8 ? "代付@T7&30" : "消息" + t, Dou = t * 100 });
+            foreach (int from in new[] { State.ServiceId, 5 })
+                st.Chats.Add(new ChatMessage { From = from, To = me.Id, Content = "你好", SendTime = State.Now });
+        });
+        var me = Me(game, "hinter");
+        var targets = new (int Type, string Scene, Func<bool> Check)[]
+        {
+            (1, "Sc0043", () => MainPanel.isChouj), (2, "Sc0037", null), (3, "Sc0007", null), (5, "Sc0006", () => IniFriendData.menuType == 1),
+            (6, "Sc0006", () => IniFriendData.menuType == 2), (7, "Sc0009", null), (8, "Sc0361", () => Recharge.type == 3 && Recharge.tradeNo == "T7"),
+            (9, "Sc0041", null), (10, "Sc0009", null),
+        };
+        foreach (var (type, scene, check) in targets)
+        {
+            Assert.True(game.RunUntil(() => Shows(Row(game, me, type) + "/Label")), "row of type " + type);
+            game.Do("send toScenes " + Row(game, me, type) + "/skip");
+            Assert.True(game.InScene(scene), type + " -> " + scene);
+            Assert.True(check?.Invoke() ?? true, "type " + type);
+            Application.LoadLevel("Sc0008");
+            Assert.True(game.InScene("Sc0008"));
+        }
+
+        Assert.True(game.RunUntil(() => Shows(Row(game, me, 4) + "/skip: \"立即更新\"")));
+        game.Do("send toScenes " + Row(game, me, 4) + "/skip");
+        Assert.True(game.Printed("phone: UpdateVersion"));
+
+        int dou = me.DouNum;
+        foreach (int type in new[] { 11, 12 })
+        {
+            Assert.True(game.RunUntil(() => Shows(Row(game, me, type) + "/skip: \"任务领奖\"")));
+            game.Do("send toScenes " + Row(game, me, type) + "/skip");
+            Assert.True(game.RunUntil(() => Game.Text("InfoMessage") == $"领取成功，获得{type * 100}豆豆" && GameObject.Find("InfoWindow").activeSelf));
+            game.Do("send closInfoWindow");
+            Assert.True(game.RunUntil(() => !Shows("#" + type + "/")));
+        }
+        Assert.Equal(dou + 2300, me.DouNum);
+    }
+
+    [Fact]
+    public void FamousListWageOnceHelpAndBack()
+    {
+        using var game = new Game("Sc0002");
+        game.Login("zhangsan", "123456");
+        int dou = Me(game).DouNum;
+        game.Do("send onStar");
+        Assert.True(game.InScene("Sc0007"));
+        Assert.True(game.RunUntil(() => Shows("GoGrid/StarItem0/UILabel0: \"王五\"") && Shows("GoGrid/StarItem1/UISprite3: sprite my")));
+        Assert.False(GameObject.Find("StarItem0/Button4").GetComponent<BoxCollider>().enabled);
+
+        game.Do("send OnGetPrize Button2");
+        Assert.True(game.RunUntil(() => GameObject.Find("PanelWindow").activeSelf && Game.Text("Label_m2") == "10000"));
+        Assert.Equal("1", Game.Text("Label_m1"));
+        Assert.Equal(dou + 10000, Me(game).DouNum);
+        Assert.Equal(2, Me(game).Prop(3));
+        game.Do("send OnHiddenWindow", "send OnHelp");
+        Assert.True(GameObject.Find("PanelSm").activeSelf);
+        game.Do("send helpWindowHidden");
+        Assert.False(GameObject.Find("PanelSm").activeSelf);
+
+        // Claimed: once the list is opened again the button is off, and the server refuses.
+        Application.LoadLevel("Sc0007");
+        Assert.True(game.InScene("Sc0007"));
+        Assert.True(game.RunUntil(() => Shows("GoGrid/StarItem1/UISprite5: sprite lingay")));
+        Assert.False(GameObject.Find("StarItem1/Button2").GetComponent<BoxCollider>().enabled);
+        Assert.True(game.Server.State.FamousPlayers.Single(f => f.PlayerId == 2).Claimed);
+
+        game.Do("send OnGoHome");
+        Assert.True(game.InScene("Sc0003"));
+    }
 }
