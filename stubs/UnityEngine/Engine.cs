@@ -67,8 +67,6 @@ namespace UnityEngine
             lock (Sync)
             {
                 Time.Tick();
-                // What a typed command destroyed between frames is gone, as a click's is in Unity.
-                FlushDestroys();
                 List<Action> posted;
                 lock (mainThreadQueue) { posted = mainThreadQueue.ToList(); mainThreadQueue.Clear(); }
                 foreach (var a in posted) Safe(a);
@@ -216,7 +214,9 @@ namespace UnityEngine
 
         internal static void QueueDestroy(Object o) { lock (Sync) if (!destroyQueue.Contains(o)) destroyQueue.Add(o); }
 
-        static void FlushDestroys()
+        /// <summary>Destroys what was queued; the player also calls it after a command, since in Unity a
+        /// click's frame ends (and its Destroy takes effect) before the next frame.</summary>
+        public static void FlushDestroys()
         {
             var list = destroyQueue.ToList();
             destroyQueue.Clear();

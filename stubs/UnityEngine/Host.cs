@@ -138,16 +138,27 @@ namespace UnityEngine
     public static class Resources
     {
         /// <summary>
-        /// What a prefab holds where a script relies on its make-up (the scene map sets them):
-        /// path -> a step run on each load.
+        /// What a prefab holds where a script relies on its layout (a child and its components, by
+        /// path; "" is the prefab itself), as the player's scene map says.
         /// </summary>
-        public static readonly Dictionary<string, Action<GameObject>> Prefabs = new();
+        public static Dictionary<string, (string Child, Type[] Components)[]> Prefabs = new();
 
-        /// <summary>A blank prefab named after the path's last part, made up as Prefabs says.</summary>
+        /// <summary>A prefab named after the path's last part: blank, or as Prefabs says.</summary>
         public static Object Load(string path)
         {
             var go = new GameObject(path.Split('/').Last(), false);
-            if (Prefabs.TryGetValue(path, out var make)) make(go);
+            if (Prefabs.TryGetValue(path, out var parts))
+                foreach (var (child, types) in parts)
+                {
+                    var c = go;
+                    foreach (var name in child.Split('/', StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        var next = c.transform.children.FirstOrDefault(t => t.name == name)?.gameObject;
+                        if (next is null) { next = new GameObject(name, false); next.transform.parent = c.transform; }
+                        c = next;
+                    }
+                    foreach (var t in types) c.AddComponent(t);
+                }
             return go;
         }
         public static Object Load(string path, Type type) => Load(path);

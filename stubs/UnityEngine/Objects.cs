@@ -168,21 +168,21 @@ namespace UnityEngine
                 var found = Engine.Objects.Where(o => Matches(o, parts)).ToList();
                 var hit = found.FirstOrDefault(o => o.activeInHierarchy) ?? found.FirstOrDefault();
                 if (hit is not null) return hit;
-                // What is missing is made under the longest leading part of the path that exists,
-                // found as Find finds (a prefab's row "Item0" anywhere for "Item0/Label"), else at the root.
+                // As in Unity, a path without a leading '/' may start at any depth (a row under a grid).
+                var starts = Engine.Objects.Where(o => o.name == parts[0] && (o.transform.parent == null || !path.StartsWith("/"))).ToList();
                 Transform parent = null;
-                int have = parts.Length - 1;
-                for (; have > 0; have--)
+                for (int i = 0; i < parts.Length; i++)
                 {
-                    var at = Engine.Objects.Where(o => Matches(o, parts[..have])).ToList();
-                    parent = (at.FirstOrDefault(o => o.activeInHierarchy) ?? at.FirstOrDefault())?.transform;
-                    if (parent is not null) break;
-                }
-                for (int i = have; i < parts.Length; i++)
-                {
-                    var go = new GameObject(parts[i]);
-                    if (parent != null) go.transform.parent = parent;
-                    parent = go.transform;
+                    var next = parent == null
+                        ? (i == 0 ? (starts.FirstOrDefault(o => o.activeInHierarchy) ?? starts.FirstOrDefault())?.transform : null)
+                        : parent.children.FirstOrDefault(c => c.name == parts[i]);
+                    if (next is null)
+                    {
+                        var go = new GameObject(parts[i]);
+                        if (parent != null) go.transform.parent = parent;
+                        parent = go.transform;
+                    }
+                    else parent = next.transform;
                 }
                 return parent.gameObject;
             }

@@ -52,13 +52,11 @@ public static class SceneMap
         ["Sc0006"] = new()
         {
             // Each tab's grid sits in its list panel, so a hidden tab's rows are not found by name;
-            // the confirm button, whose function the script sets, sends it to "Camera"; a gift item
-            // is itself the button holding its count label (OnSureSendGift reads it).
+            // the confirm button, whose function the script sets, sends it to "Camera".
             On("Camera", typeof(IniFriendData), c =>
             {
                 for (int i = 1; i <= 3; i++) GameObject.Find("PanelList" + i + "/GoGrid" + i);
                 GameObject.Find("ButtonSure").GetComponent<UIButtonMessage>().target = c.gameObject;
-                Resources.Prefabs["Sc0006/PutItem"] = go => go.AddComponent<UIButton>();
             }),
             On("Sc0006", typeof(WindowManer)),
         },
@@ -72,7 +70,8 @@ public static class SceneMap
         ["Sc0036"] = new() { On("Sc0036", typeof(OnlineMall)) },
         ["Sc0037"] = new() { On("Camera", typeof(TaskList)) },
         ["Sc0038"] = new() { On("Camera", typeof(GloryList)) },
-        ["Sc0039"] = new() { On("Sc0039", typeof(MyPackageList)) },
+        // The bag's eight item slots, placed under PropGrid in the scene file, which MyPackageList fills.
+        ["Sc0039"] = new() { On("Sc0039", typeof(MyPackageList), _ => { for (int i = 1; i <= 8; i++) GameObject.Find("PropGrid/Prop" + i); }) },
         ["Sc0041"] = new() { On("Sc0041", typeof(Sc0041)) },
         ["Sc0042"] = new() { On("Sc0042", typeof(Sc0042)) },
         ["Sc0043"] = new()
@@ -87,5 +86,15 @@ public static class SceneMap
         ["Sc0094"] = new() { On("Sc0094", typeof(Sc0094)) },
         ["Sc0361"] = new() { On("Sc0361", typeof(Recharge)) },
         ["Sc0421"] = new() { On("Sc0421", typeof(Sc0421)) },
+    };
+
+    /// <summary>Prefabs whose layout a script relies on (Resources.Prefabs).</summary>
+    public static readonly Dictionary<string, (string Child, Type[] Components)[]> Prefabs = new()
+    {
+        // A task row: its state icon (UISprite [1], after the row's own) is the claim button's sprite,
+        // which OnGetPrize reads.
+        ["Sc0037/TaskItem"] = new[] { ("", new[] { typeof(UISprite) }), ("Button", new[] { typeof(UIButton), typeof(UISprite) }) },
+        // A gift item is itself the button holding its count label, which OnSureSendGift reads.
+        ["Sc0006/PutItem"] = new[] { ("", new[] { typeof(UIButton) }) },
     };
 }
