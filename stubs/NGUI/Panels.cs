@@ -32,20 +32,5 @@ public class UIGrid : MonoBehaviour
 	}
 }
 
-/// <summary>A table: repositionNow asks for a Reposition on the next update.</summary>
-public class UITable : MonoBehaviour
-{
-	public bool repositionNow;
-
-	/// <summary>Lays out the children: nothing visible in the stand-in.</summary>
-	public void Reposition() { }
-
-	protected void Update()
-	{
-		if (repositionNow)
-		{
-			repositionNow = false;
-			Reposition();
-		}
-	}
-}
+/// <summary>A table: lays out as a grid does (nothing visible).</summary>
+public class UITable : UIGrid { }
