@@ -30,6 +30,7 @@ public class Game : IDisposable
         PomeloClientUtils.pclient?.Dispose();
         PomeloClientUtils.pclient = null;
         PomeloClientUtils.isConnected = PomeloClientUtils.isLJ = false;
+        Debuger.EnableLog = true;
         Action<string> write = s => { lock (Output) Output.Add(s); };
         Debug.Output = write;
         AndroidJavaObject.Output = write;
