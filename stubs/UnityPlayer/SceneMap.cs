@@ -41,7 +41,12 @@ public static class SceneMap
     public static readonly Dictionary<string, List<Entry>> Scenes = new()
     {
         ["Sc0001"] = new() { On("Sc0001", typeof(Logo)) },
-        ["Sc0002"] = new() { On("Sc0002", typeof(AudioStr)), On("Sc0002", typeof(Lantatix.Sc0002.Sc0002)) },
+        ["Sc0002"] = new()
+        {
+            // The music object "Audio" that the lobby and the table look up; AudioStr's `audio` is its own source.
+            On("Audio", typeof(AudioStr), c => ((AudioStr)c).audio = c.GetComponent<AudioSource>()),
+            On("Sc0002", typeof(Lantatix.Sc0002.Sc0002)),
+        },
         ["Sc0003"] = new() { On("Sc0003", typeof(MainPanel)), On("PanelGg", typeof(PanelStretchMy)) },
         ["Sc0004"] = new() { On("Sc0004", typeof(OnLine)) },
         ["Sc0005"] = new()
@@ -52,7 +57,17 @@ public static class SceneMap
             On("Sc0005", typeof(CardShow)), On("Sc0005", typeof(BiaoQDuihua)), On("Sc0005", typeof(Reconnection)),
             On("Sc0005", typeof(AutoCard)),
         },
-        ["Sc0006"] = new() { On("Camera", typeof(IniFriendData)), On("Sc0006", typeof(WindowManer)) },
+        ["Sc0006"] = new()
+        {
+            // Each tab's grid sits in its list panel, so a hidden tab's rows are not found by name;
+            // the confirm button, whose function the script sets, sends it to "Camera".
+            On("Camera", typeof(IniFriendData), c =>
+            {
+                for (int i = 1; i <= 3; i++) GameObject.Find("PanelList" + i + "/GoGrid" + i);
+                GameObject.Find("ButtonSure").GetComponent<UIButtonMessage>().target = c.gameObject;
+            }),
+            On("Sc0006", typeof(WindowManer)),
+        },
         ["Sc0007"] = new() { On("Camera", typeof(StarManList)) },
         ["Sc0008"] = new() { On("Camera", typeof(WaringHint)) },
         ["Sc0009"] = new() { On("Sc0009", typeof(Sc0009)) },
@@ -67,11 +82,23 @@ public static class SceneMap
         ["Sc0039"] = new() { On("Sc0039", typeof(MyPackageList), _ => { for (int i = 1; i <= 8; i++) GameObject.Find("PropGrid/Prop" + i); }) },
         ["Sc0041"] = new() { On("Sc0041", typeof(Sc0041)) },
         ["Sc0042"] = new() { On("Sc0042", typeof(Sc0042)) },
+        // Each tab's buttons send to the tab's own script (HuoDong1 and 3 both have ShuoMing/Close,
+        // HuoDong2 and 4 both Bisai/Guize). The three lotteries find the same "Zhen"/"shi"/"shi2"/
+        // "fou", so the lottery tab holds one of them: the lobby's way in chooses it, onDraw
+        // (drawType 1) the draw, onRotaryTable or a lottery message the wheel, four the reel.
         ["Sc0043"] = new()
         {
-            On("Sc0043", typeof(InitWindows)), On("Sc0043", typeof(MenuButton)), On("Sc0043", typeof(HuoDong1)),
-            On("Sc0043", typeof(HuoDong2)), On("Sc0043", typeof(HuoDong3)), On("Sc0043", typeof(HuoDong4)),
-            On("Sc0043", typeof(ChouJiang)), On("Sc0043", typeof(ChouJiangRMB)), On("Sc0043", typeof(PlateRevolve)),
+            On("Sc0043", typeof(InitWindows)), On("Sc0043", typeof(MenuButton)), On("Content/Content1", typeof(HuoDong1)),
+            On("Content/Content2", typeof(HuoDong2)), On("Content/Content3", typeof(HuoDong3)), On("Content/Content4", typeof(HuoDong4)),
+            On("Content/Content4/ChouJiang", typeof(ChouJiang), c =>
+            {
+                c.gameObject.SetActive(MainPanel.isChouj && ChouJiang.drawType == 1);
+                // The six highlight sprites' numeric names (UpdateChouj parses them): "3" is plain.
+                if (c.gameObject.activeSelf)
+                    foreach (var s in GameObject.Find("CjContent").GetComponentsInChildren<UISprite>()) s.spriteName = "3";
+            }),
+            On("Content/Content4/PlateRevolve", typeof(PlateRevolve), c => c.gameObject.SetActive(MainPanel.isChouj && ChouJiang.drawType != 1)),
+            On("Content/Content4/ChouJiangRMB", typeof(ChouJiangRMB), c => c.gameObject.SetActive(!MainPanel.isChouj)),
         },
         ["Sc0091"] = new() { On("Sc0091", typeof(Sc0091)) },
         ["Sc0092"] = new() { On("Sc0092", typeof(Sc0092)) },
@@ -87,5 +114,7 @@ public static class SceneMap
         // A task row: its state icon (UISprite [1], after the row's own) is the claim button's sprite,
         // which OnGetPrize reads.
         ["Sc0037/TaskItem"] = new[] { ("", new[] { typeof(UISprite) }), ("Button", new[] { typeof(UIButton), typeof(UISprite) }) },
+        // A gift item is itself the button holding its count label, which OnSureSendGift reads.
+        ["Sc0006/PutItem"] = new[] { ("", new[] { typeof(UIButton) }) },
     };
 }
