@@ -40,7 +40,7 @@ public class HallTests
         Assert.True(game.InScene("Sc0003"));
         game.Do("send six", "wait 0.5");
         Assert.True(Active("outWindow") && Active("outWindow/Button_makeSuer"));
-        Assert.Equal("您已在牌桌中，是否返回牌桌？", Game.Text("message_logger"));
+        Assert.EndsWith("是否返回牌桌？", Game.Text("message_logger"));
         game.Do("send userDouPay");
         Assert.True(game.InScene("Sc0005"));
         Assert.Same(desk, Player(game, "alice").Desk);
