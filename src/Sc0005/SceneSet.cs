@@ -1043,7 +1043,7 @@ namespace Lantatix.Sc0005
                                 CardShow.rNgang.Add((int)noGangCards2[i]);
                             }
                             JsonData seat3 = json["seat3"];
-                            PlayerCard.baooting = (bool)seat3["baoTing"];
+                            PlayerCard.baooting = (bool)seat1["baoTing"];
                             CardShow.tBaoTing = (bool)seat3["baoTing"];
                             CardShow.stand3 = (int)seat3["cardsNum"];
                             JsonData outCards3 = seat3["outCards"];

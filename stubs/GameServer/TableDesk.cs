@@ -11,9 +11,6 @@ public partial class Player
     [System.Text.Json.Serialization.JsonIgnore] public Desk Desk;
     /// <summary>Hall (area) the player is in, from changeArea.</summary>
     [System.Text.Json.Serialization.JsonIgnore] public int AreaId;
-    public int HandsWon { get; set; }
-    public int HandsLost { get; set; }
-    public int HandsDrawn { get; set; }
     /// <summary>Private rooms opened on OpenDay (yyyy-MM-dd).</summary>
     public int RoomOpens { get; set; }
     public string RoomOpenDay { get; set; } = "";
@@ -67,7 +64,7 @@ public class Desk
     public Queue<(int Seat, List<int> Acts)> Claims = new();
     // Result of the hand (Phase.Over).
     public int OverType, Winner = -1, WinFlag;
-    public int[] Dou = new int[4];
+    public int[] Dou = new int[4], Points = new int[4];
     public List<int>[] Reveal = new List<int>[4];
 
     static readonly string[] RobotNames = { "阿福", "小翠", "大壮", "老刘", "二妹", "胖虎", "阿珍", "石头", "小龙", "老周", "阿花", "铁蛋" };
@@ -334,6 +331,7 @@ public class Desk
         foreach (var s in Seats.Where(s => s.Human)) s.Ready = s.Again = false;
         Winner = winner;
         Dou = new int[4];
+        Points = new int[4];
         OverType = winner < 0 ? 1 : selfDraw ? 2 : 3;
         WinFlag = winner < 0 ? 0 : selfDraw ? 11 : 21;
         for (int i = 0; i < 4; i++)
@@ -349,9 +347,15 @@ public class Desk
         for (int i = 0; i < 4; i++)
         {
             var p = Seats[i].P;
+            var f = p.Fight;
+            Points[i] = Dou[i] / Math.Max(1, Stake);
+            if (Model == 1) Dou[i] = 0; // robot games (hall 1) move points only: "人机对战不计豆豆，只计积分"
             p.DouNum += Dou[i];
-            p.Score += Dou[i] / Math.Max(1, Stake);
-            if (winner < 0) p.HandsDrawn++; else if (i == winner) p.HandsWon++; else p.HandsLost++;
+            p.Score += Points[i];
+            f.Profit += Dou[i];
+            if (winner < 0) f.Draw++; else if (i != winner) f.Loss++;
+            else { f.Win++; if (selfDraw) f.Zimo++; else f.Hupai++; if (i == Banker) f.RemainDealer++; }
+            if (i == loser) f.Fangpao++;
         }
         LianZhuang = winner < 0 || winner == Banker ? LianZhuang + 1 : 1;
         if (winner >= 0) Banker = winner;
@@ -433,11 +437,11 @@ public class Desk
         for (int i = 0; i < 4; i++)
         {
             var p = Seats[i].P;
-            int pts = Dou[i] / Math.Max(1, Stake);
+            int pts = Points[i];
             info.Add(new JsonObject
             {
                 ["playerId"] = p.Id, ["nickname"] = p.Nickname, ["roleId"] = p.RoleId,
-                ["hu"] = i == Winner ? 1 : Dou[i] < 0 ? -1 : 0, ["fang"] = 0, ["ji"] = 0, ["gang"] = 0, ["zhuang"] = 0,
+                ["hu"] = i == Winner ? 1 : pts < 0 ? -1 : 0, ["fang"] = 0, ["ji"] = 0, ["gang"] = 0, ["zhuang"] = 0,
                 ["dou"] = Dou[i], ["score"] = pts, ["flag"] = i == Winner ? WinFlag : 0, ["total"] = pts,
                 ["canyu"] = 1, ["yingli"] = Math.Max(0, pts), ["jiNum"] = 0, ["beishu"] = 1
             });

@@ -122,7 +122,7 @@ public static class TableRoutes
             return new JsonObject
             {
                 ["code"] = 200,
-                ["playerInfo"] = new JsonObject { ["level"] = Math.Clamp(p.Level, 1, 14), ["loss"] = p.HandsLost, ["draw"] = p.HandsDrawn, ["win"] = p.HandsWon },
+                ["playerInfo"] = new JsonObject { ["level"] = Math.Clamp(p.Level, 1, 14), ["loss"] = p.Fight.Loss, ["draw"] = p.Fight.Draw, ["win"] = p.Fight.Win },
                 ["active"] = new JsonArray(),
                 ["gift"] = Desk.Ints(Enumerable.Range(0, 4).Select(i => i < gifts.Length ? gifts[i] : 0))
             };

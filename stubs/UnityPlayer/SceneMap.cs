@@ -44,11 +44,20 @@ public static class SceneMap
         ["Sc0002"] = new() { On("Sc0002", typeof(AudioStr)), On("Sc0002", typeof(Lantatix.Sc0002.Sc0002)) },
         ["Sc0003"] = new() { On("Sc0003", typeof(MainPanel)), On("PanelGg", typeof(PanelStretchMy)) },
         ["Sc0004"] = new() { On("Sc0004", typeof(OnLine)) },
-        ["Sc0005"] = new()
+        // The own hand's fourteen tile slots carry CardClick (slot 1 is the drawn tile, "player1").
+        ["Sc0005"] = Enumerable.Range(1, 14).Select(i => On("playerstand/player" + i, typeof(CardClick))).Concat(new List<Entry>
         {
-            On("Sc0005", typeof(WindowShows)), On("Sc0005", typeof(SceneSet)), On("Sc0005", typeof(PlayerCard)),
+            // The avatars' slide-in ends at the table seats (the own one at x -265, as CardShow places it),
+            // which PlayerCard waits for (x <= -260); the bean panel's tween ends at y 85, where
+            // GameOver places its labels.
+            On("Sc0005", typeof(WindowShows), _ =>
+            {
+                GameObject.Find("playeruser").GetComponent<TweenPosition>().to = new Vector3(-265f, -90f, 0);
+                GameObject.Find("UserJadouz").GetComponent<TweenPosition>().to = new Vector3(0, 85f, 0);
+            }),
+            On("Sc0005", typeof(SceneSet)), On("Sc0005", typeof(PlayerCard)),
             On("Sc0005", typeof(CardShow)), On("Sc0005", typeof(BiaoQDuihua)), On("Sc0005", typeof(Reconnection)),
-        },
+        }).ToList(),
         ["Sc0006"] = new() { On("Camera", typeof(IniFriendData)), On("Sc0006", typeof(WindowManer)) },
         ["Sc0007"] = new() { On("Camera", typeof(StarManList)) },
         ["Sc0008"] = new() { On("Camera", typeof(WaringHint)) },
