@@ -14,7 +14,8 @@ public class TableTests
     static Player Me(Game game, string username) => game.Server.State.Players.First(p => p.Username == username);
     static bool Active(string path) => GameObject.Find(path).activeSelf;
     static string Sprite(string path) => GameObject.Find(path).GetComponent<UISprite>().spriteName;
-    static bool MyTurn => SceneSet.overShow && SceneSet.mj.nextActor == 1 && CardClick.ischu;
+    static bool MyTurn => SceneSet.overShow && SceneSet.mj.nextActor == 1 && CardClick.ischu
+        && (SceneSet.mj.nextActions.Count == 0 || SceneSet.mj.nextActions.Contains(2)); // the deal offers nothing
     static bool Offered(int action) => SceneSet.overShow && SceneSet.mj.nextActor == 1 && SceneSet.mj.nextActions.Contains(action);
 
     /// <summary>Signs in, enters hall 1 (robot game) from the lobby, gets ready and waits for the deal.</summary>
@@ -22,6 +23,7 @@ public class TableTests
     {
         Desk.Delay = TimeSpan.FromMilliseconds(200);
         Desk.BankerDelay = TimeSpan.FromSeconds(1.5);
+        SceneSet.isend = false; // a static an earlier test's result screen leaves set, as a fresh start would not
         var game = new Game("Sc0002");
         game.Login(username, "pw");
         game.Do("send danjiOne");
@@ -74,5 +76,85 @@ public class TableTests
         game.Do("send ExitButton", "send Shi");
         Assert.True(game.InScene("Sc0003"));
         Assert.Null(Me(game, "table1").Desk);
+    }
+
+    static bool Bar(params GameObject[] shown) =>
+        WindowShows.MovingWindow.activeSelf && new[] { WindowShows.peng, WindowShows.gangm, WindowShows.ganga, WindowShows.gangz,
+            WindowShows.ting, WindowShows.qi, WindowShows.hu, WindowShows.jygang }.All(b => b.activeSelf == shown.Contains(b));
+
+    [Fact]
+    public void APengIsMadeThenTheHandIsWonOnADiscard()
+    {
+        using var game = Dealt("table2", 1285); // the dealer: peng offered at step 4, hu at step 10
+        var me = Me(game, "table2");
+        Discard(game);
+        Assert.True(game.RunUntil(() => Offered(3)));
+        Assert.True(Bar(WindowShows.peng, WindowShows.qi));
+        int tile = SceneSet.mj.cardId;
+        game.Do("send pengOnClick");
+        Assert.True(game.RunUntil(() => me.Desk.Seats[0].Peng.Contains(tile) && MyTurn));
+        Assert.Equal(11, PlayerCard.stand.Count);
+        Discard(game);
+        Assert.True(game.RunUntil(() => Offered(9), 20));
+        Assert.True(Bar(WindowShows.hu, WindowShows.peng, WindowShows.qi));
+        game.Do("send huOnClick");
+        Assert.True(game.RunUntil(() => WindowShows.overButton.activeSelf));
+        Assert.Equal(0, me.Desk.Winner);
+        Assert.Equal("Pe" + SceneSet.mj.cardId, Sprite("playerstand/player1/Background"));
+        Assert.Equal((1, 1, 50000), (me.Fight.Win, me.Fight.Hupai, me.DouNum));
+    }
+
+    [Fact]
+    public void AClaimIsPassedAndAKongIsMade()
+    {
+        using (var game = Dealt("table3", 13996)) // a peng offered at step 2
+        {
+            Assert.True(game.RunUntil(() => Offered(3)));
+            var desk = Me(game, "table3").Desk;
+            int moves = desk.Moves.Count;
+            game.Do("send qiOnClick");
+            Assert.True(game.RunUntil(() => desk.Moves.Count > moves && desk.Moves[moves].Action == 8));
+            Assert.False(WindowShows.peng.activeSelf || WindowShows.qi.activeSelf);
+            Assert.Empty(desk.Seats[0].Peng);
+        }
+        using (var game = Dealt("table4", 10146)) // a concealed kong offered at step 7
+        {
+            var desk = Me(game, "table4").Desk;
+            Assert.True(game.RunUntil(() => Offered(5), 20));
+            Assert.True(Bar(WindowShows.ganga, WindowShows.qi));
+            int tile = SceneSet.mj.cardId;
+            game.Do("send gangaOnClick");
+            // 13 + 1 - 4 + the replacement tile
+            Assert.True(game.RunUntil(() => desk.Seats[0].DarkGang.Contains(tile) && MyTurn && PlayerCard.stand.Count == 11));
+            PlayOut(game);
+        }
+    }
+
+    [Fact]
+    public void TrusteeshipPlaysTheHandAndWinsWhatIsOffered()
+    {
+        using var game = Dealt("table5", 14929); // the dealer; a self-drawn hu offered at step 9
+        game.Do("send onTrusteeship");
+        Assert.True(WindowShows.robot.activeSelf);
+        Assert.True(game.RunUntil(() => WindowShows.overButton.activeSelf, 30));
+        var me = Me(game, "table5");
+        Assert.Equal((0, 1), (me.Desk.Winner, me.Fight.Zimo));
+    }
+
+    [Fact]
+    public void TrusteeshipIsTurnedOffAndTheCountdownPlaysTheDrawnTile()
+    {
+        using var game = Dealt("table6", 2516); // the dealer
+        var seat = Me(game, "table6").Desk.Seats[0];
+        game.Do("send onTrusteeship");
+        Assert.True(game.RunUntil(() => seat.Out.Count == 1));
+        game.Do("send onTgbg");
+        Assert.False(SceneSet.istg || WindowShows.robot.activeSelf);
+        Assert.True(game.RunUntil(() => MyTurn, 20));
+        int drawn = (int)PlayerCard.stand[PlayerCard.stand.Count - 1];
+        Assert.False(game.RunUntil(() => seat.Out.Count == 2, 14)); // the client's own 16 s countdown
+        Assert.True(game.RunUntil(() => seat.Out.Count == 2, 4));
+        Assert.Equal(drawn, seat.Out[1]);
+        Assert.True(SceneSet.istg && WindowShows.robot.activeSelf);
     }
 }
