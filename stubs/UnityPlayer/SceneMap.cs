@@ -92,6 +92,9 @@ public static class SceneMap
     {
         // A task row: its state icon (UISprite [1], after the row's own) is the claim button's sprite,
         // which OnGetPrize reads.
+        // The table's chat phrase and emote items: the picker's script, with the label or sprite it fills.
+        ["Sc0005/duih"] = new[] { ("", new[] { typeof(ItemButtonDh) }), ("Label", new[] { typeof(UILabel) }) },
+        ["Sc0005/imag"] = new[] { ("", new[] { typeof(ItemButttonBq) }), ("Sprite", new[] { typeof(UISprite) }) },
         ["Sc0037/TaskItem"] = new[] { ("", new[] { typeof(UISprite) }), ("Button", new[] { typeof(UIButton), typeof(UISprite) }) },
     };
 }

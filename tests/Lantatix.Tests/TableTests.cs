@@ -157,4 +157,40 @@ public class TableTests
         Assert.Equal(drawn, seat.Out[1]);
         Assert.True(SceneSet.istg && WindowShows.robot.activeSelf);
     }
+
+    [Fact]
+    public void ChatPhrasesAndEmotesAreShownAtTheSendersSeat()
+    {
+        using var game = Dealt("table7", 2516);
+        game.Do("wait 5", "send Cyyu", "click duih3"); // five seconds from the scene's start
+        Assert.True(game.RunUntil(() => WindowShows.playerDuih.activeSelf));
+        Assert.Equal(((Lantatix.Model.Duihua)Lantatix.Utils.InitDataUtil.DuiHuaName()[2]).duihName,
+            WindowShows.playerDuih.GetComponentInChildren<UILabel>().text);
+        Assert.Equal((0, 2, 3), Me(game, "table7").Desk.Chat[0]);
+        game.Do("wait 5", "send Biaoq", "click imag7");
+        Assert.True(game.RunUntil(() => WindowShows.playerBiaoq.activeSelf && Sprite(WindowShows.playerBiaoq.name) == "7"));
+    }
+
+    [Fact]
+    public void ARobotsProfileIsShownAddedAsAFriendAndGivenAGift()
+    {
+        using var game = new Game("Sc0002");
+        game.Login("table8", "pw");
+        var me = Me(game, "table8");
+        me.AddProp(2, 1);
+        game.Do("send five", "send beansSubmint"); // hall 8, with robots (in the robot hall a seat only shows the robot notice)
+        Assert.True(game.InScene("Sc0005"));
+        Assert.True(game.RunUntil(() => SceneSet.player2.id > 0));
+        var robot = game.Server.State.Find(SceneSet.player2.id);
+        robot.Fight.Win = 3;
+        game.Do("send right");
+        Assert.True(game.RunUntil(() => WindowShows.UserXinx.activeSelf));
+        Assert.StartsWith("3赢", WindowShows.zhanji.text);
+        game.Do("send JiahaoyouButton");
+        Assert.True(game.RunUntil(() => WindowShows.Yaoyu.activeSelf && Game.Text("LabelS") == "添加好友成功"));
+        Assert.Contains(robot.Id, me.Friends);
+        game.Do("send ZengSonglw", "wait 0.5", "send maotai");
+        Assert.True(game.RunUntil(() => robot.Prop(2) == 1));
+        Assert.Equal(0, me.Prop(2));
+    }
 }
