@@ -2201,6 +2201,7 @@ namespace Lantatix.Sc0005
             Debuger.Log("=======Start=======" + sign);
             if (sign != string.Empty)
             {
+                StringUtil.BuyByAlipay(sign);
             }
             else
             {

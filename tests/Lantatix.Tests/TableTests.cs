@@ -1,5 +1,6 @@
 using GameServer;
 using Lantatix.Sc0005;
+using Lantatix.Utils;
 using UnityEngine;
 using Xunit;
 using Player = GameServer.Player;
@@ -192,5 +193,39 @@ public class TableTests
         game.Do("send ZengSonglw", "wait 0.5", "send maotai");
         Assert.True(game.RunUntil(() => robot.Prop(2) == 1));
         Assert.Equal(0, me.Prop(2));
+    }
+
+    [Fact]
+    public void BeansAreBoughtAtTheTableOnlyWhenPaid()
+    {
+        using var game = Dealt("table9", 2516);
+        game.Do("send recharge1");
+        Assert.True(game.RunUntil(() => game.Printed("phone: BuyByAlipay")));
+        game.Do("wait 1");
+        Assert.Equal(50000, Me(game, "table9").DouNum);
+        AndroidJavaObject.AlipayAnswer = "yes";
+        game.Do("send recharge1");
+        Assert.True(game.RunUntil(() => WindowShows.user1.GetComponentsInChildren<UILabel>()[0].text == "110000"));
+        Assert.Equal(110000, Me(game, "table9").DouNum);
+        game.Do("key escape");
+        Assert.Equal("退出将由系统代替随机出牌完成本局哦！", Game.Text("LabelSs"));
+        game.Do("send Shi");
+        Assert.True(game.InScene("Sc0003"));
+        Assert.True(Me(game, "table9").Desk.Seats[0].Left);
+    }
+
+    [Fact]
+    public void AHandIsRejoinedAfterTheConnectionDrops()
+    {
+        using var game = Dealt("table10", 2516); // the dealer
+        var seat = Me(game, "table10").Desk.Seats[0];
+        Discard(game);
+        Assert.True(game.RunUntil(() => seat.Out.Count == 1));
+        lock (Engine.Sync) PomeloClientUtils.pclient.Dispose();
+        Assert.True(game.RunUntil(() => game.Output.Count(l => l == "scene Sc0005") == 2, 20));
+        // The snapshot restores the table with trusteeship on, which plays the hand to its result.
+        Assert.True(game.RunUntil(() => SceneSet.istg && WindowShows.SelftCard.activeSelf, 10));
+        Assert.True(game.RunUntil(() => WindowShows.overButton.activeSelf, 30));
+        Assert.True(seat.Out.Count >= 2);
     }
 }
