@@ -41,7 +41,12 @@ public static class SceneMap
     public static readonly Dictionary<string, List<Entry>> Scenes = new()
     {
         ["Sc0001"] = new() { On("Sc0001", typeof(Logo)) },
-        ["Sc0002"] = new() { On("Sc0002", typeof(AudioStr)), On("Sc0002", typeof(Lantatix.Sc0002.Sc0002)) },
+        ["Sc0002"] = new()
+        {
+            // The music object "Audio" that the lobby and the table look up; AudioStr's `audio` is its own source.
+            On("Audio", typeof(AudioStr), c => ((AudioStr)c).audio = c.GetComponent<AudioSource>()),
+            On("Sc0002", typeof(Lantatix.Sc0002.Sc0002)),
+        },
         ["Sc0003"] = new() { On("Sc0003", typeof(MainPanel)), On("PanelGg", typeof(PanelStretchMy)) },
         ["Sc0004"] = new() { On("Sc0004", typeof(OnLine)) },
         // The own hand's fourteen tile slots carry CardClick (slot 1 is the drawn tile, "player1").
@@ -58,7 +63,17 @@ public static class SceneMap
             On("Sc0005", typeof(SceneSet)), On("Sc0005", typeof(PlayerCard)),
             On("Sc0005", typeof(CardShow)), On("Sc0005", typeof(BiaoQDuihua)), On("Sc0005", typeof(Reconnection)),
         }).ToList(),
-        ["Sc0006"] = new() { On("Camera", typeof(IniFriendData)), On("Sc0006", typeof(WindowManer)) },
+        ["Sc0006"] = new()
+        {
+            // Each tab's grid sits in its list panel, so a hidden tab's rows are not found by name;
+            // the confirm button, whose function the script sets, sends it to "Camera".
+            On("Camera", typeof(IniFriendData), c =>
+            {
+                for (int i = 1; i <= 3; i++) GameObject.Find("PanelList" + i + "/GoGrid" + i);
+                GameObject.Find("ButtonSure").GetComponent<UIButtonMessage>().target = c.gameObject;
+            }),
+            On("Sc0006", typeof(WindowManer)),
+        },
         ["Sc0007"] = new() { On("Camera", typeof(StarManList)) },
         ["Sc0008"] = new() { On("Camera", typeof(WaringHint)) },
         ["Sc0009"] = new() { On("Sc0009", typeof(Sc0009)) },
@@ -90,11 +105,13 @@ public static class SceneMap
     /// <summary>Prefabs whose layout a script relies on (Resources.Prefabs).</summary>
     public static readonly Dictionary<string, (string Child, Type[] Components)[]> Prefabs = new()
     {
-        // A task row: its state icon (UISprite [1], after the row's own) is the claim button's sprite,
-        // which OnGetPrize reads.
         // The table's chat phrase and emote items: the picker's script, with the label or sprite it fills.
         ["Sc0005/duih"] = new[] { ("", new[] { typeof(ItemButtonDh) }), ("Label", new[] { typeof(UILabel) }) },
         ["Sc0005/imag"] = new[] { ("", new[] { typeof(ItemButttonBq) }), ("Sprite", new[] { typeof(UISprite) }) },
+        // A task row: its state icon (UISprite [1], after the row's own) is the claim button's sprite,
+        // which OnGetPrize reads.
         ["Sc0037/TaskItem"] = new[] { ("", new[] { typeof(UISprite) }), ("Button", new[] { typeof(UIButton), typeof(UISprite) }) },
+        // A gift item is itself the button holding its count label, which OnSureSendGift reads.
+        ["Sc0006/PutItem"] = new[] { ("", new[] { typeof(UIButton) }) },
     };
 }
