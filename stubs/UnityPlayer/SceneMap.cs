@@ -49,14 +49,21 @@ public static class SceneMap
         },
         ["Sc0003"] = new() { On("Sc0003", typeof(MainPanel)), On("PanelGg", typeof(PanelStretchMy)) },
         ["Sc0004"] = new() { On("Sc0004", typeof(OnLine)) },
-        ["Sc0005"] = new()
+        // The own hand's fourteen tile slots carry CardClick (slot 1 is the drawn tile, "player1").
+        ["Sc0005"] = Enumerable.Range(1, 14).Select(i => On("playerstand/player" + i, typeof(CardClick))).Concat(new List<Entry>
         {
-            On("Sc0005", typeof(WindowShows)), On("Sc0005", typeof(SceneSet)),
-            // the own avatar's slide-in target: the hand is laid out once it has passed x = -260
-            On("Sc0005", typeof(PlayerCard), _ => GameObject.Find("playeruser").GetComponent<TweenPosition>().to = new Vector3(-300, 0, 0)),
+            // The avatars' slide-in ends at the table seats (the own one at x -265, as CardShow places it),
+            // which PlayerCard waits for (x <= -260); the bean panel's tween ends at y 85, where
+            // GameOver places its labels.
+            On("Sc0005", typeof(WindowShows), _ =>
+            {
+                GameObject.Find("playeruser").GetComponent<TweenPosition>().to = new Vector3(-265f, -90f, 0);
+                GameObject.Find("UserJadouz").GetComponent<TweenPosition>().to = new Vector3(0, 85f, 0);
+            }),
+            On("Sc0005", typeof(SceneSet)), On("Sc0005", typeof(PlayerCard)),
             On("Sc0005", typeof(CardShow)), On("Sc0005", typeof(BiaoQDuihua)), On("Sc0005", typeof(Reconnection)),
             On("Sc0005", typeof(AutoCard)),
-        },
+        }).ToList(),
         ["Sc0006"] = new()
         {
             // Each tab's grid sits in its list panel, so a hidden tab's rows are not found by name;
@@ -111,6 +118,9 @@ public static class SceneMap
     /// <summary>Prefabs whose layout a script relies on (Resources.Prefabs).</summary>
     public static readonly Dictionary<string, (string Child, Type[] Components)[]> Prefabs = new()
     {
+        // The table's chat phrase and emote items: the picker's script, with the label or sprite it fills.
+        ["Sc0005/duih"] = new[] { ("", new[] { typeof(ItemButtonDh) }), ("Label", new[] { typeof(UILabel) }) },
+        ["Sc0005/imag"] = new[] { ("", new[] { typeof(ItemButttonBq) }), ("Sprite", new[] { typeof(UISprite) }) },
         // A task row: its state icon (UISprite [1], after the row's own) is the claim button's sprite,
         // which OnGetPrize reads.
         ["Sc0037/TaskItem"] = new[] { ("", new[] { typeof(UISprite) }), ("Button", new[] { typeof(UIButton), typeof(UISprite) }) },
