@@ -66,7 +66,7 @@ public class Desk
     public int ClaimTile, ClaimFrom;
     public Queue<(int Seat, List<int> Acts)> Claims = new();
     // Result of the hand (Phase.Over).
-    public int OverType, Winner = -1, WinFlag;
+    public int OverType, Winner = -1, WinFlag, FanJi;
     public int[] Dou = new int[4], Points = new int[4];
     public List<int>[] Reveal = new List<int>[4];
 
@@ -333,6 +333,7 @@ public class Desk
         Phase = Phase.Over;
         foreach (var s in Seats.Where(s => s.Human)) s.Ready = s.Again = false;
         Winner = winner;
+        FanJi = Wall.Count > 0 ? Wall[0] : 0; // the chicken flip: the next tile of the wall
         Dou = new int[4];
         Points = new int[4];
         OverType = winner < 0 ? 1 : selfDraw ? 2 : 3;
@@ -432,7 +433,8 @@ public class Desk
     {
         var o = new JsonObject
         {
-            ["code"] = 200, ["curActId"] = 9999, ["nextActId"] = 10000, ["overType"] = OverType, ["fanJi"] = 0, ["chickenCard"] = 0,
+            ["code"] = 200, ["curActId"] = 9999, ["nextActId"] = 10000, ["overType"] = OverType, ["fanJi"] = FanJi,
+            ["chickenCard"] = FanJi == 0 ? 0 : FanJi % 10 == 9 ? FanJi - 8 : FanJi + 1, // the tile after the flipped one
             ["huType"] = Winner < 0 ? new JsonArray() : new JsonArray(new JsonObject { ["seat"] = Rel(Winner, v), ["type"] = WinFlag })
         };
         for (int r = 1; r <= 4; r++) o["standCards" + r] = Ints(Reveal[(v + r - 1) % 4]);

@@ -8,8 +8,9 @@ using Random = System.Random;
 
 namespace Lantatix.Tests;
 
-/// <summary>The mahjong table (Sc0005) against the server's robots. Each hand's deal is picked by
-/// seeding the server's Random after the desk is entered (the seeds were chosen for short hands).</summary>
+/// <summary>The mahjong table (Sc0005) against the server's robots, with AutoCard on it as in the game: it
+/// readies the seat, presses continue once the result is over and hosts a turn left to 10 s. Each hand's
+/// deal is picked by seeding the server's Random before the desk is entered (seeds chosen for short hands).</summary>
 public class TableTests
 {
     static Player Me(Game game, string username) => game.Server.State.Players.First(p => p.Username == username);
@@ -19,7 +20,7 @@ public class TableTests
         && (SceneSet.mj.nextActions.Count == 0 || SceneSet.mj.nextActions.Contains(2)); // the deal offers nothing
     static bool Offered(int action) => SceneSet.overShow && SceneSet.mj.nextActor == 1 && SceneSet.mj.nextActions.Contains(action);
 
-    /// <summary>Signs in, enters hall 1 (robot game) from the lobby, gets ready and waits for the deal.</summary>
+    /// <summary>Signs in, enters hall 1 (robot game) from the lobby and waits for the deal (AutoCard gets ready).</summary>
     static Game Dealt(string username, int seed)
     {
         Desk.Delay = TimeSpan.FromMilliseconds(200);
@@ -27,10 +28,9 @@ public class TableTests
         SceneSet.isend = false; // a static an earlier test's result screen leaves set, as a fresh start would not
         var game = new Game("Sc0002");
         game.Login(username, "pw");
+        game.Server.State.Random = new Random(seed);
         game.Do("send danjiOne");
         Assert.True(game.InScene("Sc0005"));
-        game.Server.State.Random = new Random(seed);
-        game.Do("send onStart");
         Assert.True(game.RunUntil(() => SceneSet.isdaMj && SceneSet.overShow));
         return game;
     }
@@ -42,21 +42,21 @@ public class TableTests
         game.Do(WindowShows.playerMoCard.activeSelf ? "click playerstand/player1" : "click playerstand/player2", "send outCard");
     }
 
-    /// <summary>Plays on, discarding and passing, until the result is shown.</summary>
+    /// <summary>Plays on, discarding and passing, until the result is shown (its chicken flip runs before AutoCard continues).</summary>
     static void PlayOut(Game game)
     {
         Assert.True(game.RunUntil(() =>
         {
             if (MyTurn) Discard(game);
             else if (Offered(8)) game.Do("send qiOnClick");
-            return WindowShows.overButton.activeSelf;
+            return SceneSet.isend;
         }, 120));
     }
 
     [Fact]
     public void AHandIsDealtPlayedToItsResultThenPlayedAgainAndLeft()
     {
-        using var game = Dealt("table1", 340);
+        using var game = Dealt("table1", 318); // a robot wins at step 7
         Assert.Equal(13, PlayerCard.stand.Count);
         Assert.StartsWith("P", Sprite("playerstand/player14/Background"));
         Discard(game);
@@ -68,15 +68,17 @@ public class TableTests
         Assert.Equal(50000, Me(game, "table1").DouNum);
         Assert.Equal(1, Me(game, "table1").Fight.Loss);
         // The revealed hands: the right seat's highest concealed tile in its slot 2.
-        Assert.Equal("R" + desk.Reveal[1][^1], Sprite("rightstand/right2"));
+        Assert.True(game.RunUntil(() => Sprite("rightstand/right2") == "R" + desk.Reveal[1][^1], 2));
         game.Do("send zhanjiCk", "wait 0.5");
         Assert.True(Active("Panel_Result"));
         Assert.Equal(Me(game, "table1").Nickname, Game.Text("one/name"));
+        // The open record ends the result (no continue button for AutoCard): the user plays again, AutoCard gets ready.
         game.Do("send againButton");
-        Assert.True(game.RunUntil(() => desk.Phase == Phase.Waiting && WindowShows.startButtor.activeSelf));
+        Assert.True(game.RunUntil(() => game.Output.Count(l => l == "scene Sc0005") == 2 && SceneSet.isdaMj, 30));
+        Assert.Equal(Phase.Playing, desk.Phase);
         game.Do("send ExitButton", "send Shi");
         Assert.True(game.InScene("Sc0003"));
-        Assert.Null(Me(game, "table1").Desk);
+        Assert.True(desk.Seats[0].Left);
     }
 
     static bool Bar(params GameObject[] shown) =>
@@ -86,7 +88,7 @@ public class TableTests
     [Fact]
     public void APengIsMadeThenTheHandIsWonOnADiscard()
     {
-        using var game = Dealt("table2", 1285); // the dealer: peng offered at step 4, hu at step 10
+        using var game = Dealt("table2", 562); // peng offered after the first discard, hu after the second
         var me = Me(game, "table2");
         Discard(game);
         Assert.True(game.RunUntil(() => Offered(3)));
@@ -97,9 +99,9 @@ public class TableTests
         Assert.Equal(11, PlayerCard.stand.Count);
         Discard(game);
         Assert.True(game.RunUntil(() => Offered(9), 20));
-        Assert.True(Bar(WindowShows.hu, WindowShows.peng, WindowShows.qi));
+        Assert.True(Bar(WindowShows.hu, WindowShows.qi));
         game.Do("send huOnClick");
-        Assert.True(game.RunUntil(() => WindowShows.overButton.activeSelf));
+        Assert.True(game.RunUntil(() => SceneSet.isend));
         Assert.Equal(0, me.Desk.Winner);
         Assert.Equal("Pe" + SceneSet.mj.cardId, Sprite("playerstand/player1/Background"));
         Assert.Equal((1, 1, 50000), (me.Fight.Win, me.Fight.Hupai, me.DouNum));
@@ -108,7 +110,7 @@ public class TableTests
     [Fact]
     public void AClaimIsPassedAndAKongIsMade()
     {
-        using (var game = Dealt("table3", 13996)) // a peng offered at step 2
+        using (var game = Dealt("table3", 14581)) // a peng offered before the first turn
         {
             Assert.True(game.RunUntil(() => Offered(3)));
             var desk = Me(game, "table3").Desk;
@@ -118,7 +120,7 @@ public class TableTests
             Assert.False(WindowShows.peng.activeSelf || WindowShows.qi.activeSelf);
             Assert.Empty(desk.Seats[0].Peng);
         }
-        using (var game = Dealt("table4", 10146)) // a concealed kong offered at step 7
+        using (var game = Dealt("table4", 570)) // a concealed kong offered on the first turn
         {
             var desk = Me(game, "table4").Desk;
             Assert.True(game.RunUntil(() => Offered(5), 20));
@@ -134,35 +136,34 @@ public class TableTests
     [Fact]
     public void TrusteeshipPlaysTheHandAndWinsWhatIsOffered()
     {
-        using var game = Dealt("table5", 14929); // the dealer; a self-drawn hu offered at step 9
+        using var game = Dealt("table5", 18955); // a self-drawn hu offered on the fourth turn
         game.Do("send onTrusteeship");
         Assert.True(WindowShows.robot.activeSelf);
-        Assert.True(game.RunUntil(() => WindowShows.overButton.activeSelf, 30));
+        Assert.True(game.RunUntil(() => SceneSet.isend, 40));
         var me = Me(game, "table5");
         Assert.Equal((0, 1), (me.Desk.Winner, me.Fight.Zimo));
     }
 
     [Fact]
-    public void TrusteeshipIsTurnedOffAndTheCountdownPlaysTheDrawnTile()
+    public void TrusteeshipIsTurnedOffAndAutoCardHostsATimedOutTurn()
     {
-        using var game = Dealt("table6", 2516); // the dealer
+        using var game = Dealt("table6", 323); // the dealer, drawing at step 5
         var seat = Me(game, "table6").Desk.Seats[0];
         game.Do("send onTrusteeship");
         Assert.True(game.RunUntil(() => seat.Out.Count == 1));
         game.Do("send onTgbg");
         Assert.False(SceneSet.istg || WindowShows.robot.activeSelf);
         Assert.True(game.RunUntil(() => MyTurn, 20));
-        int drawn = (int)PlayerCard.stand[PlayerCard.stand.Count - 1];
-        Assert.False(game.RunUntil(() => seat.Out.Count == 2, 14)); // the client's own 16 s countdown
-        Assert.True(game.RunUntil(() => seat.Out.Count == 2, 4));
-        Assert.Equal(drawn, seat.Out[1]);
-        Assert.True(SceneSet.istg && WindowShows.robot.activeSelf);
+        // The turn is the user's until AutoCard hosts it with 10 s left on the 16 s countdown.
+        Assert.False(game.RunUntil(() => seat.Out.Count == 2, 5));
+        Assert.True(game.RunUntil(() => seat.Out.Count == 2, 10));
+        Assert.True(WindowShows.robot.activeSelf && !SceneSet.istg);
     }
 
     [Fact]
     public void ChatPhrasesAndEmotesAreShownAtTheSendersSeat()
     {
-        using var game = Dealt("table7", 2516);
+        using var game = Dealt("table7", 62);
         game.Do("wait 5", "send Cyyu", "click duih3"); // five seconds from the scene's start
         Assert.True(game.RunUntil(() => WindowShows.playerDuih.activeSelf));
         Assert.Equal(((Lantatix.Model.Duihua)Lantatix.Utils.InitDataUtil.DuiHuaName()[2]).duihName,
@@ -198,7 +199,7 @@ public class TableTests
     [Fact]
     public void BeansAreBoughtAtTheTableOnlyWhenPaid()
     {
-        using var game = Dealt("table9", 2516);
+        using var game = Dealt("table9", 62);
         game.Do("send recharge1");
         Assert.True(game.RunUntil(() => game.Printed("phone: BuyByAlipay")));
         game.Do("wait 1");
@@ -217,15 +218,16 @@ public class TableTests
     [Fact]
     public void AHandIsRejoinedAfterTheConnectionDrops()
     {
-        using var game = Dealt("table10", 2516); // the dealer
-        var seat = Me(game, "table10").Desk.Seats[0];
+        using var game = Dealt("table10", 323); // the dealer
+        var desk = Me(game, "table10").Desk;
+        var seat = desk.Seats[0];
         Discard(game);
         Assert.True(game.RunUntil(() => seat.Out.Count == 1));
         lock (Engine.Sync) PomeloClientUtils.pclient.Dispose();
         Assert.True(game.RunUntil(() => game.Output.Count(l => l == "scene Sc0005") == 2, 20));
         // The snapshot restores the table with trusteeship on, which plays the hand to its result.
         Assert.True(game.RunUntil(() => SceneSet.istg && WindowShows.SelftCard.activeSelf, 10));
-        Assert.True(game.RunUntil(() => WindowShows.overButton.activeSelf, 30));
-        Assert.True(seat.Out.Count >= 2);
+        Assert.True(game.RunUntil(() => SceneSet.isend, 30));
+        Assert.True(desk.Moves.Count(m => m.Actor == 0 && m.Action == 2) >= 2);
     }
 }
