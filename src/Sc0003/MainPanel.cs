@@ -29,6 +29,7 @@ namespace Lantatix.Sc0003
 
         private String version = String.Empty;
         private bool isOk = false;
+        private GameObject selectBeans;
         private GameObject beansWindow;
         private UILabel enterInfo;
         private UILabel loggerMsg;
