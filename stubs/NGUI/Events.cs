@@ -31,7 +31,8 @@ public class UIButtonMessage : MonoBehaviour
 	}
 }
 
-/// <summary>Per-object click delegate: Get adds or returns the listener; OnClick calls onClick.</summary>
+/// <summary>Per-object click delegate: Get returns the listener (the engine's GetComponent adds
+/// one where there is none); OnClick calls onClick.</summary>
 public class UIEventListener : MonoBehaviour
 {
 	public delegate void VoidDelegate(GameObject go);
@@ -40,9 +41,7 @@ public class UIEventListener : MonoBehaviour
 
 	public static UIEventListener Get(GameObject go)
 	{
-		UIEventListener l = go.GetComponent<UIEventListener>();
-		if (l == null) l = go.AddComponent<UIEventListener>();
-		return l;
+		return go.GetComponent<UIEventListener>();
 	}
 
 	public void OnClick()

@@ -61,12 +61,6 @@ public abstract class UITweener : MonoBehaviour
 
 	/// <summary>Applies the tween at factor f (0 = from, 1 = exactly to).</summary>
 	protected abstract void Sample(float f);
-
-	protected static Vector3 Lerp(Vector3 a, Vector3 b, float f)
-	{
-		if (f >= 1f) return b;
-		return new Vector3(a.x + (b.x - a.x) * f, a.y + (b.y - a.y) * f, a.z + (b.z - a.z) * f);
-	}
 }
 
 /// <summary>Tweens transform.localPosition.</summary>
@@ -77,7 +71,7 @@ public class TweenPosition : UITweener
 
 	protected override void Sample(float f)
 	{
-		transform.localPosition = Lerp(from, to, f);
+		transform.localPosition = Vector3.Lerp(from, to, f);
 	}
 }
 
@@ -89,6 +83,6 @@ public class TweenScale : UITweener
 
 	protected override void Sample(float f)
 	{
-		transform.localScale = Lerp(from, to, f);
+		transform.localScale = Vector3.Lerp(from, to, f);
 	}
 }

@@ -23,16 +23,13 @@ public class UISprite : UIWidget
 
 	public virtual Type type { get { return Type.Simple; } }
 
-	/// <summary>The sprite's atlas; where none is set, a blank one on the sprite's own object.</summary>
+	/// <summary>The sprite's atlas; where none is set, a blank one on the sprite's own object
+	/// (the engine's GetComponent adds it).</summary>
 	public UIAtlas atlas
 	{
 		get
 		{
-			if (mAtlas == null)
-			{
-				mAtlas = gameObject.GetComponent<UIAtlas>();
-				if (mAtlas == null) mAtlas = gameObject.AddComponent<UIAtlas>();
-			}
+			if (mAtlas == null) mAtlas = gameObject.GetComponent<UIAtlas>();
 			return mAtlas;
 		}
 		set { mAtlas = value; }

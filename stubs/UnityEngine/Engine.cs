@@ -81,7 +81,6 @@ namespace UnityEngine
                 RunCoroutines();
                 Input.EndFrame();
                 FlushDestroys();
-                if (pendingOperation != null && pendingLevel == null) pendingOperation = null;
                 if (pendingLevel != null) SwapLevel();
             }
         }
@@ -122,7 +121,13 @@ namespace UnityEngine
             return true;
         }
 
-        internal static MethodInfo FindMethod(Type t, string name, bool withArg)
+        static readonly System.Collections.Concurrent.ConcurrentDictionary<(Type, string, bool), MethodInfo> methods = new();
+
+        /// <summary>Looked up once per script type: Update and the rest are called by name every frame.</summary>
+        internal static MethodInfo FindMethod(Type t, string name, bool withArg) =>
+            methods.GetOrAdd((t, name, withArg), key => LookUp(key.Item1, key.Item2, key.Item3));
+
+        static MethodInfo LookUp(Type t, string name, bool withArg)
         {
             for (; t != null; t = t.BaseType)
             {

@@ -38,7 +38,8 @@ namespace UnityEngine
         public override int GetHashCode() => x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode();
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
+        /// <summary>From a to b; at t = 1 exactly b (tweens end on their target).</summary>
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return t >= 1 ? b : a + (b - a) * t; }
         public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
     }
 
