@@ -61,7 +61,7 @@ public static class CustRoutes
 
         On(server, R + "initSign", (p, b) =>
         {
-            bool streak = p.SignedToday || p.LastSign == DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
+            bool streak = p.SignedToday || p.SignedYesterday;
             int cont = streak ? p.ContSignTimes : 0;
             return new JsonObject
             {
@@ -75,7 +75,7 @@ public static class CustRoutes
         On(server, R + "updateSign", (p, b) =>
         {
             if (p.SignedToday) return Msg(500, "今日已签到");
-            p.ContSignTimes = p.LastSign == DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd") ? p.ContSignTimes + 1 : 1;
+            p.ContSignTimes = p.SignedYesterday ? p.ContSignTimes + 1 : 1;
             p.TotalSignTimes++;
             p.LastSign = State.Today;
             int score = SignScore(p.ContSignTimes);

@@ -11,19 +11,18 @@ public static class FriendsRoutes
         var st = server.State;
         const string R = "area.friendsHandler.";
 
-        JsonObject Row(Player me, Player x, int unread) => new()
+        JsonObject Row(Player me, Player x) => new()
         {
             ["roleId"] = x.RoleId, ["friendId"] = x.Id, ["nickname"] = x.Nickname, ["level"] = Math.Clamp(x.Level, 1, 14),
-            ["status"] = me.Friends.Contains(x.Id) ? 1 : 0, ["infoNum"] = unread
+            ["status"] = me.Friends.Contains(x.Id) ? 1 : 0, ["infoNum"] = st.Chats.Count(c => c.To == me.Id && c.From == x.Id && !c.Read)
         };
-        int Unread(Player me, int from) => st.Chats.Count(c => c.To == me.Id && c.From == from && !c.Read);
 
         On(server, R + "getChatAll", (p, b) => new JsonObject { ["code"] = 200 });
 
         On(server, R + "getMyFriends", (p, b) =>
         {
             var arr = new JsonArray();
-            foreach (var x in p.Friends.Select(st.Find).Where(x => x != null)) arr.Add(Row(p, x, Unread(p, x.Id)));
+            foreach (var x in p.Friends.Select(st.Find).Where(x => x != null)) arr.Add(Row(p, x));
             return new JsonObject { ["code"] = arr.Count > 0 ? 200 : 300, ["myFriends"] = arr };
         });
 
@@ -31,7 +30,7 @@ public static class FriendsRoutes
         {
             var arr = new JsonArray();
             var senders = st.Chats.Where(c => c.To == p.Id && !p.Friends.Contains(c.From)).Select(c => c.From).Distinct();
-            foreach (var x in senders.Select(st.Find).Where(x => x != null)) arr.Add(Row(p, x, Unread(p, x.Id)));
+            foreach (var x in senders.Select(st.Find).Where(x => x != null)) arr.Add(Row(p, x));
             return new JsonObject { ["code"] = arr.Count > 0 ? 200 : 300, ["waitFriends"] = arr };
         });
 
@@ -41,7 +40,7 @@ public static class FriendsRoutes
             var arr = new JsonArray();
             if (nick != "")
                 foreach (var x in st.Players.Where(x => x != p && !x.Robot && x.Nickname.Contains(nick)).Take(20))
-                    arr.Add(Row(p, x, Unread(p, x.Id)));
+                    arr.Add(Row(p, x));
             if (arr.Count == 0) return Msg(500, "没有找到该玩家");
             return new JsonObject { ["code"] = 200, ["rs"] = arr };
         });

@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.Json.Nodes;
+using static GameServer.CustRoutes;
 
 namespace GameServer;
 
@@ -43,9 +44,9 @@ public class Server
     {
         string username = (string)b["username"] ?? "", password = (string)b["password"] ?? "";
         var p = State.Players.FirstOrDefault(x => x.Username == username);
-        if (username == "") return new JsonObject { ["code"] = 500, ["info"] = "用户名不能为空" };
+        if (username == "") return Msg(500, "用户名不能为空");
         if (p == null) p = State.Register(username, password);
-        else if (p.Password != password) return new JsonObject { ["code"] = 500, ["info"] = "用户名或密码错误" };
+        else if (p.Password != password) return Msg(500, "用户名或密码错误");
         s.Player = p;
         return new JsonObject
         {
@@ -57,9 +58,8 @@ public class Server
     /// <summary>The player a request is about: its playerId, else the connection's logged-in player.</summary>
     public Player PlayerOf(Session s, JsonObject body)
     {
-        if (body["playerId"] is JsonValue v && v.TryGetValue(out int id) && id != 0)
-            return State.Find(id) ?? s.Player;
-        return s.Player;
+        int id = Int(body, "playerId");
+        return id != 0 ? State.Find(id) ?? s.Player : s.Player;
     }
 
     public void Start()
@@ -98,9 +98,9 @@ public class Server
                     {
                         reply = Routes.TryGetValue(route, out var handler)
                             ? handler(session, body)
-                            : new JsonObject { ["code"] = 500, ["info"] = "unknown route " + route };
+                            : Msg(500, "unknown route " + route);
                     }
-                    catch (Exception e) { reply = new JsonObject { ["code"] = 500, ["info"] = e.Message }; }
+                    catch (Exception e) { reply = Msg(500, e.Message); }
                 }
                 if (Log) Console.WriteLine($"{route} {body.ToJsonString()} -> {reply.ToJsonString()}");
                 writer.WriteLine(new JsonObject { ["id"] = msg["id"]?.DeepClone(), ["body"] = reply }.ToJsonString());

@@ -41,6 +41,7 @@ public partial class Player
     public int Prop(int id) => Props.GetValueOrDefault(id);
     public void AddProp(int id, int n) => Props[id] = Prop(id) + n;
     public bool SignedToday => LastSign == State.Today;
+    public bool SignedYesterday => LastSign == DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
     public bool AppliedToday => ApplyDate == State.Today;
 }
 
