@@ -33,7 +33,8 @@ public class Seat
     public DateTime LastPoll;
     public List<int> Hand = new(), Dealt = new(), Out = new(), Peng = new(), Gang = new(), DarkGang = new(), TurnGang = new(), NoGang = new();
     public bool Human => P != null && !P.Robot;
-    public int Melds => Peng.Count + Gang.Count + DarkGang.Count + TurnGang.Count + NoGang.Count;
+    /// <summary>Left the desk, or its client stopped polling.</summary>
+    public bool Away(DateTime now) => Left || now - LastPoll >= TimeSpan.FromSeconds(10);
 }
 
 public class Move
@@ -127,7 +128,7 @@ public class Desk
     {
         if (Phase != Phase.Over) return;
         var now = DateTime.UtcNow;
-        if (!Seats.All(s => !s.Human || s.Again || s.Left || now - s.LastPoll >= TimeSpan.FromSeconds(10))) return;
+        if (!Seats.All(s => !s.Human || s.Again || s.Away(now))) return;
         Reset();
         foreach (var s in Seats.Where(s => s.Human && s.Left).ToList()) Unseat(s.P);
         DealIfReady();
@@ -201,7 +202,7 @@ public class Desk
         if (s.Human)
         {
             // A client that still polls plays for itself (its own 16 s countdown); one that left is played for.
-            if (now - LastStep >= HumanTimeout && (s.Left || now - s.LastPoll >= TimeSpan.FromSeconds(10))) Act(seat, acts.Contains(9) ? 9 : acts.Contains(2) ? 2 : 8,
+            if (now - LastStep >= HumanTimeout && s.Away(now)) Act(seat, acts.Contains(9) ? 9 : acts.Contains(2) ? 2 : 8,
                 s.Hand.Contains(DrawnCard) ? DrawnCard : s.Hand.Max());
             return;
         }
@@ -289,9 +290,7 @@ public class Desk
                 return true;
             case 8:
                 if (!claim) { AddMove(seat, 8, tile, seat, new() { 2 }); return true; }
-                if (Claims.Count > 0) { var c = Claims.Dequeue(); AddMove(seat, 8, tile, c.Seat, c.Acts, ClaimFrom, 2); }
-                else if (Wall.Count == 0) { AddMove(seat, 8, tile, -1, new(), ClaimFrom, 2); End(-1, false, 0, -1); }
-                else AddMove(seat, 8, tile, (ClaimFrom + 1) % 4, new() { 1 }, ClaimFrom, 2);
+                PassDiscard(seat, 8, ClaimFrom, 2);
                 return true;
         }
         return false;
@@ -321,9 +320,16 @@ public class Desk
             (acts[0] == 9 ? hu : melds).Add((o, acts));
         }
         foreach (var c in hu.Concat(melds)) Claims.Enqueue(c);
-        if (Claims.Count > 0) { var c = Claims.Dequeue(); AddMove(seat, 2, tile, c.Seat, c.Acts); }
-        else if (Wall.Count == 0) { AddMove(seat, 2, tile, -1, new()); End(-1, false, 0, -1); }
-        else AddMove(seat, 2, tile, (seat + 1) % 4, new() { 1 });
+        PassDiscard(seat, 2);
+    }
+
+    /// <summary>Records the move that leaves the discard open: it goes to the next claimer, else
+    /// (the wall empty) the hand is drawn, else the seat after the discarder draws.</summary>
+    void PassDiscard(int actor, int action, int preActor = -1, int preAction = -1)
+    {
+        if (Claims.Count > 0) { var c = Claims.Dequeue(); AddMove(actor, action, ClaimTile, c.Seat, c.Acts, preActor, preAction); }
+        else if (Wall.Count == 0) { AddMove(actor, action, ClaimTile, -1, new(), preActor, preAction); End(-1, false, 0, -1); }
+        else AddMove(actor, action, ClaimTile, (ClaimFrom + 1) % 4, new() { 1 }, preActor, preAction);
     }
 
     /// <summary>Ends the hand: a win (self-drawn or on loser's discard) or, with winner -1, a drawn game.</summary>
@@ -384,15 +390,18 @@ public class Desk
         for (int r = 1; r <= 4; r++) o[key + r] = SeatJson((v + r - 1) % 4);
     }
 
+    /// <summary>The desk's fields of the waiting room, also sent in a snapshot.</summary>
+    void AddDesk(JsonObject o)
+    {
+        o["deskId"] = Id; o["hallId"] = Hall.ToString(); o["daTing"] = Hall;
+        o["deskNums"] = State.Desks.Count(d => d.Hall == Hall); o["updateUrl"] = "http://127.0.0.1/mj.apk"; o["deDou"] = Stake;
+    }
+
     public JsonObject Step0(int v)
     {
-        var o = new JsonObject
-        {
-            ["code"] = 200, ["curActId"] = 0, ["nextActId"] = Phase == Phase.Playing ? 1 : 0,
-            ["deskId"] = Id, ["hallId"] = Hall.ToString(), ["daTing"] = Hall,
-            ["deskNums"] = State.Desks.Count(d => d.Hall == Hall), ["updateUrl"] = "http://127.0.0.1/mj.apk",
-            ["deDou"] = Stake, ["otherActId"] = Chat.Count, ["serCost"] = 0
-        };
+        var o = new JsonObject { ["code"] = 200, ["curActId"] = 0, ["nextActId"] = Phase == Phase.Playing ? 1 : 0 };
+        AddDesk(o);
+        o["otherActId"] = Chat.Count; o["serCost"] = 0;
         AddSeats(o, v, "seat");
         return o;
     }
@@ -458,14 +467,10 @@ public class Desk
     /// <summary>Code 100: the hand so far, for a viewer coming back to the desk (table.md 2.5).</summary>
     public JsonObject Snapshot(int v, int curActId)
     {
-        var o = new JsonObject
-        {
-            ["code"] = 100, ["curActId"] = curActId, ["nextActId"] = Moves.Count + 2, ["actionLen"] = Moves.Count,
-            ["deskId"] = Id, ["hallId"] = Hall.ToString(), ["daTing"] = Hall,
-            ["deskNums"] = State.Desks.Count(d => d.Hall == Hall), ["updateUrl"] = "http://127.0.0.1/mj.apk", ["deDou"] = Stake,
-            ["banker"] = Rel(Banker, v), ["lianZhuang"] = LianZhuang, ["chhickenActor"] = 0, ["dutyChicken"] = 0,
-            ["otherActId"] = Chat.Count
-        };
+        var o = new JsonObject { ["code"] = 100, ["curActId"] = curActId, ["nextActId"] = Moves.Count + 2, ["actionLen"] = Moves.Count };
+        AddDesk(o);
+        o["banker"] = Rel(Banker, v); o["lianZhuang"] = LianZhuang; o["chhickenActor"] = 0; o["dutyChicken"] = 0;
+        o["otherActId"] = Chat.Count;
         if (Moves.Count == 0)
         {
             o["actor"] = Rel(Banker, v); o["action"] = 1; o["cardId"] = Banker == v ? DrawnCard : 0;

@@ -110,7 +110,7 @@ public static class TableRoutes
             string num;
             do num = state.Random.Next(10000, 100000).ToString();
             while (state.Desks.Any(x => x.Num == num));
-            var d = NewDesk(state, hall, 3, num);
+            NewDesk(state, hall, 3, num);
             return new JsonObject { ["code"] = 200, ["deskNum"] = num, ["hallId"] = hall, ["info"] = "开房成功，房间号：" + num };
         };
 
@@ -168,7 +168,8 @@ public static class TableRoutes
             seat.Left = false;
             seat.LastPoll = DateTime.UtcNow;
             if (id == 0 && d.Phase == Phase.Over) { seat.Again = true; d.MaybeReset(); } // the result screen is gone
-            if (action != 0 && d.Prompt().Seat == v && d.Prompt().Len == Int(b, "actionLen"))
+            var prompt = d.Prompt();
+            if (action != 0 && prompt.Seat == v && prompt.Len == Int(b, "actionLen"))
                 d.Act(v, action, Int(b, "cardId"));
             d.Advance();
             var none = new JsonObject { ["code"] = 200, ["curActId"] = -1, ["nextActId"] = id };
