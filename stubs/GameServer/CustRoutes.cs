@@ -126,7 +126,7 @@ public static class CustRoutes
         On(server, R + "getAchieve", (p, b) =>
         {
             var arr = new JsonArray();
-            foreach (var id in p.Tasks.Where(t => t.Value == 2).Select(t => t.Key).Order()) arr.Add(new JsonObject { ["id"] = id });
+            foreach (var id in p.Titles()) arr.Add(new JsonObject { ["id"] = id });
             return new JsonObject { ["code"] = 200, ["achieveArr"] = arr };
         });
 
@@ -169,7 +169,7 @@ public static class CustRoutes
 
         On(server, R + "getFight", (p, b) =>
         {
-            int Got(int gift) => st.Gifts.Count(g => g.To == p.Id && g.GiftId == gift);
+            int Got(int gift) => st.GiftsGot(p, gift);
             var f = p.Fight;
             return new JsonObject
             {

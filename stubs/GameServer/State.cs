@@ -43,6 +43,8 @@ public partial class Player
     public bool SignedToday => LastSign == State.Today;
     public bool SignedYesterday => LastSign == DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
     public bool AppliedToday => ApplyDate == State.Today;
+    /// <summary>Title (honour) ids: the tasks whose prize was claimed.</summary>
+    public IEnumerable<int> Titles() => Tasks.Where(t => t.Value == 2).Select(t => t.Key).Order();
 }
 
 public class FightRecord
@@ -177,6 +179,7 @@ public partial class State
         File.Exists(file) ? JsonSerializer.Deserialize<State>(File.ReadAllText(file)) : new State();
 
     public Player Find(int id) => Players.FirstOrDefault(p => p.Id == id);
+    public int GiftsGot(Player p, int gift) => Gifts.Count(g => g.To == p.Id && g.GiftId == gift);
 
     public Player Register(string username, string password)
     {
@@ -201,7 +204,7 @@ public partial class State
     partial void RoomOpen(int hallId, string deskNum, ref bool open);
     public bool IsRoomOpen(int hallId, string deskNum) { bool open = false; RoomOpen(hallId, deskNum, ref open); return open; }
 
-    /// <summary>Records a private room for getOpenRecord (the table side calls it when a room closes).</summary>
+    /// <summary>Records a private room for getOpenRecord, when the room closes.</summary>
     public static void AddOpenRecord(Player p, DateTime from, DateTime to) =>
         p.OpenRecords.Add($"从{from:yyyy-MM-dd HH:mm:ss}至{to:yyyy-MM-dd HH:mm:ss}");
 

@@ -55,6 +55,8 @@ public class Desk
     public State State;
     public int Hall, Model, Stake;
     public string Num, Id;
+    public Player Opener;   // a private room's
+    public DateTime Opened;
     public Seat[] Seats = { new(), new(), new(), new() };
     public Phase Phase;
     public List<int> Wall = new();
@@ -113,10 +115,11 @@ public class Desk
         int i = SeatOf(p);
         if (i >= 0) { Seats[i] = new Seat(); FillRobots(); }
         p.Desk = null;
-        if (!Seats.Any(s => s.Human) && Model != 3)
+        if (!Seats.Any(s => s.Human))
         {
             foreach (var s in Seats) if (s.P != null) s.P.Desk = null;
             State.Desks.Remove(this);
+            if (Opener != null) State.AddOpenRecord(Opener, Opened, DateTime.Now);
         }
     }
 

@@ -6,9 +6,6 @@ namespace GameServer;
 
 public static class TableRoutes
 {
-    /// <summary>Gift counts (ids 2..5) shown in a seated player's profile; the gift routes may set this.</summary>
-    public static Func<Player, int[]> GiftCounts = p => new int[4];
-
     static readonly Dictionary<int, int> Stakes = new() { [1] = 100, [4] = 100, [5] = 200, [6] = 500, [7] = 1000, [8] = 2000, [9] = 5000, [10] = 100 };
     static int deskSeq;
 
@@ -74,7 +71,7 @@ public static class TableRoutes
             {
                 d = state.Desks.FirstOrDefault(x => x.Model == 3 && x.Num == num);
                 if (d == null) return Code(500, "房间不存在");
-                if (d.Phase != Phase.Waiting) return Code(500, "该房间正在游戏中，请稍后再试");
+                // An arriving human takes a robot's seat, during a hand too (with its tiles, from the snapshot).
                 if (!d.SeatHuman(p)) return Code(500, "房间已满");
                 return Entered(d);
             }
@@ -110,7 +107,8 @@ public static class TableRoutes
             string num;
             do num = state.Random.Next(10000, 100000).ToString();
             while (state.Desks.Any(x => x.Num == num));
-            NewDesk(state, hall, 3, num);
+            var room = NewDesk(state, hall, 3, num);
+            (room.Opener, room.Opened) = (p, DateTime.Now);
             return new JsonObject { ["code"] = 200, ["deskNum"] = num, ["hallId"] = hall, ["info"] = "开房成功，房间号：" + num };
         };
 
@@ -118,13 +116,12 @@ public static class TableRoutes
         {
             var p = state.Find(Int(b, "playerId"));
             if (p == null) return Code(500, "玩家不存在");
-            var gifts = GiftCounts(p);
             return new JsonObject
             {
                 ["code"] = 200,
                 ["playerInfo"] = new JsonObject { ["level"] = Math.Clamp(p.Level, 1, 14), ["loss"] = p.Fight.Loss, ["draw"] = p.Fight.Draw, ["win"] = p.Fight.Win },
-                ["active"] = new JsonArray(),
-                ["gift"] = Desk.Ints(Enumerable.Range(0, 4).Select(i => i < gifts.Length ? gifts[i] : 0))
+                ["active"] = Desk.Ints(p.Titles()),
+                ["gift"] = Desk.Ints(Enumerable.Range(2, 4).Select(g => state.GiftsGot(p, g)))
             };
         };
 
@@ -156,6 +153,8 @@ public static class TableRoutes
             {
                 if (d.Phase == Phase.Playing) seat.Left = true;
                 else { d.Unseat(p); d.MaybeReset(); }
+                // A private room closes once its last human has left, a hand on or not.
+                if (d.Model == 3 && d.Seats.All(t => !t.Human || t.Left)) foreach (var t in d.Seats.Where(t => t.Human).ToList()) d.Unseat(t.P);
             }
             return new JsonObject { ["code"] = 200 };
         };

@@ -149,9 +149,38 @@ public class HallTests
         Assert.True(game.InScene("Sc0005"));
         Assert.Same(room, Player(game, "zhangsan").Desk);
         Assert.Equal(3, MainPanel.model);
-        Application.LoadLevel("Sc0042");
-        Assert.True(game.InScene("Sc0042"));
-        game.Do("send onBack");
+        // Left by its last human, the room closes and its record is listed.
+        game.Do("send ExitButton", "send Shi");
         Assert.True(game.InScene("Sc0003"));
+        Assert.DoesNotContain(room, game.Server.State.Desks);
+        game.Do("send three");
+        Assert.True(game.InScene("Sc0042"));
+        game.Do("send onOpenRecord");
+        Assert.True(game.InScene("Sc0421"));
+        Assert.True(game.RunUntil(() => Game.Text("record1/Label").StartsWith("2、从" + DateTime.Now.ToString("MM月dd日")), 3));
+    }
+
+    [Fact]
+    public void AFriendEntersAPrivateRoomWhereAHandIsOnAndIsDealtIntoIt()
+    {
+        using var game = new Game("Sc0002");
+        game.Login("alice", "pw");
+        var host = new GameServer.Session { Player = Player(game, "lisi") };
+        string num;
+        lock (game.Server.Lock)
+        {
+            num = game.Server.Routes["area.playerHandler.openRoom"](host, new JsonObject { ["hallId"] = 7 })["deskNum"].ToString();
+            game.Server.Routes["area.playerHandler.entryDesk"](host, new JsonObject { ["hallId"] = 7, ["model"] = 3, ["deskNum"] = num });
+            game.Server.Routes["area.playerHandler.readyOK"](host, new JsonObject());
+        }
+        var room = Player(game, "lisi").Desk;
+        Assert.Equal(GameServer.Phase.Playing, room.Phase);
+        game.Do("send three");
+        Assert.True(game.InScene("Sc0042"));
+        game.Do("wait 0.5", "send onTwo", "type InputSeach " + num, "send onSeach", "wait 1", "send enter");
+        Assert.True(game.InScene("Sc0005"));
+        var seat = room.Seats[room.SeatOf(Player(game, "alice"))];
+        Assert.True(game.RunUntil(() => Lantatix.Sc0005.SceneSet.isdaMj && Lantatix.Sc0005.PlayerCard.stand.Count == seat.Hand.Count));
+        Assert.Equal(2, room.Seats.Count(s => s.Human));
     }
 }

@@ -182,18 +182,24 @@ public class TableTests
         me.AddProp(2, 1);
         game.Do("send five", "send beansSubmint"); // hall 8, with robots (in the robot hall a seat only shows the robot notice)
         Assert.True(game.InScene("Sc0005"));
-        Assert.True(game.RunUntil(() => SceneSet.player2.id > 0));
-        var robot = game.Server.State.Find(SceneSet.player2.id);
+        var desk = me.Desk;
+        var robot = desk.Seats[(desk.SeatOf(me) + 1) % 4].P; // the right seat
+        Assert.True(game.RunUntil(() => SceneSet.player2.id == robot.Id));
         robot.Fight.Win = 3;
+        robot.Tasks[17] = 2; // a title won
         game.Do("send right");
         Assert.True(game.RunUntil(() => WindowShows.UserXinx.activeSelf));
         Assert.StartsWith("3赢", WindowShows.zhanji.text);
+        Assert.Contains(((Lantatix.Model.TaskAid)InitDataUtil.readTask()[16]).name, WindowShows.Ry.text);
+        Assert.Equal("0", WindowShows.liwu.GetComponentsInChildren<UILabel>()[0].text);
         game.Do("send JiahaoyouButton");
         Assert.True(game.RunUntil(() => WindowShows.Yaoyu.activeSelf && Game.Text("LabelS") == "添加好友成功"));
         Assert.Contains(robot.Id, me.Friends);
         game.Do("send ZengSonglw", "wait 0.5", "send maotai");
         Assert.True(game.RunUntil(() => robot.Prop(2) == 1));
         Assert.Equal(0, me.Prop(2));
+        game.Do("send right", "send right"); // closed and opened again: the maotai received counts
+        Assert.True(game.RunUntil(() => WindowShows.UserXinx.activeSelf && WindowShows.liwu.GetComponentsInChildren<UILabel>()[0].text == "1"));
     }
 
     [Fact]
