@@ -99,13 +99,13 @@ public class Desk
         }
     }
 
-    /// <summary>Seats a human in place of a robot; false when the desk holds no robot.</summary>
+    /// <summary>Seats a human in place of a robot (during a hand, with its tiles, from the snapshot); false when the desk holds no robot.</summary>
     public bool SeatHuman(Player p)
     {
         var s = Seats.FirstOrDefault(x => x.P == null) ?? Seats.FirstOrDefault(x => x.P.Robot);
         if (s == null) return false;
         if (s.P != null) s.P.Desk = null;
-        s.P = p; s.Ready = false; s.Left = false; s.LastMyActId = 0; s.Session = null;
+        s.P = p; s.Ready = false; s.Left = false; s.LastMyActId = 0; s.Session = null; s.NeedSnapshot = Phase == Phase.Playing;
         p.Desk = this;
         return true;
     }

@@ -71,7 +71,6 @@ public static class TableRoutes
             {
                 d = state.Desks.FirstOrDefault(x => x.Model == 3 && x.Num == num);
                 if (d == null) return Code(500, "房间不存在");
-                // An arriving human takes a robot's seat, during a hand too (with its tiles, from the snapshot).
                 if (!d.SeatHuman(p)) return Code(500, "房间已满");
                 return Entered(d);
             }

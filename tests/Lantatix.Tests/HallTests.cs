@@ -169,18 +169,38 @@ public class HallTests
         string num;
         lock (game.Server.Lock)
         {
+            game.Server.State.Random = new System.Random(5); // a deal no robot wins before the friend's seat discards
             num = game.Server.Routes["area.playerHandler.openRoom"](host, new JsonObject { ["hallId"] = 7 })["deskNum"].ToString();
             game.Server.Routes["area.playerHandler.entryDesk"](host, new JsonObject { ["hallId"] = 7, ["model"] = 3, ["deskNum"] = num });
             game.Server.Routes["area.playerHandler.readyOK"](host, new JsonObject());
         }
         var room = Player(game, "lisi").Desk;
         Assert.Equal(GameServer.Phase.Playing, room.Phase);
+        GameServer.Desk.Delay = TimeSpan.FromMilliseconds(200);
+        room.DealServed = DateTime.UtcNow - GameServer.Desk.BankerDelay;
+        int lisi = room.SeatOf(Player(game, "lisi")), seat = Array.FindIndex(room.Seats, t => !t.Human);
+        // the hand goes on (the host discarding or passing) until the robot in the seat the friend takes has discarded
+        Assert.True(game.RunUntil(() =>
+        {
+            lock (game.Server.Lock)
+            {
+                var (at, acts, _) = room.Prompt();
+                if (at == lisi) room.Act(at, acts.Contains(2) ? 2 : 8, room.Seats[at].Hand.Max());
+                room.Advance();
+                return room.Moves.Any(m => m.Actor == seat && m.Action == 2);
+            }
+        }, 60));
         game.Do("send three");
         Assert.True(game.InScene("Sc0042"));
         game.Do("wait 0.5", "send onTwo", "type InputSeach " + num, "send onSeach", "wait 1", "send enter");
         Assert.True(game.InScene("Sc0005"));
-        var seat = room.Seats[room.SeatOf(Player(game, "alice"))];
-        Assert.True(game.RunUntil(() => Lantatix.Sc0005.SceneSet.isdaMj && Lantatix.Sc0005.PlayerCard.stand.Count == seat.Hand.Count));
+        Assert.Equal(seat, room.SeatOf(Player(game, "alice")));
+        // shown the seat's own tiles (the snapshot), not the deal replayed from action 0
+        Assert.True(game.RunUntil(() =>
+        {
+            lock (game.Server.Lock)
+                return Lantatix.Sc0005.SceneSet.isdaMj && Lantatix.Sc0005.PlayerCard.stand.Cast<int>().Order().SequenceEqual(room.Seats[seat].Hand.Order());
+        }));
         Assert.Equal(2, room.Seats.Count(s => s.Human));
     }
 }
