@@ -58,8 +58,8 @@ namespace Lantatix.Sc0001{
 			Application.LoadLevel("Sc0002");
 		}
 
-		// Fallback when a check never finishes, for example with no network or unreadable code
-		// text. isOk makes it fire only once.
+		// Fallback when a check never finishes, for example with no network, unreadable code
+		// text or a failed download. isOk makes it fire only once.
 		if (Time.timeSinceLevelLoad>8f&&isOk) {
 			isOk = false;
 			if (PlayerPrefs.GetInt("version")!=10) {
@@ -91,6 +91,8 @@ namespace Lantatix.Sc0001{
 
 		www = new WWW(url); 
 		yield return www;
+		// A failed download keeps the old file and code; the 8-second path then goes on.
+		if (www.error != null) yield break;
 		newTexture = www.texture;
 		filePath = Application.persistentDataPath + "/picture.jpg";
 		Debuger.Log("--------------image---------------"+filePath);
@@ -152,13 +154,14 @@ namespace Lantatix.Sc0001{
 	{
 		try
 		{
-			FileStream fileStream = new System.IO.FileStream(path, FileMode.Open, FileAccess.Read);
-			
-			byte[] byteRead = new Byte[fileStream.Length];
-			
-			fileStream.Read(byteRead, 0, (int)fileStream.Length);
-			
-			return byteRead;
+			using (FileStream fileStream = new System.IO.FileStream(path, FileMode.Open, FileAccess.Read))
+			{
+				byte[] byteRead = new Byte[fileStream.Length];
+
+				fileStream.Read(byteRead, 0, (int)fileStream.Length);
+
+				return byteRead;
+			}
 		} catch (Exception) {
 			Application.LoadLevel("Sc0002");
 			return null;
@@ -218,6 +221,7 @@ namespace Lantatix.Sc0001{
 		
 		www3 = new WWW(url); 
 		yield return www3;
+		if (www3.error != null) yield break;
 		newTexture1 = www3.texture;
 		filePath1 = Application.persistentDataPath + "/share.jpg";
 		Debuger.Log("--------------share---------------"+filePath1);

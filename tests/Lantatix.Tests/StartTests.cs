@@ -22,6 +22,26 @@ public class StartTests
     }
 
     [Fact]
+    public void SplashKeepsNoFailedPictureAndFetchesItNextTime()
+    {
+        using var game = new Game("Sc0004");
+        var ads = Path.Combine(Game.DataDir, "ads");
+        Directory.CreateDirectory(ads);
+        foreach (var code in new[] { "ImageCode.txt", "ShareCode.txt" }) File.Copy(Path.Combine(AdFolder, code), Path.Combine(ads, code));
+        PlayerPrefs.SetString("imageCodeUrl", new Uri(ads).AbsoluteUri);
+        PlayerPrefs.SetInt("version", 10);
+        Application.LoadLevel("Sc0001");
+        Assert.True(game.InScene("Sc0002"));
+        Assert.False(File.Exists(Application.persistentDataPath + "/picture.jpg") || File.Exists(Application.persistentDataPath + "/share.jpg"));
+        Assert.Equal((0, 0), (PlayerPrefs.GetInt("imageCode"), PlayerPrefs.GetInt("ShareCode")));
+        foreach (var picture in new[] { "picture.jpg", "share.jpg" }) File.Copy(Path.Combine(AdFolder, picture), Path.Combine(ads, picture));
+        Application.LoadLevel("Sc0001");
+        Assert.True(game.InScene("Sc0001") && game.InScene("Sc0002"));
+        Assert.Equal(File.ReadAllBytes(AdFolder + "/picture.jpg"), File.ReadAllBytes(Application.persistentDataPath + "/picture.jpg"));
+        Assert.Equal(File.ReadAllBytes(AdFolder + "/share.jpg"), File.ReadAllBytes(Application.persistentDataPath + "/share.jpg"));
+    }
+
+    [Fact]
     public void SplashWithNoAdServiceGoesOnAfterEightSeconds()
     {
         using var game = new Game("Sc0004");
