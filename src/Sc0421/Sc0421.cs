@@ -41,7 +41,7 @@ namespace Lantatix.Sc0421
 			
 			UIPanel panel = panelDarg.GetComponent<UIPanel>();
 			// The clip range is scaled from an 890×509 layout to the current screen size.
-			panel.clipRange = new Vector4(0, -27000 * Screen.height / 509f, 700000 * Screen.width / 890f, 300000 * Screen.height / 509f);
+			panel.clipRange = new Vector4(0, -27000f * Screen.height / 509f, 700000f * Screen.width / 890f, 300000f * Screen.height / 509f);
 		}
 		
 		void Update () {
@@ -123,7 +123,9 @@ namespace Lantatix.Sc0421
 						
 						JsonData dataObj = JsonMapper.ToObject(jsonStr);
 						
-						if ((int)dataObj["code"] == Code.OK)
+						// Polls outrun a slow server; only the reply that finds the list still
+						// empty fills it, so the records are not added twice.
+						if ((int)dataObj["code"] == Code.OK && openRecordArr.Count <= 0)
 						{
 							JsonData openRecords = dataObj["openRecords"];
 							for(int i = 0; i < openRecords.Count; i++)

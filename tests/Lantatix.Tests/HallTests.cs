@@ -136,9 +136,15 @@ public class HallTests
         var room = game.Server.State.Desks.Single(d => d.Model == 3);
         Assert.Equal("开房成功，房间号：" + room.Num, Game.Text("outInfo"));
         Assert.Equal((room.Num, 7), (PlayerPrefs.GetString("roomNum"), PlayerPrefs.GetInt("roomId")));
-        game.Do("send closeWindow", "send onOpenRecord");
-        Assert.True(game.InScene("Sc0421"));
+        lock (game.Server.Lock)   // a server slower than the 2-second poll
+        {
+            game.Do("send closeWindow", "send onOpenRecord");
+            Assert.True(game.InScene("Sc0421"));
+            game.RunUntil(() => false, 4.5);
+        }
         Assert.True(game.RunUntil(() => Game.Text("record0/Label") == "1、从05月20日12:34至05月20日14:34", 3));
+        game.RunUntil(() => false, 0.5);
+        Assert.Equal(1, GameObject.Find("Records").transform.childCount);
         game.Do("send onBack");
         Assert.True(game.InScene("Sc0042"));
         Assert.True(game.RunUntil(() => Game.Text("daTing") == "红枫湖", 3));
