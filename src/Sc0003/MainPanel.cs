@@ -339,6 +339,7 @@ namespace Lantatix.Sc0003
                 if (connect == 1)
                 {
                     connectTimes = 0;
+                    CancelInvoke("getPlayerInfo");
                     InvokeRepeating("getPlayerInfo", 0f, 15);
                 }
             }
@@ -590,9 +591,10 @@ namespace Lantatix.Sc0003
 
             }
 
-            if (searchFail)
+            if (searchFail || severError)
             {
                 searchFail = false;
+                severError = false;
                 closeLoading();
                 CancelInvoke("getSearchRoom");
                 outWindow.SetActive(true);
@@ -659,7 +661,7 @@ namespace Lantatix.Sc0003
 
             if (OnlineMall.isUpdate)
             {
-                OnlineMall.isUpdate = true;
+                OnlineMall.isUpdate = false;
                 labelBeans.text = OnlineMall.doudou.ToString();
             }
 
@@ -1222,6 +1224,7 @@ namespace Lantatix.Sc0003
                     else
                     {
                         message = "修改失败";
+                        isUpdateFail = true;
                     }
                 });
             }

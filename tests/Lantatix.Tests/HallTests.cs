@@ -94,6 +94,21 @@ public class HallTests
     }
 
     [Fact]
+    public void RoomSearchFromTheLobbyShowsAServerErrorOnce()
+    {
+        using var game = new Game("Sc0002");
+        game.Login("alice", "pw");
+        int asked = 0;
+        lock (game.Server.Lock) game.Server.Routes["area.playerHandler.searchRoom"] = (s, b) => { asked++; return new JsonObject { ["code"] = 500, ["info"] = "服务器繁忙" }; };
+        game.Do("send five", "wait 0.5", "send searchRoom", "type Input_room 12345", "send submitRoom", "wait 1");
+        Assert.True(Active("outWindow") && Active("outWindow/Button_OK"));
+        Assert.Equal("服务器繁忙", Game.Text("message_logger"));
+        Assert.False(Active("Panel_Loading"));
+        game.Do("wait 4");
+        Assert.Equal(1, asked);
+    }
+
+    [Fact]
     public void HallListShowsTheHallsAndEntersEachOne()
     {
         using var game = new Game("Sc0002");
