@@ -114,9 +114,9 @@ namespace Lantatix.Sc00041 {
 		}
 		// Update is called once per frame
 		void Update () {
-			// Escape loads the scene recorded in AppData.sceneName.
+			// Escape goes back as onBack does.
 			if (Input.GetKeyDown(KeyCode.Escape)) {
-				Application.LoadLevel(AppData.sceneName);
+				onBack();
 			}
 			// Network callbacks only set flags and fields; the UI and scene changes happen here in
 			// Update, where Unity objects are handled from the main thread.
@@ -347,17 +347,20 @@ namespace Lantatix.Sc00041 {
 					if((int)jd["code"] == Code.OK) {
 						isWhetherEntry = true;
 					} else if((int)jd["code"] == 100) {
-						isEntry = true;
 						message = (string)jd["info"];
 						hallId = (int)jd["hallId"];
 						model = (int)jd["model"];
 						deskNum = (string)jd["deskNum"];
+						isEntry = true;
 					}else {
-						noWhetherEntry = true;
 						message = (string)jd["info"];
+						noWhetherEntry = true;
 					}
 				});
-			} catch(Exception ex) {}
+			} catch(Exception ex) {
+				message = ex.Message;
+				noWhetherEntry = true;
+			}
 		}
 		//进入游戏大厅
 		void enterHall() {
@@ -427,7 +430,10 @@ namespace Lantatix.Sc00041 {
 						}
 					}
 				});
-			}catch(Exception ex) {}
+			}catch(Exception ex) {
+				message = ex.Message;
+				isFailed = true;
+			}
 		}
 
 		/// <summary>

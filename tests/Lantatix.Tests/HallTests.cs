@@ -136,6 +136,10 @@ public class HallTests
             Assert.Equal(2, MainPanel.model);
             lock (game.Server.Lock) alice.Desk.Unseat(alice);
         }
+        game.Do("send ExitButton", "send Shi");
+        Assert.True(game.InScene("Sc0041"));
+        game.Do("key escape");
+        Assert.True(game.InScene("Sc0003"));
     }
 
     [Fact]
