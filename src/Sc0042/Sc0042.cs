@@ -533,7 +533,8 @@ namespace Lantatix.Sc0042
 
 			}catch(Exception e2)
 			{
-
+				message = e2.Message;
+				severError = true;
 			}
 		}
 
@@ -740,7 +741,8 @@ namespace Lantatix.Sc0042
 				
 			}catch(Exception e2)
 			{
-				
+				message = e2.Message;
+				isFailed = true;
 			}
 		}
 
@@ -762,11 +764,11 @@ namespace Lantatix.Sc0042
 					// are copied in, and the rejoin dialog is shown instead of opening a new room.
 					if((int)dat0["code"] == 100) 
 					{
-						isEntry = true;
 						message = (string)dat0["info"];
 						hallId  = (int)dat0["hallId"];
 						model  = (int)dat0["model"];
 						deskNum = (string)dat0["deskNum"];
+						isEntry = true;
 					}
 					else
 					{
