@@ -11,6 +11,6 @@ public class Rotate : MonoBehaviour {
 	void Update () {
 
 		// Turns by speed degrees each frame on z, so the spin rate depends on frame rate.
-		transform.Rotate(transform.rotation.x, transform.rotation.y, transform.rotation.z - speed);
+		transform.Rotate(0, 0, -speed);
 	}
 }

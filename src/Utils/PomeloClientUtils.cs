@@ -176,6 +176,8 @@ namespace Lantatix.Utils
                     pclient.Dispose();
                     Debuger.Log("isconnected--------------" + pclient.isConnected());
                     pclient = null;
+                    isConnected = false;
+                    isLJ = false;
                 }
             }
             catch (Exception)
