@@ -1646,17 +1646,17 @@ namespace Lantatix.Sc0003
                     }
                     else if ((int)json["code"] == 100)
                     {
-                        isEntry = true;
                         message = (string)json["info"];
                         hallId = (int)json["hallId"];
                         model = (int)json["model"];
                         deskNum = (string)json["deskNum"];
+                        isEntry = true;
 
                     }
                     else
                     {
-                        noWhetherEntry = true;
                         message = (string)json["info"];
+                        noWhetherEntry = true;
 
                     }
                 });
