@@ -67,7 +67,13 @@ namespace Lantatix.Sc0005
                             WindowShows.outCard.SetActive(true);
                         }
                         else
-                            WindowShows.outCard.SetActive(false);
+                        {
+                            // The tile was raised or lowered before play was allowed: it is raised
+                            // now with the play button.
+                            count = 0;
+                            gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, 20f, 0);
+                            WindowShows.outCard.SetActive(true);
+                        }
 
                     }
                     else

@@ -20,8 +20,9 @@ public class TableTests
         && (SceneSet.mj.nextActions.Count == 0 || SceneSet.mj.nextActions.Contains(2)); // the deal offers nothing
     static bool Offered(int action) => SceneSet.overShow && SceneSet.mj.nextActor == 1 && SceneSet.mj.nextActions.Contains(action);
 
-    /// <summary>Signs in, enters hall 1 (robot game) from the lobby and waits for the deal (AutoCard gets ready).</summary>
-    static Game Dealt(string username, int seed)
+    /// <summary>Signs in, enters hall 1 (robot game) from the lobby and waits for the deal (AutoCard gets ready),
+    /// or for another moment of it.</summary>
+    static Game Dealt(string username, int seed, Func<bool> until = null)
     {
         Desk.Delay = TimeSpan.FromMilliseconds(200);
         Desk.BankerDelay = TimeSpan.FromSeconds(1.5);
@@ -31,7 +32,7 @@ public class TableTests
         game.Server.State.Random = new Random(seed);
         game.Do("send danjiOne");
         Assert.True(game.InScene("Sc0005"));
-        Assert.True(game.RunUntil(() => SceneSet.isdaMj && SceneSet.overShow));
+        Assert.True(game.RunUntil(until ?? (() => SceneSet.isdaMj && SceneSet.overShow)));
         return game;
     }
 
@@ -79,6 +80,20 @@ public class TableTests
         game.Do("send ExitButton", "send Shi");
         Assert.True(game.InScene("Sc0003"));
         Assert.True(desk.Seats[0].Left);
+    }
+
+    [Fact]
+    public void ATileRaisedWhileTheDealerMarkerMovesIsPlayedOnTheFirstTurn()
+    {
+        using var game = Dealt("table11", 323, () => WindowShows.zhuang.activeSelf && !SceneSet.isdaMj); // the dealer
+        game.Do("click playerstand/player5");
+        Assert.True(game.RunUntil(() => MyTurn, 20));
+        game.Do("click playerstand/player5");
+        Assert.True(WindowShows.outCard.activeSelf);
+        int tile = int.Parse(Sprite("playerstand/player5/Background")[1..]);
+        game.Do("send outCard");
+        var seat = Me(game, "table11").Desk.Seats[0];
+        Assert.True(game.RunUntil(() => seat.Out.SequenceEqual(new[] { tile })));
     }
 
     static bool Bar(params GameObject[] shown) =>
@@ -184,7 +199,7 @@ public class TableTests
         Assert.True(game.InScene("Sc0005"));
         var desk = me.Desk;
         var robot = desk.Seats[(desk.SeatOf(me) + 1) % 4].P; // the right seat
-        Assert.True(game.RunUntil(() => SceneSet.player2.id == robot.Id));
+        Assert.True(game.RunUntil(() => SceneSet.player2?.id == robot.Id));
         robot.Fight.Win = 3;
         robot.Tasks[17] = 2; // a title won
         game.Do("send right");
