@@ -480,10 +480,11 @@ namespace Lantatix.Sc0005
                     }
                     else
                     {
-                        for (int i = 0; i < PlayerCard.stand.Count; i++)
+                        // The offered tile is sent unless the scan finds a run of four identical
+                        // ids; the scan reads three tiles past i, so it stops three before the end.
+                        SceneSet.cardId = SceneSet.mj.cardId;
+                        for (int i = 0; i + 3 < PlayerCard.stand.Count; i++)
                         {
-                            // The scan reads three tiles past i, so it runs past the end of the
-                            // hand unless a run of four identical ids is found first.
                             if ((int) PlayerCard.stand[i] == (int) PlayerCard.stand[i + 1] &&
                                 (int) PlayerCard.stand[i + 1] == (int) PlayerCard.stand[i + 2] &&
                                 (int) PlayerCard.stand[i + 2] == (int) PlayerCard.stand[i + 3])
@@ -496,9 +497,6 @@ namespace Lantatix.Sc0005
 
 
                         SceneSet.actionLen = SceneSet.lastactionLen;
-                        // The id found by the scan is overwritten here; the action always uses the
-                        // offered tile SceneSet.mj.cardId.
-                        SceneSet.cardId = SceneSet.mj.cardId;
                         SceneSet.action = 10;
                         //暗杠
                         closeMoving();

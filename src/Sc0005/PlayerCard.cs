@@ -2419,7 +2419,7 @@ namespace Lantatix.Sc0005
         /// </summary>
         void jygangOnClick()
         {
-            for (int i = 0; i < stand.Count; i++)
+            for (int i = 0; i + 3 < stand.Count; i++)
             {
                 if ((int)stand [i] == (int)stand [i + 1])
                     if ((int)stand [i + 1] == (int)stand [i + 2])
