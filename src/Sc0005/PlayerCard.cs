@@ -307,6 +307,8 @@ namespace Lantatix.Sc0005
                     stand.RemoveAt(stand.Count - 1);
                 } else
                 {
+                    // iszdhu tells whether this offer holds a hu, so qi is the fallback otherwise.
+                    iszdhu = false;
                     for (int i = 0; i < SceneSet.mj.nextActions.Count; i++)
                     {
                         if ((int)SceneSet.mj.nextActions [i] == 9)
@@ -319,8 +321,6 @@ namespace Lantatix.Sc0005
                             break;
                         }
                     }
-                    // iszdhu is never reset in the code shown, so after the first automatic hu the
-                    // fallback to qi no longer happens.
                     if (!iszdhu)
                     {
                         qiOnClick();
@@ -354,6 +354,7 @@ namespace Lantatix.Sc0005
                     stand.RemoveAt(stand.Count - 1);
                 } else
                 {
+                    iszdhu = false;
                     if (!baooting)
                     {
                         for (int i = 0; i < SceneSet.mj.nextActions.Count; i++)
@@ -1864,9 +1865,9 @@ namespace Lantatix.Sc0005
         }
 
         /// <summary>
-        /// Removes two stand slots for action 3 and three for 4 and 5, then adds a meld object.
-        /// Actions 3 and 4 also remove the claimed discard, while 5 does not, since it takes no
-        /// discard.
+        /// Removes two stand slots for action 3 and three for 4, 5 and 10, then adds a meld object.
+        /// Actions 3 and 4 also remove the claimed discard, while 5 and 10 do not, since they take
+        /// no discard.
         /// </summary>
         private void leftPeng()
         {
@@ -1890,6 +1891,7 @@ namespace Lantatix.Sc0005
                 deletechu(SceneSet.mj.preActor);
                 break;
                 case 5:
+                case 10:
                     Destroy(getLeftSprite(14 - Lpeng).transform.gameObject);
                 Lpeng++;
                 Destroy(getLeftSprite(14 - Lpeng).transform.gameObject);
@@ -1946,6 +1948,7 @@ namespace Lantatix.Sc0005
                 deletechu(SceneSet.mj.preActor);
                 break;
                 case 5:
+                case 10:
                     Destroy(getRightSprite(14 - Rpeng).transform.gameObject);
                 Rpeng++;
                 Destroy(getRightSprite(14 - Rpeng).transform.gameObject);
@@ -1994,6 +1997,7 @@ namespace Lantatix.Sc0005
                 deletechu(SceneSet.mj.preActor);
                 break;
                 case 5:
+                case 10:
                     Destroy(getOtherSideSprite(14 - Tpeng).transform.gameObject);
                 Tpeng++;
                 Destroy(getOtherSideSprite(14 - Tpeng).transform.gameObject);
@@ -2643,7 +2647,7 @@ namespace Lantatix.Sc0005
                 Debuger.Log((i + 2) + "Left");
                 UISprite ss = getLeftSprite(i + 2);
                 ss.spriteName = "L" + SceneSet.omj.standCards4[i].ToString();
-                ss.depth = (SceneSet.omj.standCards3.Count-i+1);
+                ss.depth = (SceneSet.omj.standCards4.Count-i+1);
                 ss.MakePixelPerfect();
                 ss.transform.localPosition = new Vector3(ss.transform.localPosition.x, 27 + 22 * i, -1);
             }
@@ -2673,14 +2677,14 @@ namespace Lantatix.Sc0005
 				
 					break;
 				case 2:
-					if(getroler()%2 ==0){
+					if(getroler()%2 ==1){
 						GameObject.Find("Mtype2_"+randomint(3)).GetComponent<AudioSource>().Play();
 					}else{
 						GameObject.Find("Wtype2_"+randomint(3)).GetComponent<AudioSource>().Play();
 					}
 					break;
 				case 3:
-					if(getroler()%2 ==0){
+					if(getroler()%2 ==1){
 						GameObject.Find("Mtype3_"+randomint(2)).GetComponent<AudioSource>().Play();
 					}else{
 						GameObject.Find("Wtype3_"+randomint(2)).GetComponent<AudioSource>().Play();
@@ -2688,21 +2692,21 @@ namespace Lantatix.Sc0005
 					break;
 				case 4:
 					WindowShows.paoMJ.SetActive(true);
-					if(getroler()%2 ==0){
+					if(getroler()%2 ==1){
 						GameObject.Find("Mtype4").GetComponent<AudioSource>().Play();
 					}else{
 						GameObject.Find("Wtype4").GetComponent<AudioSource>().Play();
 					}
 					break;
 				case 5:
-					if(getroler()%2 ==0){
+					if(getroler()%2 ==1){
 						GameObject.Find("Mtype5").GetComponent<AudioSource>().Play();
 					}else{
 						GameObject.Find("Wtype5").GetComponent<AudioSource>().Play();
 					}
 					break;
 				case 6:
-					if(getroler()%2 ==0){
+					if(getroler()%2 ==1){
 						GameObject.Find("Mtype6_"+randomint(2)).GetComponent<AudioSource>().Play();
 					}else{
 						GameObject.Find("Wtype6_"+randomint(2)).GetComponent<AudioSource>().Play();
