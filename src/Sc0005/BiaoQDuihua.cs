@@ -165,8 +165,10 @@ namespace Lantatix.Sc0005
                     {
                         GameObject.Find("Wduih" + SceneSet.bq.action).GetComponent<AudioSource>().Play();
                     }
-                    // Storing the shown object starts its 120-frame countdown in DuihuaZs.
+                    // Storing the shown object starts its 120-frame countdown in DuihuaZs, from
+                    // 0 again when a new phrase replaces one still shown.
                     obj5 = WindowShows.playerDuih;
+                    framCount5 = 0;
                   
                     break;
                 case 2:
@@ -185,6 +187,7 @@ namespace Lantatix.Sc0005
                         GameObject.Find("Wduih" + SceneSet.bq.action).GetComponent<AudioSource>().Play();
                     }
                     obj6 = WindowShows.rightDuih;
+                    framCount6 = 0;
                     break;
                 case 3:
                     WindowShows.topDuih.SetActive(true);
@@ -202,6 +205,7 @@ namespace Lantatix.Sc0005
                         GameObject.Find("Wduih" + SceneSet.bq.action).GetComponent<AudioSource>().Play();
                     }
                     obj7 = WindowShows.topDuih;
+                    framCount7 = 0;
                     break;
                 case 4:
                     WindowShows.leftDuih.SetActive(true);
@@ -220,6 +224,7 @@ namespace Lantatix.Sc0005
                         GameObject.Find("Wduih" + SceneSet.bq.action).GetComponent<AudioSource>().Play();
                     }
                     obj8 = WindowShows.leftDuih;
+                    framCount8 = 0;
                     break;
                 default:
 
@@ -309,6 +314,7 @@ namespace Lantatix.Sc0005
                     // biaoQItem.
                     WindowShows.playerBiaoq.GetComponent<UISprite>().spriteName = SceneSet.bq.action.ToString();
                     obj1 = WindowShows.playerBiaoq;
+                    framCount1 = 0;
 
                     // The scale is reset to 50 and the tween reset from 50 to 98 so each new
                     // emoticon replays its growth from the start.
@@ -325,6 +331,7 @@ namespace Lantatix.Sc0005
                         WindowShows.rightBiaoq.transform.localPosition = new Vector3(128f, 34f, -3f);
                     WindowShows.rightBiaoq.GetComponent<UISprite>().spriteName = SceneSet.bq.action.ToString();
                     obj2 = WindowShows.rightBiaoq;
+                    framCount2 = 0;
 
                     obj2.transform.localScale = new Vector3(50f, 50f, 1f);
                     obj2.GetComponent<TweenScale>().Reset();
@@ -339,6 +346,7 @@ namespace Lantatix.Sc0005
                         WindowShows.topBiaoq.transform.localPosition = new Vector3(-9f, 120f, -3f);
                     WindowShows.topBiaoq.GetComponent<UISprite>().spriteName = SceneSet.bq.action.ToString();
                     obj3 = WindowShows.topBiaoq;
+                    framCount3 = 0;
 
                     obj3.transform.localScale = new Vector3(50f, 50f, 1f);
                     obj3.GetComponent<TweenScale>().Reset();
@@ -354,6 +362,7 @@ namespace Lantatix.Sc0005
                         WindowShows.leftBiaoq.transform.localPosition = new Vector3(-120f, 12f, 0f);
                     WindowShows.leftBiaoq.GetComponent<UISprite>().spriteName = SceneSet.bq.action.ToString();
                     obj4 = WindowShows.leftBiaoq;
+                    framCount4 = 0;
 
                     obj4.transform.localScale = new Vector3(50f, 50f, 1f);
                     obj4.GetComponent<TweenScale>().Reset();

@@ -34,8 +34,7 @@ namespace Lantatix.Sc0005
         // Update is called once per frame
         void Update()
         {
-            // Set by the whetherEntry callback. When code is OK this still fires, so entryDesk
-            // runs with whatever hallId, model and deskNum were last stored, "00000" at first.
+            // Set by the whetherEntry callback when code 100 names the desk the player sits at.
             if (isWhetherEntry)
             {
                 isWhetherEntry = false;
@@ -128,8 +127,8 @@ namespace Lantatix.Sc0005
         /// </summary>
         private void whetherEntry()
         {
-            // Asks the server whether the player is seated at a table. Only codes OK and 100 act;
-            // any other code leaves the flags unset.
+            // Asks the server whether the player is seated at a table. Only code 100 acts; OK (not
+            // in a game) and any other code leave the flags unset.
             try
             {
                 pclient = PomeloClientUtils.getPclient();
@@ -146,17 +145,16 @@ namespace Lantatix.Sc0005
                     if ((int)userJson["code"] == Code.OK)
                     {
                         //没有在对局中
-                        isWhetherEntry = true;
                     }
                     else if ((int)userJson["code"] == 100)
                     {
 
                         // Code 100 means a game is in progress. The seat fields are stored before
-                        // Update reads them, because entryDesk needs all three.
-                        isWhetherEntry = true;
+                        // the flag that lets Update read them, because entryDesk needs all three.
                         hallId = (int)userJson["hallId"];
                         model = (int)userJson["model"];
                         deskNum = (string)userJson["deskNum"];
+                        isWhetherEntry = true;
                     }
 
                 });
