@@ -75,6 +75,8 @@ namespace Lantatix.Sc0006 {
 
 		private UILabel  tipMsgPut;
 
+		private string putMsgStr;
+
 		private bool isAddSucceed;
 
 		private bool isDelSucceed;
@@ -138,8 +140,8 @@ namespace Lantatix.Sc0006 {
 		private static int dotNum;
 
 		/// <summary>
-		/// Last code from the add-friend reply; only 200 removes the stranger or marks the search
-		/// hit as a friend.
+		/// Last code from the add- or delete-friend reply; only 200 removes the stranger or the
+		/// deleted friend, or marks the search hit as a friend.
 		/// </summary>
 		private int seviceCode;		
 
@@ -166,12 +168,12 @@ namespace Lantatix.Sc0006 {
 
 			// Tab 3 loads nothing here because a search needs the typed nickname first.
 			if(menuType==1){
-				checkbox2.GetComponent<UICheckbox>().startsChecked=true;
+				checkbox1.GetComponent<UICheckbox>().startsChecked=true;
 				goPanelList2.SetActive(false);
 				goPanelList3.SetActive(false);
 				GetFriendData();
 			}else if(menuType==2){
-				checkbox1.GetComponent<UICheckbox>().startsChecked=true;
+				checkbox2.GetComponent<UICheckbox>().startsChecked=true;
 				goPanelList1.SetActive(false);
 				goPanelList3.SetActive(false);
 				GetwaitFriendsData();
@@ -332,23 +334,27 @@ namespace Lantatix.Sc0006 {
 				isAddSucceed=false;
 			}
 			// The friend is looked up again by fid because tFriend may point at another entry by
-			// the time the delete reply arrives.
+			// the time the delete reply arrives. The grid was emptied before the request, so it is
+			// rebuilt whatever the code.
 			if(isDelSucceed){
 
 					switch(menuType){
 					case 1:
 						tFriend=SreachFriendOb(backList,fid);
-						backList.Remove(tFriend);
+						if(seviceCode==Code.OK)
+							backList.Remove(tFriend);
 						IniFriendList();
 						break;
 					case 2:
 						tFriend=SreachFriendOb(backListWait,fid);
-						backListWait.Remove(tFriend);
+						if(seviceCode==Code.OK)
+							backListWait.Remove(tFriend);
 						IniWaitFriendList();
 						break;
 					case 3:
 						tFriend=SreachFriendOb(backListSreach,fid);
-						backListSreach.Remove(tFriend);
+						if(seviceCode==Code.OK)
+							backListSreach.Remove(tFriend);
 						IniSreachList();
 						break;
 					}
@@ -372,6 +378,7 @@ namespace Lantatix.Sc0006 {
 			// Only the first reply after a gift lowers the shown count; the count is read back
 			// from the label, so it never goes below zero.
 			if(isPutGiftSucceed){
+				tipMsgPut.text=putMsgStr;
 				if(isPropNumChange){
 					propButtonNum=int.Parse(propButtonOb.GetComponentsInChildren<UILabel>()[0].text);
 					if(propButtonNum>0){
@@ -823,7 +830,7 @@ namespace Lantatix.Sc0006 {
 					mlabelInfoNum.text = this.backListSreach[i].infoNum.ToString();
 					if(this.backListSreach[i].infoNum<100){
 						infoBg.transform.localScale=new Vector3(33,33,-1);
-					}else if(this.backListSreach[i].infoNum<1000){
+					}else{
 						infoBg.transform.localScale=new Vector3(50,33,-1);					
 					}	
 				}
@@ -856,6 +863,10 @@ namespace Lantatix.Sc0006 {
 					string jsonData=data.ToString();
 					Debuger.Log("addfriend jsonData :"+jsonData);
 					LitJson.JsonData mData = LitJson.JsonMapper.ToObject (jsonData);
+					// Read before the flags are raised, so Update sees this code and message on the
+					// frame it handles isAddSucceed.
+					seviceCode=(int)mData["code"];
+					tipmsgStr=(string)mData["info"];
 					// 300 asks for confirmation: the confirm button is shown and, when pressed,
 					// the request is sent again with type 1.
 					if((int)mData["code"]==Code.OK){
@@ -863,20 +874,16 @@ namespace Lantatix.Sc0006 {
 						isButtonShow=false;
 						isAddSucceed=true;
 					}else if((int)mData["code"]==300){
-						isAddSucceed=true;
-						isWindowShow=true;
 						afType=1;
 						isSureAdd=true;
 						isButtonShow=true;
+						isAddSucceed=true;
+						isWindowShow=true;
 					}else if((int)mData["code"]==Code.FAIL){
 						isAddSucceed=true;
 						isButtonShow=false;
 						isWindowShow=true;
 					}
-					// Read after the branches, so Update sees this code on the frame it handles
-					// isAddSucceed.
-					seviceCode=(int)mData["code"];
-					tipmsgStr=(string)mData["info"];
 					
 				});
 			}catch(Exception e){
@@ -896,12 +903,13 @@ namespace Lantatix.Sc0006 {
 					string jsonData=data.ToString();
 					Debuger.Log(jsonData);
 					LitJson.JsonData mData = LitJson.JsonMapper.ToObject (jsonData);
-					if((int)mData["code"]==Code.OK){
-						isWindowShow=true;
-						isButtonShow=false;
-						isDelSucceed=true;
-					}
+					// Any code shows the info and rebuilds the grid emptied before the request;
+					// Update removes the row only on 200.
+					seviceCode=(int)mData["code"];
 					tipmsgStr=(string)mData["info"];
+					isButtonShow=false;
+					isWindowShow=true;
+					isDelSucceed=true;
 				});
 			}catch(Exception e){
 				
@@ -1368,17 +1376,17 @@ namespace Lantatix.Sc0006 {
 					string jsonData=data.ToString();
 					Debuger.Log(jsonData);
 					LitJson.JsonData mData = LitJson.JsonMapper.ToObject (jsonData);
+					// The info is kept for Update, which shows it in the label; the flag is raised
+					// last.
+					this.putMsgStr=(string)mData["info"];
 					if((int)mData["code"]==Code.OK){						
-						this.isPutGiftSucceed=true;
 						this.isPropNumChange=true;
 						this.mTimer=2;
+						this.isPutGiftSucceed=true;
 					}else{
 						this.mTimer=2;
 						this.isPutGiftSucceed=true;
 					}
-					// This label is set inside the reply callback, not through a flag read in
-					// Update.
-					this.tipMsgPut.text=(string)mData["info"];
 					
 				});
 			}catch(Exception e){

@@ -16,6 +16,8 @@ public class FriendsTests
 
     static bool Window(string text) => GameObject.Find("PanelWindow").activeSelf && Game.Text("tipMsg") == text;
 
+    static bool Checked(string box) => GameObject.Find(box).GetComponent<UICheckbox>().isChecked;
+
     static GamePlayer Me(Game game, string username = "zhangsan") => game.Server.State.Players.First(p => p.Username == username);
 
     static Game OpenFriends()
@@ -33,6 +35,7 @@ public class FriendsTests
     {
         using var game = OpenFriends();
         Assert.True(Shows("GoGrid1/FriendItem0/UILabel0: \"客服\"") && Shows("GoGrid1/FriendItem1/UILabel1: \"1\""));
+        Assert.True(Checked("Checkbox1") && !Checked("Checkbox2"));
 
         game.Do("send OnLtFriend Button_lt3");
         Assert.True(game.RunUntil(() => Shows("GoGridLt/Mymsg1/UILabel0: \"张三，来打一局？\"")));
@@ -178,7 +181,7 @@ public class FriendsTests
         var targets = new (int Type, string Scene, Func<bool> Check)[]
         {
             (1, "Sc0043", () => MainPanel.isChouj), (2, "Sc0037", null), (3, "Sc0007", null), (5, "Sc0006", () => IniFriendData.menuType == 1),
-            (6, "Sc0006", () => IniFriendData.menuType == 2), (7, "Sc0009", null), (8, "Sc0361", () => Recharge.type == 3 && Recharge.tradeNo == "T7"),
+            (6, "Sc0006", () => IniFriendData.menuType == 2 && game.RunUntil(() => Checked("Checkbox2") && !Checked("Checkbox1"))), (7, "Sc0009", null), (8, "Sc0361", () => Recharge.type == 3 && Recharge.tradeNo == "T7"),
             (9, "Sc0041", null), (10, "Sc0009", null),
         };
         foreach (var (type, scene, check) in targets)
