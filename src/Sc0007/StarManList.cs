@@ -296,12 +296,11 @@ namespace Lantatix.Sc0007
                 int code = (int)jd["code"];
                 if (code == Code.OK)
                 {
-                    // The success flag is set before the amounts are assigned. If Update runs in
-                    // between, it can show the old values.
-                    isReceiveSucced = true;
+                    // The success flag is set after the amounts, so Update never shows old values.
                     douNum = (int)jd["douNum"];
                     awardId = (int)jd["awardId"];
                     awardNum = (int)jd["awardNum"];
+                    isReceiveSucced = true;
                 }
             }
             );
