@@ -217,6 +217,8 @@ namespace Lantatix.Sc0008
 			}
 			if(isFailed){
 				isFailed = false;
+				InfoWindow.SetActive(true);
+				InfoMessage.text = message;
 			}
 		}
 		
@@ -344,8 +346,7 @@ namespace Lantatix.Sc0008
 					Debuger.Log(tmpCallback);
 					JsonData tmpJson1 = JsonMapper.ToObject(tmpCallback);
 					int tmpCode = (int)tmpJson1["code"];
-					// Any other code leaves the screen empty, and noInfo stays in whatever state
-					// the scene starts with.
+					// Any other code leaves hintArr empty, so Update shows noInfo.
 					if(tmpCode==Code.OK){
 						downUrl=(string)tmpJson1["downUrl"];
 						Recharge.callbackUrl = (string)tmpJson1["callUrl"];
@@ -360,7 +361,7 @@ namespace Lantatix.Sc0008
 						}
 						isOk = true;
 					}else{
-						
+						isOk = true;
 					}
 				});
 			}catch(System.Exception e){
@@ -473,7 +474,8 @@ namespace Lantatix.Sc0008
 						message = (string)tmpJson1["info"];
 						getPrizeOK = true;
 					}else{
-						
+						message = (string)tmpJson1["info"];
+						getPrizeOK = true;
 					}
 				});
 			}catch(System.Exception e){
