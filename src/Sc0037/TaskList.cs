@@ -222,9 +222,8 @@ namespace Lantatix.Sc0037
 			taskEndNum++;
 			//是grid 下的items孩子，而不是 it(button)的父亲
 			parentOb = GameObject.Find ("Button"+taskId).transform.parent.gameObject;
-			// Removing by that stored index shifts later entries down, so a second claim on the
-			// same screen removes a different entry than its row.
-			backList.RemoveAt(int.Parse(parentOb.name.Substring("TaskItem".Length)));
+			// Removed by task id, not by the row's index, since each removal shifts later entries down.
+			backList.RemoveAll(t => t.id == taskId);
 			Destroy(parentOb);
 			isReceiveSucced=false;
 		}
@@ -334,6 +333,8 @@ namespace Lantatix.Sc0037
 					return;
 				});
 			} catch (Exception e) {
+				message=e.Message;
+				isFailed=true;
 			}
 			
 		}
@@ -358,13 +359,15 @@ namespace Lantatix.Sc0037
 						dou = (int)receive["douNum"];
 						zheErgen = (int)receive["zheErgen"];
 						task = (int)receive["task"];
-						// The popup values are only filled on success; a failed claim shows
+						// The popup values are only filled on success; a refused claim shows
 						// nothing.
 						isReceiveSucced=true;
 					}
 					return;
 				});
 			} catch (Exception e) {
+				message=e.Message;
+				isFailed=true;
 			}
 		}
 		#endregion
@@ -443,6 +446,8 @@ namespace Lantatix.Sc0037
 					return;
 				});
 			} catch (Exception e) {
+				message=e.Message;
+				isFailed=true;
 			}
 		}
 #endregion
@@ -470,19 +475,21 @@ namespace Lantatix.Sc0037
 						// Code 100 means already seated. The server's hall, mode and desk then
 						// replace the defaults so the player can be sent back to that table.
 						if(code==100){//已在房间
-							isEntry=true;
 							message=whether["info"].ToString();
 							hallId=int.Parse(whether["hallId"].ToString());
 							model=int.Parse(whether["model"].ToString());
 							deskNum=whether["deskNum"].ToString();
+							isEntry=true;
 						}else{
-							noWhetherEntry=true;
 							message=whether["info"].ToString();
+							noWhetherEntry=true;
 						}
 					}
 					return;
 				});
 			} catch (Exception e) {
+				message=e.Message;
+				isFailed=true;
 			}
 		}
 #endregion

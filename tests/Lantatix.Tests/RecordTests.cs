@@ -44,9 +44,21 @@ public class RecordTests
         game.Do("send OnGetPrize Button8");
         Assert.True(game.InScene("Sc0041"));
         Assert.Equal(0, me.Tasks.GetValueOrDefault(8));
+        me.Tasks[38] = 1;
         game.Do("send onBack");
         Assert.True(game.InScene("Sc0037"));
         Assert.True(game.RunUntil(() => Game.Text("TaskItem6/UILabel2") == "已领取"));
+
+        // Two finished tasks claimed one after the other, the earlier row first: each popup closes and takes its row.
+        foreach (var task in new[] { 24, 38 })
+        {
+            game.Do("send OnGetPrize Button" + task);
+            Assert.True(game.RunUntil(() => Active("InfoWindow")));
+            game.Do("send closeInfo");
+            Assert.False(Active("InfoWindow"));
+            Assert.DoesNotContain(GameObject.Find("GoGrid").transform.Cast<Transform>(), t => t.name == "TaskItem" + (task - 1));
+            Assert.Equal(2, me.Tasks[task]);
+        }
         game.Do("send OnGoHome");
         Assert.True(game.InScene("Sc0003"));
     }
