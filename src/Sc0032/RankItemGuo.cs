@@ -204,7 +204,8 @@ public class RankItemGuo : MonoBehaviour
 						
 						JsonObject jsonObject = new JsonObject ();
 						jsonObject.Add ("type",type);
-						
+						// The list of this request; a category switched meanwhile holds a new one.
+						List<Rank> list = rankPlayerList;
 						pclient.request ("area.custHandler.getRanks",jsonObject,data=>{
 								string dataStr = data.ToString ();
 								Debuger.Log (dataStr);
@@ -212,7 +213,8 @@ public class RankItemGuo : MonoBehaviour
 								int code = (int)dataDeserl ["code"];
 								
 				  
-								if (code == Code.OK) {
+								// A reply for a category since left is dropped, not mixed into the new list.
+								if (code == Code.OK && list == rankPlayerList) {
 										JsonData rankPlayerInfoArr = dataDeserl ["rankArr"];
 										// A null rankArr leaves the flag unset, so the old rows
 										// stay on screen; an empty array still sets it and clears
@@ -237,8 +239,8 @@ public class RankItemGuo : MonoBehaviour
 							
 														//把数据添加到对象中 然后再添加到集合里
 														Rank s0032 = new Rank (roleId, userName, level, score);
-														rankPlayerList.Add(s0032);
-														Debuger.Log("444555:"+rankPlayerList.Count);
+														list.Add(s0032);
+														Debuger.Log("444555:"+list.Count);
 						
 												}
 												isHasRankData = true;

@@ -128,6 +128,14 @@ public class RecordTests
         Assert.True(game.RunUntil(() => Game.Text("span3/_Score") == "-8000"));
         game.Do("send OnMenuShouli");
         Assert.True(game.RunUntil(() => Game.Text("span0/_Nick") == "张三" && Game.Text("span0/_Score") == "2"));
+        // Two kinds tapped before the server answers the first: only the second is listed.
+        lock (game.Server.Lock)
+        {
+            game.Player.Do("send OnMenuYingli");
+            game.Player.Do("send OnMenuShouli");
+        }
+        game.Do("wait 1");
+        Assert.Equal(("张三", "2", 4), (Game.Text("span0/_Nick"), Game.Text("span0/_Score"), GameObject.Find("Ranks").transform.childCount));
         game.Do("send OnGoHome");
         Assert.True(game.InScene("Sc0003"));
     }
