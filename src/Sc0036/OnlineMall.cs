@@ -365,16 +365,16 @@ namespace Lantatix.Sc0036
         {
             try
             {
-                panelWindow.SetActive(true);
                 tipMsg.enabled = true;
                 meg.enabled = false;
                 // pid is 1-based, while propList and backList are 0-based, so OnBuy3 reads index 2
                 // in both. The description comes from the local config list and the price from the
                 // server list, so both must have the same order and at least pid entries. If the
-                // prices have not arrived, the exception is swallowed and the window has already
-                // been activated with the old text.
+                // prices have not arrived, the exception is swallowed before the window opens, so
+                // no confirm shows the old text and propId.
                 tipMsg.text = ((Prop)propList[pid - 1]).desc + "您需要消耗" + backList[pid - 1].propNum + "豆豆，是否购买？";
                 propId = pid;
+                panelWindow.SetActive(true);
                 buttonSureBuy.SetActive(true);
                 buttonClose1.SetActive(true);
                 buttonClose2.SetActive(false);
