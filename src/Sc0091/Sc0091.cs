@@ -73,6 +73,7 @@ namespace Lantatix.Sc0091
 							}
 						}
 						goGrid.transform.localPosition = new Vector3(0,72.36f,0);
+						myIndex = 0;
 						for(int j = 0; j < rankList.Count; j++)
 						{
 							var obj_rankText = UnityEngine.Object.Instantiate(Resources.Load("Sc0091/rank")) as GameObject;
@@ -219,13 +220,15 @@ namespace Lantatix.Sc0091
 						JsonObject json = new JsonObject();
 					    json.Add("rankType",rankType);
 					    json.Add("playerId",AppData.playerId);
+						ArrayList list = rankList;
 						pclient.request("area.matchHandler.getRank",json,(JsonObject data)=>{
 							
 							 
 							string jsonStr = data.ToString();
 							Debuger.Log(jsonStr);
 							JsonData j = JsonMapper.ToObject(jsonStr);
-							if ((int)j["code"] == Code.OK)
+							// A reply for a tab left since (its list replaced) is dropped.
+							if ((int)j["code"] == Code.OK && list == rankList)
 							{    
 							 
 								// Rows are added in the order the server sends them, and the row
@@ -241,7 +244,7 @@ namespace Lantatix.Sc0091
 							   		int score = (int)jsonRank["score"];
 							   		int zhuoj = (int)jsonRank["jiNum"];
 							   		Rank rank = new Rank(roleId,name,level,score,zhuoj);
-							   		rankList.Add(rank);
+							   		list.Add(rank);
 							   }
 							   isRankOk = true ;
 							}

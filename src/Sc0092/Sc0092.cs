@@ -73,6 +73,7 @@ namespace Lantatix.Sc0092
 								Destroy(goGrid.transform.GetChild(i).gameObject);
 						}
 						goGrid.transform.localPosition = new Vector3(0,72.36f,0);
+						myIndex = 0;
 						// This second pass finds the same childCount, because Destroy takes effect
 						// only at the end of the frame.
 						if (goGrid.transform.childCount > 0) 
@@ -120,8 +121,8 @@ namespace Lantatix.Sc0092
 								
 							int rankNumLenght = ((Rank)rankList[j]).score.ToString().Length - 1;
 							
-							// Highlights the player by nickname equality; myIndex keeps its value
-							// from earlier lists when the player is absent.
+							// Highlights the player by nickname equality; myIndex stays 0 when the
+							// player is absent.
 							if(((Rank)rankList[j]).nickname.Equals(AppData.nickname))
 							{
 								GameObject.Find(obj_lastRankText.name + "/NumObj/titleSprite").GetComponent<UISprite>()
@@ -226,12 +227,14 @@ namespace Lantatix.Sc0092
 						JsonObject json = new JsonObject();
 					    json.Add("rankType",rankType);
 					    json.Add("playerId",AppData.playerId);
+						ArrayList list = rankList;
 						pclient.request("area.matchHandler.getRank",json,(JsonObject data)=>{
 							
 							string jsonStr = data.ToString();
 							Debuger.Log(jsonStr);
 							JsonData j = JsonMapper.ToObject(jsonStr);
-							if ((int)j["code"] == Code.OK)
+							// A reply for a tab left since (its list replaced) is dropped.
+							if ((int)j["code"] == Code.OK && list == rankList)
 							{    
 							 
 								// The server order sets the rank numbers shown.
@@ -246,7 +249,7 @@ namespace Lantatix.Sc0092
 							   		int score = (int)jsonRank["score"];
 							   		int zhuoj = (int)jsonRank["jiNum"];
 							   		Rank rank = new Rank(roleId,name,level,score,zhuoj);
-							   		rankList.Add(rank);
+							   		list.Add(rank);
 							   }
 							   isRankOk = true ;
 							}

@@ -86,15 +86,38 @@ public class MatchTests
         Assert.Equal("Sc0009", Application.loadedLevelName);
     }
 
+    /// <summary>The grid's row count and height, which scrolls the player's row into view.</summary>
+    static (int, float) Grid(string name) => (GameObject.Find(name).transform.childCount, GameObject.Find(name).transform.localPosition.y);
+
     [Fact]
     public void MatchRankingsListEachPeriodWithThePlayersOwnRowMarked()
     {
         using var game = ToMatchHall();
+        var me = game.Server.State.Players.First(p => p.Username == "zhangsan");
+        lock (game.Server.Lock)
+            for (int i = 0; i < 4; i++) game.Server.State.Register("rival" + i, "pw").MatchScores[5] = 400 + i;
         game.Do("send onRank");
         Assert.True(game.InScene("Sc0091"));
         Assert.True(game.RunUntil(() => Game.Text("rank_2/nickname") == "李四"));
         Assert.Equal(("王五", "500", "12"), (Game.Text("rank_0/nickname"), Game.Text("rank_0/rankNum"), Game.Text("rank_0/jiNum")));
         Assert.Equal("my", GameObject.Find("rank_1/NumObj/titleSprite").GetComponent<UISprite>().spriteName);
+
+        // Fifth in rankType 5, the player's row scrolls the grid up; a slow answer for a tab left
+        // before the next one's is dropped, and a ranking without the player doesn't scroll.
+        game.Do("send foutZhou");
+        Assert.True(game.RunUntil(() => Grid("MathRank") == (5, 72.36f + 26)));
+        Assert.Equal("张三", Game.Text("rank_4/nickname"));
+        lock (game.Server.Lock) me.MatchScores.Remove(3);
+        var getRank = game.Server.Routes["area.matchHandler.getRank"];
+        game.Server.Routes["area.matchHandler.getRank"] = (s, b) =>
+        {
+            if ((int)b["rankType"] == 5) Thread.Sleep(1000);
+            return getRank(s, b);
+        };
+        game.Do("send foutZhou", "send onJiRank");
+        Assert.True(game.RunUntil(() => Game.Text("rank_0/rankNum") == "5100"));
+        game.RunUntil(() => false, 1.5);
+        Assert.Equal((2, 72.36f), Grid("MathRank"));
         game.Do("send onYearRank");
         Assert.True(game.RunUntil(() => Game.Text("rank_1/rankNum") == "4200"));
         game.Do("send onBack");
@@ -103,9 +126,12 @@ public class MatchTests
         game.Do("send onLastRank");
         Assert.True(game.InScene("Sc0092"));
         Assert.True(game.RunUntil(() => Game.Text("lastRank_1/rankNum") == "880"));
-        game.Do("send onLastYue");
+        game.Do("send onLastZhou");
+        Assert.True(game.RunUntil(() => Grid("LastRank") == (5, 72.36f + 26)));
+        game.Do("send onLastZhou", "send onLastYue");
         Assert.True(game.RunUntil(() => Game.Text("lastRank_0/rankNum") == "2100"));
-        Assert.Equal(1, GameObject.Find("LastRank").transform.childCount);
+        game.RunUntil(() => false, 1.5);
+        Assert.Equal((1, 72.36f), Grid("LastRank"));
         Assert.DoesNotContain("\"880\"", UnityPlayer.Player.Show());
         game.Do("key escape");
         Assert.True(game.InScene("Sc0009"));
