@@ -239,8 +239,8 @@ namespace Lantatix.Sc0043
             label_gg.text = hd.notice;
             float wx = label_gg.text.Length * label_gg.transform.localScale.x;
             Debuger.Log("ddddd"+wx + "aaaaa" + label_gg.text.Length);
-            label_gg.transform.GetComponent<TweenPosition>().from.x = wx/ 3 + 150*(Screen.width /798);
-            label_gg.transform.GetComponent<TweenPosition>().to.x = -wx / 3+100*(Screen.width /798) ;
+            label_gg.transform.GetComponent<TweenPosition>().from.x = wx/ 3 + 150*(Screen.width /798f);
+            label_gg.transform.GetComponent<TweenPosition>().to.x = -wx / 3+100*(Screen.width /798f) ;
             // Integer arithmetic: a 40-character notice gives 40 × 25 / 100 = 10 s, and anything
             // under 4 characters gives 0.
             label_gg.transform.GetComponent<TweenPosition>().duration = label_gg.text.Length * 25 / 100;

@@ -44,6 +44,10 @@ public class ActivityTests
         Assert.True(Active("Content/Content4") && Active("Panel3"));
         Assert.Equal("[191970]今日剩余免费抽奖次数：[-]2", Game.Text("Cishu"));
         Assert.Equal(game.Server.State.EventNotice, Game.Text("Label_gg"));
+        var scroll = GameObject.Find("Label_gg").GetComponent<TweenPosition>();   // the notice's scroll, scaled to the screen's width
+        float wx = Game.Text("Label_gg").Length * scroll.transform.localScale.x;
+        Assert.Equal(wx / 3 + 150 * Screen.width / 798f, scroll.from.x, 3);
+        Assert.Equal(-wx / 3 + 100 * Screen.width / 798f, scroll.to.x, 3);
         game.Do("send fenxiang");
         Assert.True(game.Printed("phone: ShareMethod"));
         game.Do("send back");
