@@ -478,14 +478,14 @@ namespace Lantatix.Sc0009
 					if(code == Code.OK){
 						isWhetherEntry = true;
 					}else if(code == 100){
-						isEntry = true;
 						applyInfo = (string)jsonObject["info"];
 						hallId = (int)jsonObject["hallId"];
 						model = (int)jsonObject["model"];
 						deskNum = (string)jsonObject["deskNum"];
+						isEntry = true;
 					}else{
-						noWhetherEntry = true;
 						applyInfo = (string)jsonObject["info"];
+						noWhetherEntry = true;
 					}
 				});
 			}catch(Exception){
