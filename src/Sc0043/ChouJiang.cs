@@ -223,14 +223,14 @@ namespace Lantatix.Sc0043
                     }
                     else if ((int)dat0["code"] == 300)
                     {
-                        isFaild = true;
                         info = (string)dat0["info"];
+                        isFaild = true;
                     }
                     else if ((int)dat0["code"] == 500)
                     {
-                        isFaild = true;
                         isNojb = true;
                         info = (string)dat0["info"];
+                        isFaild = true;
                     }
                 });
             }

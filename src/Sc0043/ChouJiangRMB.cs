@@ -294,14 +294,14 @@ namespace Lantatix.Sc0043
                     }
                     else if ((int)obj["code"] == 300)
                     {//检查频率不成功
-                        isFaild = true;
                         info = (string)obj["info"];
+                        isFaild = true;
                     }
                     else if ((int)obj["code"] == 500)
                     {//奖品已领完
-                        isFaild = true;
                         isNojb = true;
                         info = (string)obj["info"];
+                        isFaild = true;
 
                     }
                 });

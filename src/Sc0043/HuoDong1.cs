@@ -167,14 +167,15 @@ namespace Lantatix.Sc0043
                     }
                     else if ((int)obj["code"] == 500)
                     {//邀请不满3个
-                        isnodouzi = true;
                         info = (string)obj["info"];
+                        isnodouzi = true;
                     }
                 });
             }
             catch (Exception e)
             {
-
+                info = e.Message;
+                isnodouzi = true;
             }
         }
         private void getYaoq()
@@ -205,9 +206,9 @@ namespace Lantatix.Sc0043
                                 yaoq1.status = (int)inviteRecord[i]["status"];
                                 yq.Add(yaoq1);
                             }
-                            isyaoq = true;
 							loseCount=0;
 							winCount=0;
+                            isyaoq = true;
                         }
                         else
                         {
@@ -219,7 +220,8 @@ namespace Lantatix.Sc0043
             }
             catch (Exception e)
             {
-
+                info = e.Message;
+                isnodouzi = true;
             }
         }
         #endregion

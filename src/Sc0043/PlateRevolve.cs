@@ -291,8 +291,8 @@ namespace Lantatix.Sc0043
 				 			}
 				 			else if ((int)j["code"]==300)
 				 			{
-				 				isTodayEnd = true;
 				 				info = (string)j["info"];
+				 				isTodayEnd = true;
 				 				
 				 			}
 				 			else
@@ -335,8 +335,8 @@ namespace Lantatix.Sc0043
 					}
 					else
 					{
-						isFaild = true;
 						info = (string)j["info"];
+						isFaild = true;
 						
 					}
 					return;
