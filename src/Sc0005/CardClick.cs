@@ -57,23 +57,13 @@ namespace Lantatix.Sc0005
                     if (gogo != null)
                     {
                         // Tapping a different tile lowers the previous one first, so only one tile
-                        // is raised at a time.
-                        if (gogo.name != gameObject.name)
-                        {
-                            gogo.transform.localPosition = new Vector3(gogo.transform.localPosition.x, 0f, 0);
-                            gogo = gameObject;
-                            count = 0;
-                            gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, 20f, 0);
-                            WindowShows.outCard.SetActive(true);
-                        }
-                        else
-                        {
-                            // The tile was raised or lowered before play was allowed: it is raised
-                            // now with the play button.
-                            count = 0;
-                            gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, 20f, 0);
-                            WindowShows.outCard.SetActive(true);
-                        }
+                        // is raised at a time; a tile raised or lowered before play was allowed is
+                        // raised now with the play button.
+                        gogo.transform.localPosition = new Vector3(gogo.transform.localPosition.x, 0f, 0);
+                        gogo = gameObject;
+                        count = 0;
+                        gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, 20f, 0);
+                        WindowShows.outCard.SetActive(true);
 
                     }
                     else

@@ -359,10 +359,8 @@ namespace Lantatix.Sc0008
 							Hint hint = new Hint(type,content);
 							hintArr.Add(hint);
 						}
-						isOk = true;
-					}else{
-						isOk = true;
 					}
+					isOk = true;
 				});
 			}catch(System.Exception e){
 				
@@ -469,14 +467,9 @@ namespace Lantatix.Sc0008
 					string tmpCallback = data.ToString();
 					Debuger.Log(tmpCallback);
 					JsonData tmpJson1 = JsonMapper.ToObject(tmpCallback);
-					int tmpCode = (int)tmpJson1["code"];
-					if(tmpCode==Code.OK){
-						message = (string)tmpJson1["info"];
-						getPrizeOK = true;
-					}else{
-						message = (string)tmpJson1["info"];
-						getPrizeOK = true;
-					}
+					// Any code shows its info: the prize, or why it is refused.
+					message = (string)tmpJson1["info"];
+					getPrizeOK = true;
 				});
 			}catch(System.Exception e){
 				
