@@ -11,15 +11,15 @@ namespace Lantatix.Sc0001{
 	private string imageUrl = string.Empty;
 	private string shareUrl = string.Empty;
 	private WWW www;
-	private WWW www1;
-	private WWW www2;
-	private WWW www3;
+	private WWW imageCodeWww;
+	private WWW shareCodeWww;
+	private WWW shareWww;
 	private string filePath ;
-	private string filePath1 ;
+	private string shareFilePath ;
 	private bool isOk = true;
 	private Texture2D advertise ;
 	private Texture2D newTexture;
-	private Texture2D newTexture1;
+	private Texture2D newShareTexture;
     private int imageCode;
 	private int shareCode;
     public GameObject WebOutTime;
@@ -120,11 +120,11 @@ namespace Lantatix.Sc0001{
 					PlayerPrefs.SetString("imageCodeUrl","http://ads.example/banner");
 				}
 				string codeUrl=PlayerPrefs.GetString("imageCodeUrl")+"/ImageCode.txt";
-				www1=new WWW(codeUrl);
-				yield return www1;			
+				imageCodeWww=new WWW(codeUrl);
+				yield return imageCodeWww;			
 				// Text that is not a number makes int.Parse throw and ends this coroutine. Only
 				// the 8-second path then leaves the scene.
-				imageCode=int.Parse(www1.text);
+				imageCode=int.Parse(imageCodeWww.text);
 				isUpdateImage();
 		}
 	}
@@ -132,7 +132,7 @@ namespace Lantatix.Sc0001{
 	void isUpdateImage(){
 		// Downloads again if the server code differs from the stored one (0 when never stored) or
 		// the cached file is missing.
-		if (int.Parse(www1.text)!=PlayerPrefs.GetInt("imageCode")) {
+		if (int.Parse(imageCodeWww.text)!=PlayerPrefs.GetInt("imageCode")) {
 			Debuger.Log("文件1开始下载");
 			StartCoroutine(GetImage());
 		}else  if(!File.Exists(imageUrl)){
@@ -195,16 +195,16 @@ namespace Lantatix.Sc0001{
 				PlayerPrefs.SetString("imageCodeUrl","http://ads.example/banner");
 			}
 			string codeUrl=PlayerPrefs.GetString("imageCodeUrl")+"/ShareCode.txt";
-			www2=new WWW(codeUrl);
-			yield return www2;			
-			shareCode=int.Parse(www2.text);
+			shareCodeWww=new WWW(codeUrl);
+			yield return shareCodeWww;			
+			shareCode=int.Parse(shareCodeWww.text);
 			isUpdateShare(); 
 		}
 	}
 
 	void isUpdateShare(){
 		// Uses the key "ShareCode", separate from "imageCode".
-		if (int.Parse(www2.text)!=PlayerPrefs.GetInt("ShareCode")) {
+		if (int.Parse(shareCodeWww.text)!=PlayerPrefs.GetInt("ShareCode")) {
 			Debuger.Log("文件2开始下载");
 			StartCoroutine(GetShare());
 		}else  if(!File.Exists(shareUrl)){
@@ -219,15 +219,15 @@ namespace Lantatix.Sc0001{
 	IEnumerator GetShare () { 
 		string url=PlayerPrefs.GetString("imageCodeUrl")+"/share.jpg";
 		
-		www3 = new WWW(url); 
-		yield return www3;
-		if (www3.error != null) yield break;
-		newTexture1 = www3.texture;
-		filePath1 = Application.persistentDataPath + "/share.jpg";
-		Debuger.Log("--------------share---------------"+filePath1);
-		byte[] pngData = newTexture1.EncodeToPNG();
-		File.WriteAllBytes(filePath1, pngData);
-		share.GetComponent<UITexture>().material.mainTexture = newTexture1;
+		shareWww = new WWW(url); 
+		yield return shareWww;
+		if (shareWww.error != null) yield break;
+		newShareTexture = shareWww.texture;
+		shareFilePath = Application.persistentDataPath + "/share.jpg";
+		Debuger.Log("--------------share---------------"+shareFilePath);
+		byte[] pngData = newShareTexture.EncodeToPNG();
+		File.WriteAllBytes(shareFilePath, pngData);
+		share.GetComponent<UITexture>().material.mainTexture = newShareTexture;
 		PlayerPrefs.SetInt("ShareCode",shareCode);
 		// Makes Update take the path that delays the scene change.
 		shareChage = true;
