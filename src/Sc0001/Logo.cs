@@ -235,8 +235,7 @@ namespace Lantatix.Sc0001{
 	}
 
 	void shareMaterial() {
-		Texture2D texture1 = imageByterToTextrue(ResourcesBytes(shareUrl));
-		share.GetComponent<UITexture>().material.mainTexture = texture1;
+		share.GetComponent<UITexture>().material.mainTexture = imageByterToTextrue(ResourcesBytes(shareUrl));
 		isShareOK = true;
 	}
 	private void onNext(){
