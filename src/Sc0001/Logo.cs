@@ -45,10 +45,10 @@ namespace Lantatix.Sc0001{
 		// On a first run, or when the share picture was replaced, isShareOK is cleared here. The
 		// second block is then skipped and the scene changes only through the 8-second path below.
 		if(isImageOk&&isShareOK){
-			if (PlayerPrefs.GetInt("version")!=10||shareChage) {
+			if (PlayerPrefs.GetInt("version")!=PomeloClientUtils.version||shareChage) {
 				isShareOK = false;
 				plane.SetActive(false);
-				PlayerPrefs.SetInt("version",10);
+				PlayerPrefs.SetInt("version",PomeloClientUtils.version);
 				StartCoroutine(waitLoad(2f));
 			}
 		}
@@ -62,9 +62,9 @@ namespace Lantatix.Sc0001{
 		// text or a failed download. isOk makes it fire only once.
 		if (Time.timeSinceLevelLoad>8f&&isOk) {
 			isOk = false;
-			if (PlayerPrefs.GetInt("version")!=10) {
+			if (PlayerPrefs.GetInt("version")!=PomeloClientUtils.version) {
 				plane.SetActive(false);
-				PlayerPrefs.SetInt("version",10);
+				PlayerPrefs.SetInt("version",PomeloClientUtils.version);
 				StartCoroutine(waitLoad(2f));
 			}else{
 				Application.LoadLevel("Sc0002");

@@ -1128,7 +1128,7 @@ namespace Lantatix.Sc0003
                 pclient = PomeloClientUtils.getPclient();
 
                 JsonObject msg = new JsonObject();
-                msg.Add("version", 10);
+                msg.Add("version", PomeloClientUtils.version);
                 msg.Add("playerId", AppData.playerId);
                 pclient.request("area.custHandler.getPlayerInfo", msg, (data) =>
                 {
