@@ -190,10 +190,10 @@ namespace Lantatix.Sc0003
 
             isChouj = false;
 
-            UIButtonSound[] tem = GameObject.Find("Anchor").GetComponentsInChildren<UIButtonSound>();
-            for (int i = 0; i < tem.Length; i++)
+            UIButtonSound[] buttonSounds = GameObject.Find("Anchor").GetComponentsInChildren<UIButtonSound>();
+            for (int i = 0; i < buttonSounds.Length; i++)
             {
-                tem[i].volume = PlayerPrefs.GetFloat("soundValue");
+                buttonSounds[i].volume = PlayerPrefs.GetFloat("soundValue");
             }
 
             bgAudio = GameObject.Find("Audio");
@@ -388,11 +388,11 @@ namespace Lantatix.Sc0003
                 {
                     label_gg.text = notice;
 
-                    float zzz = label_gg.text.Length * label_gg.transform.localScale.x;
-                    Debuger.Log("ddddd" + zzz + "aaaaa" + label_gg.text.Length);
+                    float textWidth = label_gg.text.Length * label_gg.transform.localScale.x;
+                    Debuger.Log("ddddd" + textWidth + "aaaaa" + label_gg.text.Length);
 
-                    label_gg.transform.transform.GetComponent<TweenPosition>().from.x = zzz / 3;
-                    label_gg.transform.transform.GetComponent<TweenPosition>().to.x = -zzz / 3;
+                    label_gg.transform.transform.GetComponent<TweenPosition>().from.x = textWidth / 3;
+                    label_gg.transform.transform.GetComponent<TweenPosition>().to.x = -textWidth / 3;
                     label_gg.transform.transform.GetComponent<TweenPosition>().duration = label_gg.text.Length * 25 / 100;
 
                 }
@@ -469,15 +469,15 @@ namespace Lantatix.Sc0003
                 }
 
 
-                BoxCollider[] boxColl4 = GameObject.Find("Anchor").GetComponentsInChildren<BoxCollider>();
-                for (int i = 0; i < boxColl4.Length; i++)
+                BoxCollider[] anchorColliders = GameObject.Find("Anchor").GetComponentsInChildren<BoxCollider>();
+                for (int i = 0; i < anchorColliders.Length; i++)
                 {
-                    boxColl4[i].enabled = false;
+                    anchorColliders[i].enabled = false;
                 }
-                BoxCollider[] boxColl3 = quitWindow.GetComponentsInChildren<BoxCollider>();
-                for (int i = 0; i < boxColl3.Length; i++)
+                BoxCollider[] quitColliders = quitWindow.GetComponentsInChildren<BoxCollider>();
+                for (int i = 0; i < quitColliders.Length; i++)
                 {
-                    boxColl3[i].enabled = true;
+                    quitColliders[i].enabled = true;
                 }
             }
 
@@ -704,10 +704,10 @@ namespace Lantatix.Sc0003
         {
             quitWindow.SetActive(false);
 
-            BoxCollider[] boxColl1 = GameObject.Find("Anchor").GetComponentsInChildren<BoxCollider>();
-            for (int i = 0; i < boxColl1.Length; i++)
+            BoxCollider[] anchorColliders = GameObject.Find("Anchor").GetComponentsInChildren<BoxCollider>();
+            for (int i = 0; i < anchorColliders.Length; i++)
             {
-                boxColl1[i].enabled = true;
+                anchorColliders[i].enabled = true;
             }
 
         }
@@ -913,10 +913,10 @@ namespace Lantatix.Sc0003
             PlayerPrefs.SetFloat("soundValue", sliderSound.sliderValue);
 
 
-            UIButtonSound[] tem = GameObject.Find("Anchor").GetComponentsInChildren<UIButtonSound>();
-            for (int i = 0; i < tem.Length; i++)
+            UIButtonSound[] buttonSounds = GameObject.Find("Anchor").GetComponentsInChildren<UIButtonSound>();
+            for (int i = 0; i < buttonSounds.Length; i++)
             {
-                tem[i].volume = sliderSound.sliderValue;
+                buttonSounds[i].volume = sliderSound.sliderValue;
             }
 
         }
@@ -1475,14 +1475,14 @@ namespace Lantatix.Sc0003
                                 if ((int)json2["code"] == Code.OK)
                                 {
                                     pclient = PomeloClientUtils.getPclient();
-                                    JsonObject msgg = new JsonObject();
-                                    msgg.Add("hallId", hallId);
-                                    msgg.Add("model", model);
-                                    msgg.Add("deskNum", deskNum);
-                                    msgg.Add("playerId", AppData.playerId);
-                                    msgg.Add("zpFlag", 1);
+                                    JsonObject msg3 = new JsonObject();
+                                    msg3.Add("hallId", hallId);
+                                    msg3.Add("model", model);
+                                    msg3.Add("deskNum", deskNum);
+                                    msg3.Add("playerId", AppData.playerId);
+                                    msg3.Add("zpFlag", 1);
 
-                                    pclient.request("area.playerHandler.entryDesk", msgg, (data3) =>
+                                    pclient.request("area.playerHandler.entryDesk", msg3, (data3) =>
                                     {
                                         string jsonData3 = data3.ToString();
                                         JsonData json3 = JsonMapper.ToObject(jsonData3);
@@ -1505,14 +1505,14 @@ namespace Lantatix.Sc0003
                         else
                         {
                             pclient = PomeloClientUtils.getPclient();
-                            JsonObject msgg = new JsonObject();
-                            msgg.Add("hallId", hallId);
-                            msgg.Add("model", model);
-                            msgg.Add("deskNum", deskNum);
-                            msgg.Add("playerId", AppData.playerId);
-                            msgg.Add("zpFlag", 1);
+                            JsonObject msg3 = new JsonObject();
+                            msg3.Add("hallId", hallId);
+                            msg3.Add("model", model);
+                            msg3.Add("deskNum", deskNum);
+                            msg3.Add("playerId", AppData.playerId);
+                            msg3.Add("zpFlag", 1);
 
-                            pclient.request("area.playerHandler.entryDesk", msgg, (data3) =>
+                            pclient.request("area.playerHandler.entryDesk", msg3, (data3) =>
                             {
                                 string jsonData3 = data3.ToString();
                                 JsonData json3 = JsonMapper.ToObject(jsonData3);
@@ -2046,10 +2046,10 @@ namespace Lantatix.Sc0003
             loading.SetActive(true);
             InvokeRepeating("loadingShow", 0f, 0.5f);
 
-            BoxCollider[] boxColl2 = GameObject.Find("Anchor").GetComponentsInChildren<BoxCollider>();
-            for (int i = 0; i < boxColl2.Length; i++)
+            BoxCollider[] anchorColliders = GameObject.Find("Anchor").GetComponentsInChildren<BoxCollider>();
+            for (int i = 0; i < anchorColliders.Length; i++)
             {
-                boxColl2[i].enabled = false;
+                anchorColliders[i].enabled = false;
             }
 
             loading.GetComponentInChildren<BoxCollider>().enabled = true;
@@ -2061,10 +2061,10 @@ namespace Lantatix.Sc0003
             CancelInvoke("loadingShow");
             loading.SetActive(false);
 
-            BoxCollider[] boxColl2 = GameObject.Find("Anchor").GetComponentsInChildren<BoxCollider>();
-            for (int i = 0; i < boxColl2.Length; i++)
+            BoxCollider[] anchorColliders = GameObject.Find("Anchor").GetComponentsInChildren<BoxCollider>();
+            for (int i = 0; i < anchorColliders.Length; i++)
             {
-                boxColl2[i].enabled = true;
+                anchorColliders[i].enabled = true;
             }
         }
 
