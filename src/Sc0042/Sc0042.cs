@@ -804,7 +804,7 @@ namespace Lantatix.Sc0042
 					Debuger.Log (str);
 					JsonData dat0 = JsonMapper.ToObject(str);
 
-					if((int)dat0["code"] == 200) 
+					if((int)dat0["code"] == Code.OK) 
 					{
 						hallName6 = (string)dat0["hallName6"];
 						hallName7 = (string)dat0["hallName7"];

@@ -104,7 +104,7 @@ namespace Lantatix.Utils
                             {
                                 // A 500 code leaves the gate client connected and sets no game
                                 // server address.
-                                if (Convert.ToInt32(code) == 500)
+                                if (Convert.ToInt32(code) == Code.FAIL)
                                 {
                                     return;
                                 }
