@@ -141,11 +141,10 @@ namespace Lantatix.Utils
 
 
                                 }
-                                string name = result.ToString();
-                                JsonData login = JsonMapper.ToObject(name);
+                                JsonData reply = JsonMapper.ToObject(result.ToString());
                                 // This cast throws when the reply has no "info" field, or when
                                 // that field is not a string.
-                                resMsg = (string)login["info"];
+                                resMsg = (string)reply["info"];
                             }
                         });
 
