@@ -29,8 +29,7 @@ namespace Lantatix.Utils
                     // does not fit T throws and stops the whole loop.
                     string jsonString = jsonData[i].ToJson();
                     Debuger.Log(jsonString);
-                    T t = JsonMapper.ToObject<T>(jsonString);
-                    dataList.Add(t);
+                    dataList.Add(JsonMapper.ToObject<T>(jsonString));
                 }
             }
             return dataList;
