@@ -24,17 +24,17 @@ namespace Lantatix.Utils
 		
 		void ControllVolume() {
 			
-			int length1 = audios.Length;
+			int audioCount = audios.Length;
 			
-			for(int i = 0; i < length1; i++)
+			for(int i = 0; i < audioCount; i++)
 			{
 				// With no "volume" key saved, GetFloat returns 0 and these sources are silent.
 				audios[i].volume = PlayerPrefs.GetFloat("volume");
 			}
 			
-			int length2 = buttonSounds.Length;
+			int buttonSoundCount = buttonSounds.Length;
 			
-			for(int i = 0; i < length2; i++)
+			for(int i = 0; i < buttonSoundCount; i++)
 			{
 				buttonSounds[i].volume =PlayerPrefs.GetFloat("volume");
 			}
