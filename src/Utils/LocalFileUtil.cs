@@ -21,8 +21,8 @@ namespace Lantatix.Utils
         public static void CreateNewData(string name, string info)
         {
             StreamWriter sw;
-            FileInfo t = new FileInfo(Application.dataPath + "/JsonData/" + name);
-            sw = t.CreateText();
+            FileInfo file = new FileInfo(Application.dataPath + "/JsonData/" + name);
+            sw = file.CreateText();
             sw.WriteLine(info);
             sw.Close();
             sw.Dispose();
@@ -34,17 +34,17 @@ namespace Lantatix.Utils
         public static void AppendData(string name, string info)
         {
             StreamWriter sw;
-            FileInfo t = new FileInfo(Application.dataPath + "/JsonData/" + name);
+            FileInfo file = new FileInfo(Application.dataPath + "/JsonData/" + name);
             // Creating on first use lets callers append without checking for the file first.
-            if (!t.Exists)
+            if (!file.Exists)
             {
                 //如果此文件不存在则创建
-                sw = t.CreateText();
+                sw = file.CreateText();
             }
             else
             {
                 //如果此文件存在则打开
-                sw = t.AppendText();
+                sw = file.AppendText();
             }
             //以行的形式写入信息
             sw.WriteLine(info);
