@@ -381,8 +381,7 @@ namespace Lantatix.Sc00041 {
 							mm.Add("playerId", AppData.playerId);
 							mm.Add("nickname", AppData.nickname);
 							pclient.request("area.playerHandler.entryArea", mm, (data2) => {
-								string jdata2 = data2.ToString();
-								JsonData jd2 = JsonMapper.ToObject(jdata2);
+								JsonData jd2 = JsonMapper.ToObject(data2.ToString());
 								// If entryArea fails, nothing is set, so no window or scene change
 								// follows.
 								if((int)jd2["code"] == Code.OK) {
@@ -394,8 +393,7 @@ namespace Lantatix.Sc00041 {
 									mesTobe.Add("playerId", AppData.playerId);
 									mesTobe.Add("zpFlag", 1);
 									pclient.request("area.playerHandler.entryDesk", mesTobe, (data3) => {
-										string jdata11 = data3.ToString();
-										JsonData jd11 = JsonMapper.ToObject(jdata11);
+										JsonData jd11 = JsonMapper.ToObject(data3.ToString());
 										// The info text is kept for both outcomes so a failure can
 										// be shown in enterInfo.
 										message = (string)jd11["info"];
@@ -417,8 +415,7 @@ namespace Lantatix.Sc00041 {
 							mesTobe.Add("playerId", AppData.playerId);
 							mesTobe.Add("zpFlag", 1);
 							pclient.request("area.playerHandler.entryDesk", mesTobe, (data3) => {
-								string jdata11 = data3.ToString();
-								JsonData jd11 = JsonMapper.ToObject(jdata11);
+								JsonData jd11 = JsonMapper.ToObject(data3.ToString());
 								message = (string)jd11["info"];
 								if((int)jd11["code"] == Code.OK) {
 									//成功
@@ -469,8 +466,7 @@ namespace Lantatix.Sc00041 {
 				mes.Add("sid", AppData.sid);
 				mes.Add("playerId", AppData.playerId);
 				pclient.request("connector.entryHandler.login", mes, (data) => {
-					string jdata = data.ToString();
-					JsonData jd = JsonMapper.ToObject(jdata);
+					JsonData jd = JsonMapper.ToObject(data.ToString());
 					// The login reply overwrites the stored account fields, then the room counts
 					// are fetched again over the new connection.
 					if((int)jd["code"] == Code.OK) {

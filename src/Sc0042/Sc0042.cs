@@ -443,8 +443,7 @@ namespace Lantatix.Sc0042
 
 							pclient.request ("area.playerHandler.entryArea", jsonObj1, (data1) => {
 
-								string str1 = data1.ToString  ();
-								JsonData dat1 = JsonMapper.ToObject(str1);
+								JsonData dat1 = JsonMapper.ToObject(data1.ToString  ());
 
 								// If entryArea fails, nothing is flagged and no dialog appears.
 								if((int)dat1["code"] == Code.OK) 
@@ -562,8 +561,7 @@ namespace Lantatix.Sc0042
 
 							pclient.request ("area.playerHandler.entryArea", jsonObj1, (data1) => {
 
-								string str1 = data1.ToString  ();
-								JsonData dat1 = JsonMapper.ToObject(str1);
+								JsonData dat1 = JsonMapper.ToObject(data1.ToString  ());
 
 								if((int)dat1["code"] == Code.OK) 
 								{
@@ -669,8 +667,7 @@ namespace Lantatix.Sc0042
 							
 							pclient.request ("area.playerHandler.entryArea", jsonObj1, (data1) => {
 								
-								string str1 = data1.ToString  ();
-								JsonData dat1 = JsonMapper.ToObject(str1);
+								JsonData dat1 = JsonMapper.ToObject(data1.ToString  ());
 								
 								if((int)dat1["code"] == Code.OK) 
 								{
@@ -687,8 +684,7 @@ namespace Lantatix.Sc0042
 									
 									pclient.request ("area.playerHandler.entryDesk", jsonObj2, (data2) => {
 										
-										string str2 = data2.ToString  ();
-										JsonData dat2 = JsonMapper.ToObject(str2);
+										JsonData dat2 = JsonMapper.ToObject(data2.ToString  ());
 										// info is read before the code check, so the failure
 										// dialog always has the server's text.
 										message = (string)dat2["info"];
@@ -721,8 +717,7 @@ namespace Lantatix.Sc0042
 
 							pclient.request ("area.playerHandler.entryDesk", jsonObj2, (data2) => {
 								
-								string str2 = data2.ToString  ();
-								JsonData dat2 = JsonMapper.ToObject(str2);
+								JsonData dat2 = JsonMapper.ToObject(data2.ToString  ());
 								message = (string)dat2["info"];
 								if((int)dat2["code"] == Code.OK) 
 								{

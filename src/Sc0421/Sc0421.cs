@@ -130,8 +130,7 @@ namespace Lantatix.Sc0421
 							JsonData openRecords = dataObj["openRecords"];
 							for(int i = 0; i < openRecords.Count; i++)
 							{
-								string jsonStr2 = openRecords[i].ToJson();
-								JsonData openRecordObj = JsonMapper.ToObject(jsonStr2);
+								JsonData openRecordObj = JsonMapper.ToObject(openRecords[i].ToJson());
 								string str = (string)openRecordObj["remark"];
 				
 								// Each index counts from the string left by the removal before it.
