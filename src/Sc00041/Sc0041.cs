@@ -377,10 +377,10 @@ namespace Lantatix.Sc00041 {
 						//修改状态表
 						if((int)jd["changeFlag"] == Code.OK) {
 							//将玩家加入到大厅，通知大厅当前玩家已进入	
-							JsonObject mm = new JsonObject();
-							mm.Add("playerId", AppData.playerId);
-							mm.Add("nickname", AppData.nickname);
-							pclient.request("area.playerHandler.entryArea", mm, (data2) => {
+							JsonObject mesArea = new JsonObject();
+							mesArea.Add("playerId", AppData.playerId);
+							mesArea.Add("nickname", AppData.nickname);
+							pclient.request("area.playerHandler.entryArea", mesArea, (data2) => {
 								JsonData jd2 = JsonMapper.ToObject(data2.ToString());
 								// If entryArea fails, nothing is set, so no window or scene change
 								// follows.
@@ -393,11 +393,11 @@ namespace Lantatix.Sc00041 {
 									mesTobe.Add("playerId", AppData.playerId);
 									mesTobe.Add("zpFlag", 1);
 									pclient.request("area.playerHandler.entryDesk", mesTobe, (data3) => {
-										JsonData jd11 = JsonMapper.ToObject(data3.ToString());
+										JsonData jd3 = JsonMapper.ToObject(data3.ToString());
 										// The info text is kept for both outcomes so a failure can
 										// be shown in enterInfo.
-										message = (string)jd11["info"];
-										if((int)jd11["code"] == Code.OK) {
+										message = (string)jd3["info"];
+										if((int)jd3["code"] == Code.OK) {
 											//成功
 											isPass = true;
 										} else {
@@ -415,9 +415,9 @@ namespace Lantatix.Sc00041 {
 							mesTobe.Add("playerId", AppData.playerId);
 							mesTobe.Add("zpFlag", 1);
 							pclient.request("area.playerHandler.entryDesk", mesTobe, (data3) => {
-								JsonData jd11 = JsonMapper.ToObject(data3.ToString());
-								message = (string)jd11["info"];
-								if((int)jd11["code"] == Code.OK) {
+								JsonData jd3 = JsonMapper.ToObject(data3.ToString());
+								message = (string)jd3["info"];
+								if((int)jd3["code"] == Code.OK) {
 									//成功
 									isPass = true;
 								} else {
