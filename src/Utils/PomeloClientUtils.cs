@@ -104,7 +104,7 @@ namespace Lantatix.Utils
                             {
                                 // A 500 code leaves the gate client connected and sets no game
                                 // server address.
-                                if (Convert.ToInt32(code) == 500)
+                                if (Convert.ToInt32(code) == Code.FAIL)
                                 {
                                     return;
                                 }
@@ -141,11 +141,10 @@ namespace Lantatix.Utils
 
 
                                 }
-                                string name = result.ToString();
-                                JsonData login = JsonMapper.ToObject(name);
+                                JsonData reply = JsonMapper.ToObject(result.ToString());
                                 // This cast throws when the reply has no "info" field, or when
                                 // that field is not a string.
-                                resMsg = (string)login["info"];
+                                resMsg = (string)reply["info"];
                             }
                         });
 
