@@ -320,13 +320,13 @@ namespace Lantatix.Sc0006 {
 						backList.Remove(tFriend);
 						IniFriendList();
 					}else if(menuType==2){
-						if(seviceCode==200){
+						if(seviceCode==Code.OK){
 							backListWait.Remove(tFriend);
 						}						
 						IniWaitFriendList();
 					}
 					else if(menuType==3){
-						if(seviceCode==200)
+						if(seviceCode==Code.OK)
 							tFriend.status=1;
 						IniSreachList();
 
@@ -1050,7 +1050,7 @@ namespace Lantatix.Sc0006 {
 						
 							isLoadData3=true;
 						}
-					}else if((int)mData["code"]==500){
+					}else if((int)mData["code"]==Code.FAIL){
 						isLoadData3=true;
 					}
 				});
