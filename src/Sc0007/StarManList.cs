@@ -145,9 +145,9 @@ namespace Lantatix.Sc0007
         }
         private void addStarItem()
         {
-            GameObject reObj;
-            int nn = 0;
-            int ns = 0;
+            GameObject obTitle;
+            int rank = 0;
+            int rankUnit = 0;
             for (int i = 0; i < backList.Count; i++)
             {
                 // The prefab comes from Resources on every pass, and each instance is named by its
@@ -196,23 +196,23 @@ namespace Lantatix.Sc0007
                         fellButton.GetComponent<BoxCollider>().enabled = false;
                     }
                 }
-                reObj = pmTitle.transform.gameObject;
+                obTitle = pmTitle.transform.gameObject;
                 // The title sprite is scaled to half of the atlas sprite's outer size in pixels.
-                reObj.transform.localScale = new Vector3(reObj.GetComponent<UISprite>().atlas.GetSprite(pmTitle.spriteName).outer.width * 0.5f, reObj.GetComponent<UISprite>().atlas.GetSprite(pmTitle.spriteName).outer.height * 0.5f, 1f);
+                obTitle.transform.localScale = new Vector3(obTitle.GetComponent<UISprite>().atlas.GetSprite(pmTitle.spriteName).outer.width * 0.5f, obTitle.GetComponent<UISprite>().atlas.GetSprite(pmTitle.spriteName).outer.height * 0.5f, 1f);
                 // The rank is one-based. Below 10 the tens digit is hidden; for 10 through 99 it
                 // is the first character. Rank 23 uses n2 and n3, while rank 100 would show n1 and
                 // n0.
-                nn = i + 1;
-                ns = nn % 10;
+                rank = i + 1;
+                rankUnit = rank % 10;
                 if (i < 9)
                 {
                     pmmNum.gameObject.SetActive(false);
                 }
                 else
                 {
-                    pmmNum.spriteName = "n" + nn.ToString().Substring(0, 1);
+                    pmmNum.spriteName = "n" + rank.ToString().Substring(0, 1);
                 }
-                pmmGeNum.spriteName = "n" + ns.ToString();
+                pmmGeNum.spriteName = "n" + rankUnit.ToString();
                 // The player's own row is found by matching nickname, so another entry with the
                 // same nickname would also be marked.
                 if (AppData.nickname == backList[i].nickname)
