@@ -171,8 +171,7 @@ namespace Lantatix.Sc0007
                 UISprite meImage = InitItem.GetComponentsInChildren<UISprite>()[3];
                 UIButton fellButton = InitItem.GetComponentsInChildren<UIButton>()[0];
 
-                int startId = backList[i].playerId;
-                fellButton.name = "Button" + startId;
+                fellButton.name = "Button" + backList[i].playerId;
                 fellButton.GetComponent<UIButtonMessage>().target = GameObject.Find("Camera");
                 headPic.spriteName = "head" + backList[i].roleId;
                 pmTitle.spriteName = "title" + backList[i].level;
