@@ -32,7 +32,7 @@ namespace Lantatix.Sc0008
 		
 		private UILabel outInfo;
 		
-		private int isType;
+		private int rejectType;
 		
 		private bool getPrizeOK = false;
 		
@@ -285,7 +285,7 @@ namespace Lantatix.Sc0008
 		}
 		/// <summary>
 		/// Types 5 and 6 ask before dismissing all friend or stranger messages, and type 8 asks
-		/// before refusing a delegated payment. The choice is kept in isType for onOk, which runs
+		/// before refusing a delegated payment. The choice is kept in rejectType for onOk, which runs
 		/// when the dialog is confirmed.
 		/// </summary>
 		private void onReject(GameObject obj){
@@ -296,29 +296,29 @@ namespace Lantatix.Sc0008
 			if(type==5){
 				OutWindow.SetActive(true);
 				outInfo.text = "确定忽略全部好友信息？";
-				isType = 5;
+				rejectType = 5;
 			}else if(type==6){
 				OutWindow.SetActive(true);
 				outInfo.text = "确定忽略全部陌生人信息？";
-				isType = 6;
+				rejectType = 6;
 			}else if(type==8){
 				// tradeNo is static, so it stays set after this screen is reloaded until the next
 				// refusal overwrites it.
 				tradeNo = tmpNameArr[1].Split('&')[0];
 				OutWindow.SetActive(true);
 				outInfo.text = "确定拒绝此委托支付？";
-				isType = 8;
+				rejectType = 8;
 			}
 		}
 		/// <summary>
-		/// isType starts at 0, so confirming before any reject does nothing.
+		/// rejectType starts at 0, so confirming before any reject does nothing.
 		/// </summary>
 		void onOk(){
-			if(isType==5){
+			if(rejectType==5){
 				updFrinds();
-			}else if(isType==6){
+			}else if(rejectType==6){
 				updStranger();
-			}else if(isType==8){
+			}else if(rejectType==8){
 				updRecharge();
 			}
 		}
