@@ -55,13 +55,13 @@ namespace Lantatix.Sc0038 {
 			setButtonOb=GameObject.Find("SetButton");
 			panelSm.SetActive(false);
 			
-			getTaskList();
+			getGloryList();
 		}
 		
 		void Update ()
 		{
 			if (isLoadData) {
-				addTaskItem();
+				addGloryItem();
 				// With fewer than 13 titles the grid's collider is disabled, so the short list
 				// cannot be dragged.
 				if(backList.Count<13){//关闭了移动问题
@@ -94,7 +94,7 @@ namespace Lantatix.Sc0038 {
 				setButtonOb.SetActive(true);
 				gsmOb.transform.localPosition = new Vector3(0,0,-2);
 				ArrayList readCsv = InitDataUtil.readTask();
-				// The title id comes from the button name "Button_gl<id>" set in addTaskItem. Its
+				// The title id comes from the button name "Button_gl<id>" set in addGloryItem. Its
 				// description is read from the same 1-based task table, entry id-1.
 				glid = int.Parse(it.name.Substring("Button_gl".Length));
 				labelGsm.text = ((TaskAid)readCsv[glid-1]).desc;
@@ -113,7 +113,7 @@ namespace Lantatix.Sc0038 {
 		}
 		
 		#region 首先生成N个荣耀列表
-		private void addTaskItem(){
+		private void addGloryItem(){
 			//获得item list
 			for (int i=0;i<backList.Count;i++) {//i表示显示数量
 				GameObject ob = (GameObject)Instantiate(Resources.Load("Sc0038/GloryItem"));
@@ -141,7 +141,7 @@ namespace Lantatix.Sc0038 {
 		#endregion
 		
 #region 从后台获得数据
-		private void getTaskList(){
+		private void getGloryList(){
 			try
 			{
 				pclient = PomeloClientUtils.getPclient();
