@@ -93,11 +93,11 @@ namespace Lantatix.Sc0038 {
 				panelSm.SetActive(true);
 				setButtonOb.SetActive(true);
 				gsmOb.transform.localPosition = new Vector3(0,0,-2);
-				ArrayList readCsv = InitDataUtil.readTask();
+				ArrayList allTaskList = InitDataUtil.readTask();
 				// The title id comes from the button name "Button_gl<id>" set in addGloryItem. Its
 				// description is read from the same 1-based task table, entry id-1.
 				glid = int.Parse(it.name.Substring("Button_gl".Length));
-				labelGsm.text = ((TaskAid)readCsv[glid-1]).desc;
+				labelGsm.text = ((TaskAid)allTaskList[glid-1]).desc;
 			}
 		}
 		
@@ -146,16 +146,16 @@ namespace Lantatix.Sc0038 {
 			{
 				pclient = PomeloClientUtils.getPclient();
 
-				JsonObject taskObject = new JsonObject();
-				taskObject.Add("playerId", AppData.playerId);
-				pclient.request("area.custHandler.getAchieve", taskObject, delegate(JsonObject data) {
+				JsonObject jsonObject = new JsonObject();
+				jsonObject.Add("playerId", AppData.playerId);
+				pclient.request("area.custHandler.getAchieve", jsonObject, delegate(JsonObject data) {
 					//data就是后台返回来的称号列表
 					string str =data.ToString();
 					Debuger.Log(str);
-					JsonData tasklist = JsonMapper.ToObject(str);
-					int code = (int)tasklist["code"];
+					JsonData achieve = JsonMapper.ToObject(str);
+					int code = (int)achieve["code"];
 					if(code==Code.OK){
-					  JsonData achieveArr = tasklist["achieveArr"];
+					  JsonData achieveArr = achieve["achieveArr"];
 						if(achieveArr!=null){
 							int hid=0;
 
@@ -183,11 +183,11 @@ namespace Lantatix.Sc0038 {
 			try {
 				pclient = PomeloClientUtils.getPclient();
 				
-				JsonObject taskObject = new JsonObject();
+				JsonObject jsonObject = new JsonObject();
 				//把选择的称号id发送给后台
-				taskObject.Add("honourId", glid);
-				taskObject.Add("playerId", AppData.playerId);
-				pclient.request("area.custHandler.updateHonour", taskObject, delegate(JsonObject data) {
+				jsonObject.Add("honourId", glid);
+				jsonObject.Add("playerId", AppData.playerId);
+				pclient.request("area.custHandler.updateHonour", jsonObject, delegate(JsonObject data) {
 					string str =data.ToString();
 					Debuger.Log(str);
 					JsonData honour = JsonMapper.ToObject(str);
