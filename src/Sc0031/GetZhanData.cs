@@ -354,8 +354,7 @@ public class GetZhanData : MonoBehaviour
 						int giftId = 0;
 						string giftName = string.Empty;
 						for (int i = 0; i < giftsLogs.Count; i++) {
-							string result = giftsLogs [i].ToJson ();
-							JsonData resDeserl = JsonMapper.ToObject (result);
+							JsonData resDeserl = JsonMapper.ToObject (giftsLogs [i].ToJson ());
 							
 							sendName = (string)giftsLogs[i]["senderName"];
 							sendTime = (string)giftsLogs[i]["sendTime"];

@@ -229,8 +229,7 @@ public class RankItemGuo : MonoBehaviour
 						
 												for (int i = 0; i < rankPlayerInfoArr.Count; i++) {
 							
-														string result = rankPlayerInfoArr [i].ToJson ();
-														JsonData resDeserl = JsonMapper.ToObject (result);
+														JsonData resDeserl = JsonMapper.ToObject (rankPlayerInfoArr [i].ToJson ());
 							
 														roleId = (int)resDeserl ["roleId"];
 														userName = (string)resDeserl ["nickname"];

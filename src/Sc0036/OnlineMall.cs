@@ -679,10 +679,9 @@ namespace Lantatix.Sc0036
                             // the pid - 1 indexing would keep reading the first set.
                             for (int i = 0; i < propData.Count; i++)
                             {
-                                string jsonStr1 = propData[i].ToJson();
-                                JsonData jd1 = JsonMapper.ToObject(jsonStr1);
-                                id = (int)jd1["id"];
-                                value = (int)jd1["value"];
+                                JsonData item = JsonMapper.ToObject(propData[i].ToJson());
+                                id = (int)item["id"];
+                                value = (int)item["value"];
                                 prop = new Prop(id, value);
                                 backList.Add(prop);
                             }

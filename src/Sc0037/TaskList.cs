@@ -320,10 +320,9 @@ namespace Lantatix.Sc0037
 							int task_stutas=0;
 							TaskAid taskaid=new TaskAid();
 							for(int i=0;i<taskArr.Count;i++){
-								var aa = taskArr[i].ToJson();
-								JsonData cc = JsonMapper.ToObject(aa);//任务列表的详情
-								id = (int)cc["id"];
-								task_stutas=(int)cc["status"];
+								JsonData item = JsonMapper.ToObject(taskArr[i].ToJson());//任务列表的详情
+								id = (int)item["id"];
+								task_stutas=(int)item["status"];
 								taskaid=new TaskAid(id,task_stutas);
 								backList.Add(taskaid);
 							}

@@ -160,9 +160,8 @@ namespace Lantatix.Sc0038 {
 							int hid=0;
 
 							for(int i=0;i<achieveArr.Count;i++){
-								var aa = achieveArr[i].ToJson();
-								JsonData cc = JsonMapper.ToObject(aa);//称号列表的详情
-								hid = (int)cc["id"];
+								JsonData item = JsonMapper.ToObject(achieveArr[i].ToJson());//称号列表的详情
+								hid = (int)item["id"];
 								// backList holds title ids only, in the order the server sent
 								// them.
 								backList.Add(hid);

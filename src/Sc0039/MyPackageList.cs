@@ -105,10 +105,9 @@ namespace Lantatix.Sc0039
 							int prop_num=0;
 							Prop propaid=new Prop();
 							for(int i=0;i<propItems.Count;i++){
-								var aa = propItems[i].ToJson();
-								JsonData cc = JsonMapper.ToObject(aa);//道具的详情
-								id = (int)cc["id"];
-								prop_num=(int)cc["cnt"];
+								JsonData item = JsonMapper.ToObject(propItems[i].ToJson());//道具的详情
+								id = (int)item["id"];
+								prop_num=(int)item["cnt"];
 								propaid=new Prop(id,prop_num);
 								backList.Add(propaid);
 							}
