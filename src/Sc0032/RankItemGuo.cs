@@ -237,8 +237,8 @@ public class RankItemGuo : MonoBehaviour
 														score = (int)resDeserl ["score"];
 							
 														//把数据添加到对象中 然后再添加到集合里
-														Rank s0032 = new Rank (roleId, userName, level, score);
-														list.Add(s0032);
+														Rank rank = new Rank (roleId, userName, level, score);
+														list.Add(rank);
 														Debuger.Log("444555:"+list.Count);
 						
 												}
