@@ -299,25 +299,25 @@ public class GetZhanData : MonoBehaviour
 					beefPowderNum = (int)dataDeserl ["beefPowder"];
 					maojianNum = (int)dataDeserl ["maojian"];
 					//个人详细战绩信息
-					JsonData playerDetailInfoArr = dataDeserl["player"];
-					roleId = ( (int)playerDetailInfoArr["roleId"]).ToString();
-					douNum = ( (int)playerDetailInfoArr["douNum"]).ToString();
-					scoreNum  = (int)playerDetailInfoArr["score"];
-					useScore =  (int)playerDetailInfoArr["useScore"];
-					yinBi = (int)playerDetailInfoArr["silver"];
-					nick = (string)playerDetailInfoArr["nickname"];
-					title = ( (int)playerDetailInfoArr["level"]).ToString();
-					vip = (string)playerDetailInfoArr["vipTime"];
-					usename = (string)playerDetailInfoArr["username"];
+					JsonData playerDetailInfo = dataDeserl["player"];
+					roleId = ( (int)playerDetailInfo["roleId"]).ToString();
+					douNum = ( (int)playerDetailInfo["douNum"]).ToString();
+					scoreNum  = (int)playerDetailInfo["score"];
+					useScore =  (int)playerDetailInfo["useScore"];
+					yinBi = (int)playerDetailInfo["silver"];
+					nick = (string)playerDetailInfo["nickname"];
+					title = ( (int)playerDetailInfo["level"]).ToString();
+					vip = (string)playerDetailInfo["vipTime"];
+					usename = (string)playerDetailInfo["username"];
 					//战绩
 					
-					winNum = ( (int)playerDetailInfoArr["win"]).ToString() +" 赢";
-					lossNum = ( (int)playerDetailInfoArr["loss"]).ToString() +" 亏";
-					tieNum = ( (int)playerDetailInfoArr["draw"]).ToString() +" 平";
-					lianzhuang = ( (int)playerDetailInfoArr["remainDealer"]).ToString();
-					zimoNum = ( (int)playerDetailInfoArr["zimo"]).ToString() +" 自摸";
-					hupaiNum = ( (int)playerDetailInfoArr["hupai"]).ToString() +" 胡牌";
-					fangpaoNum = ( (int)playerDetailInfoArr["fangpao"]).ToString() +" 放炮";
+					winNum = ( (int)playerDetailInfo["win"]).ToString() +" 赢";
+					lossNum = ( (int)playerDetailInfo["loss"]).ToString() +" 亏";
+					tieNum = ( (int)playerDetailInfo["draw"]).ToString() +" 平";
+					lianzhuang = ( (int)playerDetailInfo["remainDealer"]).ToString();
+					zimoNum = ( (int)playerDetailInfo["zimo"]).ToString() +" 自摸";
+					hupaiNum = ( (int)playerDetailInfo["hupai"]).ToString() +" 胡牌";
+					fangpaoNum = ( (int)playerDetailInfo["fangpao"]).ToString() +" 放炮";
 					// Set last so Update never reads a half-filled set of fields.
 					isLoadDataEnd = true;
 				}					
