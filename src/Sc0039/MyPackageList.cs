@@ -90,10 +90,10 @@ namespace Lantatix.Sc0039
 			{
 				pclient = PomeloClientUtils.getPclient();
 				
-				JsonObject taskObject = new JsonObject();
-				taskObject.Add("playerId", AppData.playerId);
+				JsonObject jsonObject = new JsonObject();
+				jsonObject.Add("playerId", AppData.playerId);
 				// The route name is sent exactly as written and must match the server's handler.
-				pclient.request("area.custHandler.geProp", taskObject, delegate(JsonObject data) {
+				pclient.request("area.custHandler.geProp", jsonObject, delegate(JsonObject data) {
 					string str =data.ToString();
 					Debuger.Log(str);
 					JsonData proplist = JsonMapper.ToObject(str);
@@ -103,13 +103,13 @@ namespace Lantatix.Sc0039
 						if(propItems!=null){
 							int id=0;
 							int prop_num=0;
-							Prop propaid=new Prop();
+							Prop prop=new Prop();
 							for(int i=0;i<propItems.Count;i++){
 								JsonData item = JsonMapper.ToObject(propItems[i].ToJson());//道具的详情
 								id = (int)item["id"];
 								prop_num=(int)item["cnt"];
-								propaid=new Prop(id,prop_num);
-								backList.Add(propaid);
+								prop=new Prop(id,prop_num);
+								backList.Add(prop);
 							}
 							// Only set when propItems is present, so a failed reply leaves the
 							// grid hidden.
