@@ -405,9 +405,9 @@ namespace Lantatix.Sc0037
 									emptyData.Add("deskNum",deskNum );
 									pclient.request("area.playerHandler.entryDesk", emptyData, delegate(JsonObject data3) {
 										string str3 =data3.ToString();
-										JsonData isExit = JsonMapper.ToObject(str3);
-										message = isExit["info"].ToString();
-										int code3 = (int)isExit["code"];
+										JsonData desk = JsonMapper.ToObject(str3);
+										message = desk["info"].ToString();
+										int code3 = (int)desk["code"];
 										if (code3==Code.OK) {
 											isPass = true;
 										} else {
@@ -430,9 +430,9 @@ namespace Lantatix.Sc0037
 							emptyData.Add("zpFlag",1);
 							pclient.request("area.playerHandler.entryDesk", emptyData, delegate(JsonObject data3) {
 								string str =data3.ToString();
-								JsonData isExit = JsonMapper.ToObject(str);
-								message = isExit["info"].ToString();
-								int code = (int)isExit["code"];
+								JsonData desk = JsonMapper.ToObject(str);
+								message = desk["info"].ToString();
+								int code = (int)desk["code"];
 								if (code==Code.OK) {
 									isPass = true;
 								} else {
