@@ -320,10 +320,9 @@ namespace Lantatix.Sc0037
 							int task_stutas=0;
 							TaskAid taskaid=new TaskAid();
 							for(int i=0;i<taskArr.Count;i++){
-								var aa = taskArr[i].ToJson();
-								JsonData cc = JsonMapper.ToObject(aa);//任务列表的详情
-								id = (int)cc["id"];
-								task_stutas=(int)cc["status"];
+								JsonData item = JsonMapper.ToObject(taskArr[i].ToJson());//任务列表的详情
+								id = (int)item["id"];
+								task_stutas=(int)item["status"];
 								taskaid=new TaskAid(id,task_stutas);
 								backList.Add(taskaid);
 							}
@@ -406,9 +405,9 @@ namespace Lantatix.Sc0037
 									emptyData.Add("deskNum",deskNum );
 									pclient.request("area.playerHandler.entryDesk", emptyData, delegate(JsonObject data3) {
 										string str3 =data3.ToString();
-										JsonData isExit = JsonMapper.ToObject(str3);
-										message = isExit["info"].ToString();
-										int code3 = (int)isExit["code"];
+										JsonData desk = JsonMapper.ToObject(str3);
+										message = desk["info"].ToString();
+										int code3 = (int)desk["code"];
 										if (code3==Code.OK) {
 											isPass = true;
 										} else {
@@ -431,9 +430,9 @@ namespace Lantatix.Sc0037
 							emptyData.Add("zpFlag",1);
 							pclient.request("area.playerHandler.entryDesk", emptyData, delegate(JsonObject data3) {
 								string str =data3.ToString();
-								JsonData isExit = JsonMapper.ToObject(str);
-								message = isExit["info"].ToString();
-								int code = (int)isExit["code"];
+								JsonData desk = JsonMapper.ToObject(str);
+								message = desk["info"].ToString();
+								int code = (int)desk["code"];
 								if (code==Code.OK) {
 									isPass = true;
 								} else {

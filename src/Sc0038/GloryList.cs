@@ -55,13 +55,13 @@ namespace Lantatix.Sc0038 {
 			setButtonOb=GameObject.Find("SetButton");
 			panelSm.SetActive(false);
 			
-			getTaskList();
+			getGloryList();
 		}
 		
 		void Update ()
 		{
 			if (isLoadData) {
-				addTaskItem();
+				addGloryItem();
 				// With fewer than 13 titles the grid's collider is disabled, so the short list
 				// cannot be dragged.
 				if(backList.Count<13){//关闭了移动问题
@@ -93,11 +93,11 @@ namespace Lantatix.Sc0038 {
 				panelSm.SetActive(true);
 				setButtonOb.SetActive(true);
 				gsmOb.transform.localPosition = new Vector3(0,0,-2);
-				ArrayList readCsv = InitDataUtil.readTask();
-				// The title id comes from the button name "Button_gl<id>" set in addTaskItem. Its
+				ArrayList allTaskList = InitDataUtil.readTask();
+				// The title id comes from the button name "Button_gl<id>" set in addGloryItem. Its
 				// description is read from the same 1-based task table, entry id-1.
 				glid = int.Parse(it.name.Substring("Button_gl".Length));
-				labelGsm.text = ((TaskAid)readCsv[glid-1]).desc;
+				labelGsm.text = ((TaskAid)allTaskList[glid-1]).desc;
 			}
 		}
 		
@@ -113,7 +113,7 @@ namespace Lantatix.Sc0038 {
 		}
 		
 		#region 首先生成N个荣耀列表
-		private void addTaskItem(){
+		private void addGloryItem(){
 			//获得item list
 			for (int i=0;i<backList.Count;i++) {//i表示显示数量
 				GameObject ob = (GameObject)Instantiate(Resources.Load("Sc0038/GloryItem"));
@@ -141,28 +141,27 @@ namespace Lantatix.Sc0038 {
 		#endregion
 		
 #region 从后台获得数据
-		private void getTaskList(){
+		private void getGloryList(){
 			try
 			{
 				pclient = PomeloClientUtils.getPclient();
 
-				JsonObject taskObject = new JsonObject();
-				taskObject.Add("playerId", AppData.playerId);
-				pclient.request("area.custHandler.getAchieve", taskObject, delegate(JsonObject data) {
+				JsonObject jsonObject = new JsonObject();
+				jsonObject.Add("playerId", AppData.playerId);
+				pclient.request("area.custHandler.getAchieve", jsonObject, delegate(JsonObject data) {
 					//data就是后台返回来的称号列表
 					string str =data.ToString();
 					Debuger.Log(str);
-					JsonData tasklist = JsonMapper.ToObject(str);
-					int code = (int)tasklist["code"];
+					JsonData achieve = JsonMapper.ToObject(str);
+					int code = (int)achieve["code"];
 					if(code==Code.OK){
-					  JsonData achieveArr = tasklist["achieveArr"];
+					  JsonData achieveArr = achieve["achieveArr"];
 						if(achieveArr!=null){
 							int hid=0;
 
 							for(int i=0;i<achieveArr.Count;i++){
-								var aa = achieveArr[i].ToJson();
-								JsonData cc = JsonMapper.ToObject(aa);//称号列表的详情
-								hid = (int)cc["id"];
+								JsonData item = JsonMapper.ToObject(achieveArr[i].ToJson());//称号列表的详情
+								hid = (int)item["id"];
 								// backList holds title ids only, in the order the server sent
 								// them.
 								backList.Add(hid);
@@ -183,11 +182,11 @@ namespace Lantatix.Sc0038 {
 			try {
 				pclient = PomeloClientUtils.getPclient();
 				
-				JsonObject taskObject = new JsonObject();
+				JsonObject jsonObject = new JsonObject();
 				//把选择的称号id发送给后台
-				taskObject.Add("honourId", glid);
-				taskObject.Add("playerId", AppData.playerId);
-				pclient.request("area.custHandler.updateHonour", taskObject, delegate(JsonObject data) {
+				jsonObject.Add("honourId", glid);
+				jsonObject.Add("playerId", AppData.playerId);
+				pclient.request("area.custHandler.updateHonour", jsonObject, delegate(JsonObject data) {
 					string str =data.ToString();
 					Debuger.Log(str);
 					JsonData honour = JsonMapper.ToObject(str);
