@@ -96,20 +96,20 @@ namespace Lantatix.Sc0009
 
 		void Start()
 		{
-			UIButtonSound[] b1 = GameObject.Find("Anchor").GetComponentsInChildren<UIButtonSound>();
-			for (int j = 0; j < b1.Length; j++)
+			UIButtonSound[] buttonSounds = GameObject.Find("Anchor").GetComponentsInChildren<UIButtonSound>();
+			for (int j = 0; j < buttonSounds.Length; j++)
 			{
 				// A stored "sound" value of 1 mutes the button clicks by disabling their
 				// UIButtonSound components. Any other value, including an unset one, keeps them
 				// on.
-				b1[j].volume = PlayerPrefs.GetFloat("soundValue");
+				buttonSounds[j].volume = PlayerPrefs.GetFloat("soundValue");
 				if (PlayerPrefs.GetInt("sound") == 1)
 				{
-					b1[j].enabled = false;
+					buttonSounds[j].enabled = false;
 				}
 				else
 				{
-					b1[j].enabled = true;
+					buttonSounds[j].enabled = true;
 				}
 			}
 
