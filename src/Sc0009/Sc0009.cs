@@ -513,23 +513,23 @@ namespace Lantatix.Sc0009
 						// flag is set.
 						if(changeFlag == Code.OK){
 
-							JsonObject obj1 = new JsonObject();
+							JsonObject areaObj = new JsonObject();
 
 
-							obj1.Add("playerId",AppData.playerId);
-							pclient.request("area.playerHandler.entryArea",obj1,delegate(JsonObject data1){
-								string tempJson = data1.ToString();
-								LitJson.JsonData temp = LitJson.JsonMapper.ToObject(tempJson);
-								if((int)temp["code"] == Code.OK){
+							areaObj.Add("playerId",AppData.playerId);
+							pclient.request("area.playerHandler.entryArea",areaObj,delegate(JsonObject areaData){
+								string areaJson = areaData.ToString();
+								LitJson.JsonData areaTemp = LitJson.JsonMapper.ToObject(areaJson);
+								if((int)areaTemp["code"] == Code.OK){
 									pclient = PomeloClientUtils.getPclient();
-									JsonObject obj2 = new JsonObject();
-									obj2.Add("hallId",10);
-									obj2.Add("model",2);
-									obj2.Add("deskNum","00000");
-									obj2.Add("playerId",AppData.playerId);
-									pclient.request("area.playerHandler.entryDesk",obj2,delegate(JsonObject data2){
-										Debuger.Log(data2.ToString());
-										string deskJson = data2.ToString();
+									JsonObject deskObj = new JsonObject();
+									deskObj.Add("hallId",10);
+									deskObj.Add("model",2);
+									deskObj.Add("deskNum","00000");
+									deskObj.Add("playerId",AppData.playerId);
+									pclient.request("area.playerHandler.entryDesk",deskObj,delegate(JsonObject deskData){
+										Debuger.Log(deskData.ToString());
+										string deskJson = deskData.ToString();
 										LitJson.JsonData deskTemp = LitJson.JsonMapper.ToObject(deskJson);
 										applyInfo = (string)deskTemp["info"];
 										if((int)deskTemp["code"] == Code.OK){
@@ -546,14 +546,14 @@ namespace Lantatix.Sc0009
 
 						}else{
 							pclient = PomeloClientUtils.getPclient();
-							JsonObject obj2 = new JsonObject();
-							obj2.Add("hallId",10);
-							obj2.Add("model",2);
-							obj2.Add("deskNum","00000");
-							obj2.Add("playerId",AppData.playerId);
-							pclient.request("area.playerHandler.entryDesk",obj2,delegate(JsonObject data2){
-								Debuger.Log(data2.ToString());
-								string deskJson = data2.ToString();
+							JsonObject deskObj = new JsonObject();
+							deskObj.Add("hallId",10);
+							deskObj.Add("model",2);
+							deskObj.Add("deskNum","00000");
+							deskObj.Add("playerId",AppData.playerId);
+							pclient.request("area.playerHandler.entryDesk",deskObj,delegate(JsonObject deskData){
+								Debuger.Log(deskData.ToString());
+								string deskJson = deskData.ToString();
 								LitJson.JsonData deskTemp = LitJson.JsonMapper.ToObject(deskJson);
 								applyInfo = (string)deskTemp["info"];
 								if((int)deskTemp["code"] == Code.OK){
@@ -591,25 +591,25 @@ namespace Lantatix.Sc0009
 
 						if(changeFlag == Code.OK){
 
-							JsonObject obj1 = new JsonObject();
+							JsonObject areaObj = new JsonObject();
 
 
-							obj1.Add("playerId",AppData.playerId);
-							obj1.Add("nickname",AppData.nickname);
-							pclient.request("area.playerHandler.entryArea",obj1,delegate(JsonObject data1){
-								string tempJson = data1.ToString();
-								LitJson.JsonData temp = LitJson.JsonMapper.ToObject(tempJson);
+							areaObj.Add("playerId",AppData.playerId);
+							areaObj.Add("nickname",AppData.nickname);
+							pclient.request("area.playerHandler.entryArea",areaObj,delegate(JsonObject areaData){
+								string areaJson = areaData.ToString();
+								LitJson.JsonData areaTemp = LitJson.JsonMapper.ToObject(areaJson);
 
-								if((int)temp["code"] == Code.OK){
+								if((int)areaTemp["code"] == Code.OK){
 									pclient = PomeloClientUtils.getPclient();
-									JsonObject obj2 = new JsonObject();
-									obj2.Add("hallId",hallId);
-									obj2.Add("model",model);
-									obj2.Add("deskNum",deskNum);
-									obj2.Add("playerId",AppData.playerId);
-									obj2.Add("zpFlag",1);
-									pclient.request("area.playerHandler.entryDesk",obj2,delegate(JsonObject data2){
-										string deskJson = data2.ToString();
+									JsonObject deskObj = new JsonObject();
+									deskObj.Add("hallId",hallId);
+									deskObj.Add("model",model);
+									deskObj.Add("deskNum",deskNum);
+									deskObj.Add("playerId",AppData.playerId);
+									deskObj.Add("zpFlag",1);
+									pclient.request("area.playerHandler.entryDesk",deskObj,delegate(JsonObject deskData){
+										string deskJson = deskData.ToString();
 										LitJson.JsonData deskTemp = LitJson.JsonMapper.ToObject(deskJson);
 										applyInfo = (string)deskTemp["info"];
 										if((int)deskTemp["code"] == Code.OK){
@@ -623,14 +623,14 @@ namespace Lantatix.Sc0009
 							
 						}else{
 							pclient = PomeloClientUtils.getPclient();
-							JsonObject obj2 = new JsonObject();
-							obj2.Add("hallId",hallId);
-							obj2.Add("model",model);
-							obj2.Add("deskNum",deskNum);
-							obj2.Add("playerId",AppData.playerId);
-							obj2.Add("zpFlag",1);
-							pclient.request("area.playerHandler.entryDesk",obj2,delegate(JsonObject data2){
-								string deskJson = data2.ToString();
+							JsonObject deskObj = new JsonObject();
+							deskObj.Add("hallId",hallId);
+							deskObj.Add("model",model);
+							deskObj.Add("deskNum",deskNum);
+							deskObj.Add("playerId",AppData.playerId);
+							deskObj.Add("zpFlag",1);
+							pclient.request("area.playerHandler.entryDesk",deskObj,delegate(JsonObject deskData){
+								string deskJson = deskData.ToString();
 								LitJson.JsonData deskTemp = LitJson.JsonMapper.ToObject(deskJson);
 								applyInfo = (string)deskTemp["info"];
 								if((int)deskTemp["code"] == Code.OK){
