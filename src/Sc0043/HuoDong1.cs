@@ -17,8 +17,8 @@ namespace Lantatix.Sc0043
         private string info;
         private ArrayList yq;
         private bool isyaoq;
-        private int winCount;
-        private int loseCount;
+        private int usedCount;
+        private int unusedCount;
         private bool isyaoq1;
         #region Unity method
         void Awake()
@@ -66,16 +66,16 @@ namespace Lantatix.Sc0043
                  for(int i =0;i<yq.Count;i++){
                      if(((YaoQing)yq[i]).status==1){
                            temp += ((YaoQing)yq[i]).inviteeNick +"丨";
-                           loseCount++;
+                           unusedCount++;
                      }else{
                            temp += "[7B7B7B]"+((YaoQing)yq[i]).inviteeNick +"[-]丨";
-                           winCount ++;
+                           usedCount ++;
                      }
                  }
 				// NGUI colour tags: [RRGGBB] starts a colour and [-] ends it. The pair in brackets
 				// reads "(unused/used)".
 				string winloseStr = "[CE0000]提示：[-]白色[-][050505]未使用，" +
-                    "[7B7B7B]灰色[-]已使用" +"[050505]([-][FFFFFF]"+loseCount+"[-]/"+"[7B7B7B]"+winCount+"[-][050505])[-]";
+                    "[7B7B7B]灰色[-]已使用" +"[050505]([-][FFFFFF]"+unusedCount+"[-]/"+"[7B7B7B]"+usedCount+"[-][050505])[-]";
 				InitWindows.winlose.text=winloseStr;
                 InitWindows.yqname.text = temp;
             }
@@ -206,8 +206,8 @@ namespace Lantatix.Sc0043
                                 yaoq1.status = (int)inviteRecord[i]["status"];
                                 yq.Add(yaoq1);
                             }
-							loseCount=0;
-							winCount=0;
+							unusedCount=0;
+							usedCount=0;
                             isyaoq = true;
                         }
                         else
