@@ -62,13 +62,13 @@ namespace Lantatix.Sc0043
             {
                 isyaoq = false;
                 InitWindows.yaoqing.SetActive(true);
-                string temp = string.Empty;
+                string inviteeNames = string.Empty;
                  for(int i =0;i<yq.Count;i++){
                      if(((YaoQing)yq[i]).status==1){
-                           temp += ((YaoQing)yq[i]).inviteeNick +"丨";
+                           inviteeNames += ((YaoQing)yq[i]).inviteeNick +"丨";
                            unusedCount++;
                      }else{
-                           temp += "[7B7B7B]"+((YaoQing)yq[i]).inviteeNick +"[-]丨";
+                           inviteeNames += "[7B7B7B]"+((YaoQing)yq[i]).inviteeNick +"[-]丨";
                            usedCount ++;
                      }
                  }
@@ -77,7 +77,7 @@ namespace Lantatix.Sc0043
 				string winloseStr = "[CE0000]提示：[-]白色[-][050505]未使用，" +
                     "[7B7B7B]灰色[-]已使用" +"[050505]([-][FFFFFF]"+unusedCount+"[-]/"+"[7B7B7B]"+usedCount+"[-][050505])[-]";
 				InitWindows.winlose.text=winloseStr;
-                InitWindows.yqname.text = temp;
+                InitWindows.yqname.text = inviteeNames;
             }
             else if (isyaoq1)
             {
