@@ -226,7 +226,7 @@ namespace Lantatix.Sc0043
                         info = (string)dat0["info"];
                         isFaild = true;
                     }
-                    else if ((int)dat0["code"] == 500)
+                    else if ((int)dat0["code"] == Code.FAIL)
                     {
                         isNojb = true;
                         info = (string)dat0["info"];

@@ -165,7 +165,7 @@ namespace Lantatix.Sc0043
                         isdouz = true;
                         
                     }
-                    else if ((int)obj["code"] == 500)
+                    else if ((int)obj["code"] == Code.FAIL)
                     {//邀请不满3个
                         info = (string)obj["info"];
                         isnodouzi = true;
