@@ -41,8 +41,7 @@ namespace Lantatix.Sc0043
             {
                 // This assumes CjContent has at least six UISprite children whose spriteName
                 // parses as an int; UpdateChouj depends on that.
-                UISprite innerList= GameObject.Find("CjContent").GetComponentsInChildren<UISprite>()[i];
-                up.Add(innerList);
+                up.Add(GameObject.Find("CjContent").GetComponentsInChildren<UISprite>()[i]);
                 Debug.Log(((UISprite)up[i]).spriteName+"jjjjjjjjjjjjjjj");
             }
 		}
@@ -204,32 +203,32 @@ namespace Lantatix.Sc0043
             {
                 pclient = PomeloClientUtils.getPclient();
 
-                JsonObject jsonObj0 = new JsonObject();
-                jsonObj0.Add("drawType",drawType);
-                jsonObj0.Add("playerId", AppData.playerId);
-                pclient.request("area.custHandler.newGetPrize", jsonObj0, (data) =>
+                JsonObject jsonObj = new JsonObject();
+                jsonObj.Add("drawType",drawType);
+                jsonObj.Add("playerId", AppData.playerId);
+                pclient.request("area.custHandler.newGetPrize", jsonObj, (data) =>
                 {
                     
                     string str = data.ToString();
                     Debuger.Log(str);
-                    JsonData dat0 = JsonMapper.ToObject(str);
-                    if ((int)dat0["code"] == Code.OK)
+                    JsonData result = JsonMapper.ToObject(str);
+                    if ((int)result["code"] == Code.OK)
                     {
-                        Type = (int)dat0["type"];
+                        Type = (int)result["type"];
                         isOK = true;
-                        info= (string)dat0["info"];
+                        info= (string)result["info"];
                         drawType = 0;
                         isbox = true;
                     }
-                    else if ((int)dat0["code"] == 300)
+                    else if ((int)result["code"] == 300)
                     {
-                        info = (string)dat0["info"];
+                        info = (string)result["info"];
                         isFaild = true;
                     }
-                    else if ((int)dat0["code"] == Code.FAIL)
+                    else if ((int)result["code"] == Code.FAIL)
                     {
                         isNojb = true;
-                        info = (string)dat0["info"];
+                        info = (string)result["info"];
                         isFaild = true;
                     }
                 });
