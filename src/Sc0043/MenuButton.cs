@@ -108,10 +108,10 @@ namespace Lantatix.Sc0043
                         {
                             for (int i = 0; i < inviteRank.Count; i++)
                             {
-                                YaoqRank aa = new YaoqRank();
-                                aa.nickname = (string)inviteRank[i]["nickname"];
-                                aa.cnt = (int)inviteRank[i]["cnt"];
-                                hd.yr.Add(aa);
+                                YaoqRank yaoqRank = new YaoqRank();
+                                yaoqRank.nickname = (string)inviteRank[i]["nickname"];
+                                yaoqRank.cnt = (int)inviteRank[i]["cnt"];
+                                hd.yr.Add(yaoqRank);
                             }
 
                         }

@@ -44,7 +44,7 @@ namespace Lantatix.Sc0043
 		private GameObject shi2;
 		private GameObject fou;
 
-		private int x;
+		private int stopFrame;
 		
 		/// <summary>
 		/// Extra steps indexed by prize type minus one, so the wheel stops on that prize's sector;
@@ -109,7 +109,7 @@ namespace Lantatix.Sc0043
 						isEnd = true;
 						// Records the stop frame; the result dialog waits about 60 frames so the
 						// player sees the wheel at rest.
-						x = Time.frameCount;
+						stopFrame = Time.frameCount;
 					}
 				}
 			}
@@ -132,7 +132,7 @@ namespace Lantatix.Sc0043
 				isLuckSc = false;
 			}
 			
-			if (isEnd && Time.frameCount > x + 60)
+			if (isEnd && Time.frameCount > stopFrame + 60)
 			{
 				isEnd = false;
 				info = "恭喜您获得";
