@@ -17,8 +17,8 @@ namespace Lantatix.Sc0043
         private string info;
         private ArrayList yq;
         private bool isyaoq;
-        private int winCount;
-        private int loseCount;
+        private int usedCount;
+        private int unusedCount;
         private bool isyaoq1;
         #region Unity method
         void Awake()
@@ -62,22 +62,22 @@ namespace Lantatix.Sc0043
             {
                 isyaoq = false;
                 InitWindows.yaoqing.SetActive(true);
-                string temp = string.Empty;
+                string inviteeNames = string.Empty;
                  for(int i =0;i<yq.Count;i++){
                      if(((YaoQing)yq[i]).status==1){
-                           temp += ((YaoQing)yq[i]).inviteeNick +"丨";
-                           loseCount++;
+                           inviteeNames += ((YaoQing)yq[i]).inviteeNick +"丨";
+                           unusedCount++;
                      }else{
-                           temp += "[7B7B7B]"+((YaoQing)yq[i]).inviteeNick +"[-]丨";
-                           winCount ++;
+                           inviteeNames += "[7B7B7B]"+((YaoQing)yq[i]).inviteeNick +"[-]丨";
+                           usedCount ++;
                      }
                  }
 				// NGUI colour tags: [RRGGBB] starts a colour and [-] ends it. The pair in brackets
 				// reads "(unused/used)".
 				string winloseStr = "[CE0000]提示：[-]白色[-][050505]未使用，" +
-                    "[7B7B7B]灰色[-]已使用" +"[050505]([-][FFFFFF]"+loseCount+"[-]/"+"[7B7B7B]"+winCount+"[-][050505])[-]";
+                    "[7B7B7B]灰色[-]已使用" +"[050505]([-][FFFFFF]"+unusedCount+"[-]/"+"[7B7B7B]"+usedCount+"[-][050505])[-]";
 				InitWindows.winlose.text=winloseStr;
-                InitWindows.yqname.text = temp;
+                InitWindows.yqname.text = inviteeNames;
             }
             else if (isyaoq1)
             {
@@ -165,7 +165,7 @@ namespace Lantatix.Sc0043
                         isdouz = true;
                         
                     }
-                    else if ((int)obj["code"] == 500)
+                    else if ((int)obj["code"] == Code.FAIL)
                     {//邀请不满3个
                         info = (string)obj["info"];
                         isnodouzi = true;
@@ -206,8 +206,8 @@ namespace Lantatix.Sc0043
                                 yaoq1.status = (int)inviteRecord[i]["status"];
                                 yq.Add(yaoq1);
                             }
-							loseCount=0;
-							winCount=0;
+							unusedCount=0;
+							usedCount=0;
                             isyaoq = true;
                         }
                         else
