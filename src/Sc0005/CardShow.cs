@@ -257,24 +257,24 @@ namespace Lantatix.Sc0005
 			}
 			
 			// 表示玩家的手牌张数
-			if ((int)SceneSet.mj.actor == 1 && SceneSet.mj.action == 1) {
+			if (SceneSet.mj.actor == 1 && SceneSet.mj.action == 1) {
 				PlayerCard.Ppeng = 13 - ((PlayerCard.stand.Count) - 1);
 			} else {
 				PlayerCard.Ppeng = 13 - PlayerCard.stand.Count;
 			}
 			// Same count for the other seats, using the hand sizes kept in stand2..stand4. These
 			// are read here before they are decremented further down.
-			if ((int)SceneSet.mj.actor == 2 && SceneSet.mj.action == 1) {
+			if (SceneSet.mj.actor == 2 && SceneSet.mj.action == 1) {
 				PlayerCard.Rpeng = 13 - (stand2 - 1);
 			} else {
 				PlayerCard.Rpeng = 13 - stand2;
 			}
-			if ((int)SceneSet.mj.actor == 3 && SceneSet.mj.action == 1) {
+			if (SceneSet.mj.actor == 3 && SceneSet.mj.action == 1) {
 				PlayerCard.Tpeng = 13 - (stand3 - 1);
 			} else {
 				PlayerCard.Tpeng = 13 - stand3;
 			}
-			if ((int)SceneSet.mj.actor == 4 && SceneSet.mj.action == 1) {
+			if (SceneSet.mj.actor == 4 && SceneSet.mj.action == 1) {
 				PlayerCard.Lpeng = 13 - (stand4 - 1);
 			} else {
 				PlayerCard.Lpeng = 13 - stand4;
@@ -463,12 +463,12 @@ namespace Lantatix.Sc0005
 			}
 			
 			// 显示玩家的摸牌，并且将摸到的牌放到正确的位置
-			if ((int)SceneSet.mj.actor == 1 && SceneSet.mj.action == 1) {
+			if (SceneSet.mj.actor == 1 && SceneSet.mj.action == 1) {
 				WindowShows.playerMoCard.SetActive (true);
 				WindowShows.playerMoCard.GetComponentsInChildren<UISprite> () [0].spriteName = "P" + SceneSet.mj.cardId;
 				WindowShows.playerMoCard.transform.localPosition = new Vector3 (0, 0, 0);
 				for (int i = 0; i < PlayerCard.stand.Count; i++) {
-					if ((int)PlayerCard.stand [i] == (int)SceneSet.mj.cardId) {
+					if ((int)PlayerCard.stand [i] == SceneSet.mj.cardId) {
 						PlayerCard.stand.RemoveAt (i); // 去除将要放到摸的牌放到手牌之内
 						break;
 					}
@@ -502,7 +502,7 @@ namespace Lantatix.Sc0005
 
 
 			// 显示右家的摸牌
-			if ((int)SceneSet.mj.actor == 2 && SceneSet.mj.action == 1) {
+			if (SceneSet.mj.actor == 2 && SceneSet.mj.action == 1) {
 				GameObject.Find ("rightstand/right1").GetComponent<UISprite> ().enabled = true;
 				// After the seat draws, its count drops back to the pre-draw size so that slot 1
 				// alone shows the new tile. The loop below then removes slots from stand2 + 2
@@ -518,7 +518,7 @@ namespace Lantatix.Sc0005
 			}
 
 			// 显示对家的摸牌
-			if ((int)SceneSet.mj.actor == 3 && SceneSet.mj.action == 1) {
+			if (SceneSet.mj.actor == 3 && SceneSet.mj.action == 1) {
 				GameObject.Find ("topstand/top1").GetComponent<UISprite> ().enabled = true;
 				stand3--; // 让对家的手牌为本轮中自己摸牌之前的
 				totalTCard = WindowShows.OtherSideCard.transform.childCount; // 对家现在手牌张数
@@ -531,7 +531,7 @@ namespace Lantatix.Sc0005
 			}
 			
 			// 显示左家的摸牌
-			if ((int)SceneSet.mj.actor == 4 && SceneSet.mj.action == 1) {
+			if (SceneSet.mj.actor == 4 && SceneSet.mj.action == 1) {
 				GameObject.Find ("leftstand/left1").GetComponent<UISprite> ().enabled = true;
 				stand4--; // 让左家的手牌为本轮中自己摸牌之前的
 				totalLCard = WindowShows.LeftCard.transform.childCount; // 左家现在手牌张数
@@ -1538,7 +1538,7 @@ namespace Lantatix.Sc0005
 		
 			// Puts back the drawn tile that was taken out of stand before the hand layout. It must
 			// run after every use of stand.Count above.
-			if ((int)SceneSet.mj.actor == 1 && SceneSet.mj.action == 1) {
+			if (SceneSet.mj.actor == 1 && SceneSet.mj.action == 1) {
 				PlayerCard.stand.Add (SceneSet.mj.cardId);
 			}
 
