@@ -488,11 +488,11 @@ namespace Lantatix.Sc0005
 			// player1 is the drawn-tile slot. Example: with 10 tiles, stand[9] goes to player2 and
 			// stand[0] goes to player11.
 			for (int i = (PlayerCard.stand.Count) - 1; i >= 0; i--) {
-				UISprite sprite1 = GameObject.Find ("playerstand/player" + ((PlayerCard.stand.Count) - i + 1) + "/Background")
+				UISprite slotSprite = GameObject.Find ("playerstand/player" + ((PlayerCard.stand.Count) - i + 1) + "/Background")
 						.GetComponent<UISprite> ();
-				sprite1.spriteName = "P" + PlayerCard.stand [i].ToString (); // 横躺的麻将
-				sprite1.transform.parent.gameObject.transform.localPosition = new Vector3 (
-						sprite1.transform.parent.gameObject.transform.localPosition.x, 0f, 0f); // 设定y值相同
+				slotSprite.spriteName = "P" + PlayerCard.stand [i].ToString (); // 横躺的麻将
+				slotSprite.transform.parent.gameObject.transform.localPosition = new Vector3 (
+						slotSprite.transform.parent.gameObject.transform.localPosition.x, 0f, 0f); // 设定y值相同
 			}
 			// Slots from Count+2 upward no longer have a tile, for example after tiles were moved
 			// into a claimed set, so they are destroyed. The slots are never recreated here.
@@ -650,7 +650,7 @@ namespace Lantatix.Sc0005
 				}
 			}
 			for (int i = 0; i < pPeng.Count; i++) {
-				bool flag = false;
+				bool reused = false;
 				for (int j = 0; j < oPPArr.Count; j++) {
 					// An existing group for the same tile is reused instead of being recreated.
 					// Removing it from oPPArr means each old group is matched at most once across
@@ -668,12 +668,12 @@ namespace Lantatix.Sc0005
 								psprite.enabled = false;
 							}
 						}
-						flag = true;
+						reused = true;
 						oPPArr.RemoveAt (j);
 						break;
 					}
 				}
-				if (!flag) {                               
+				if (!reused) {                               
 					// No group exists yet for this tile, so one is instantiated. Its name must
 					// keep the "pengP<tile>" form, or the next redraw will not recognise it and
 					// will make a duplicate.
@@ -699,7 +699,7 @@ namespace Lantatix.Sc0005
 			// all set types have been added covers groups created by the gang passes.
 			GameObject.Find("Majiang/player").GetComponent<UITable>().repositionNow = true;
 			for (int i = 0; i < pGang.Count; i++) {
-				bool flag = false;
+				bool reused = false;
 				for (int j = 0; j < oPPArr.Count; j++) {
 					if ((int)oPPArr [j] == (int)pGang [i]) {
 						GameObject pengGameObj = GameObject.Find ("Majiang/player/pengP" + oPPArr [j]);
@@ -711,12 +711,12 @@ namespace Lantatix.Sc0005
 								psprite.enabled = true;
 							}
 						}
-						flag = true;
+						reused = true;
 						oPPArr .RemoveAt(j);
 						break;
 					}
 				}
-				if (!flag) {
+				if (!reused) {
 					GameObject gang = (GameObject)UnityEngine.Object.Instantiate (Resources.Load ("Sc0005/pengP"));
 					gang.name = "pengP" + ((int)pGang [i]).ToString ();
 					gang.transform.parent = GameObject.Find ("Majiang/player").transform;
@@ -735,7 +735,7 @@ namespace Lantatix.Sc0005
 			// For the pDgang and pNgang lists, the fourth sprite becomes "playerG" and is moved to
 			// a fixed offset instead of showing the tile face.
 			for (int i = 0; i < pDgang.Count; i++) {
-				bool flag = false;
+				bool reused = false;
 				for (int j = 0; j < oPPArr.Count; j++) {
 					if ((int)oPPArr [j] == (int)pDgang [i]) {
 						GameObject pengGameObj = GameObject.Find ("Majiang/player/pengP" + oPPArr [j]);
@@ -749,12 +749,12 @@ namespace Lantatix.Sc0005
 							}
 							psprite.MakePixelPerfect ();
 						}
-						flag = true;
+						reused = true;
 						oPPArr.RemoveAt (j);
 						break;
 					}
 				}
-				if (!flag) {
+				if (!reused) {
 					GameObject gang = (GameObject)UnityEngine.Object.Instantiate (Resources.Load ("Sc0005/pengP"));
 					gang.name = "pengP" + ((int)pDgang [i]).ToString ();
 					gang.transform.parent = GameObject.Find ("Majiang/player").transform;
@@ -776,7 +776,7 @@ namespace Lantatix.Sc0005
 			}
 			Debuger.Log("----------------oPPArr:" + oPPArr.Count + "====pDgang====" + pDgang.Count);
 			for (int i = 0; i < pTgang.Count; i++) {
-				bool flag = false;
+				bool reused = false;
 				for (int j = 0; j < oPPArr.Count; j++) {
 					if ((int)oPPArr [j] == (int)pTgang [i]) {
 						GameObject pengGameObj = GameObject.Find ("Majiang/player/pengP" + oPPArr [j]);
@@ -788,12 +788,12 @@ namespace Lantatix.Sc0005
 							}
 							psprite.MakePixelPerfect ();
 						}
-						flag = true;
+						reused = true;
 						oPPArr .RemoveAt(j);
 						break;
 					}
 				}
-				if (!flag) {
+				if (!reused) {
 					GameObject gang = (GameObject)UnityEngine.Object.Instantiate (Resources.Load ("Sc0005/pengP"));
 					gang.name = "pengP" + ((int)pTgang [i]).ToString ();
 					gang.transform.parent = GameObject.Find ("Majiang/player").transform;
@@ -810,7 +810,7 @@ namespace Lantatix.Sc0005
 			}
 			Debuger.Log("----------------oPPArr:" + oPPArr.Count + "====pTgang====" + pTgang.Count);
 			for (int i = 0; i < pNgang.Count; i++) {
-				bool flag = false;
+				bool reused = false;
 				for (int j = 0; j < oPPArr.Count; j++) {
 					if ((int)oPPArr [j] == (int)pNgang [i]) {
 						GameObject pengGameObj = GameObject.Find ("Majiang/player/pengP" + oPPArr [j]);
@@ -824,12 +824,12 @@ namespace Lantatix.Sc0005
 							}
 							psprite.MakePixelPerfect ();
 						}
-						flag = true;
+						reused = true;
 						oPPArr .RemoveAt(j);
 						break;
 					}
 				}
-				if (!flag) {
+				if (!reused) {
 					GameObject gang = (GameObject)UnityEngine.Object.Instantiate (Resources.Load ("Sc0005/pengP"));
 					gang.name = "pengP" + ((int)pNgang [i]).ToString ();
 					gang.transform.parent = GameObject.Find ("Majiang/player").transform;
@@ -864,7 +864,7 @@ namespace Lantatix.Sc0005
 				}
 			}
 			for (int i = 0; i < rPeng.Count; i++) {
-				bool flag = false;
+				bool reused = false;
 				for (int j = 0; j < oRArr.Count; j++) {
 					if ((int)oRArr [j] == (int)rPeng [i]) {
 						GameObject pengGameObj = GameObject.Find ("Majiang/right/pengR" + oRArr [j]);
@@ -882,12 +882,12 @@ namespace Lantatix.Sc0005
 								psprite.enabled = false;
 							}
 						}
-						flag = true;
+						reused = true;
 						oRArr.RemoveAt (j);
 						break;
 					}
 				}
-				if (!flag) {
+				if (!reused) {
 					GameObject peng = (GameObject)UnityEngine.Object.Instantiate (Resources.Load ("Sc0005/pengR"));
 					peng.name = "pengR" + (int)rPeng [i];
 					peng.transform.parent = GameObject.Find ("Majiang/right").transform;
@@ -912,7 +912,7 @@ namespace Lantatix.Sc0005
 			GameObject.Find("Majiang/right").GetComponent<UITable>().repositionNow = true;	
 			Debuger.Log("----------------oRArr:" + oRArr.Count + "====rPeng====" + rPeng.Count);
 			for (int i = 0; i < rGang.Count; i++) {
-				bool flag = false;
+				bool reused = false;
 				for (int j = 0; j < oRArr.Count; j++) {
 					if ((int)oRArr [j] == (int)rGang [i]) {
 						GameObject pengGameObj = GameObject.Find ("Majiang/right/pengR" + oRArr [j]);
@@ -927,12 +927,12 @@ namespace Lantatix.Sc0005
 							}
 							psprite.MakePixelPerfect ();
 						}
-						flag = true;
+						reused = true;
 						oRArr .RemoveAt(j);
 						break;
 					}
 				}
-				if (!flag) {
+				if (!reused) {
 					GameObject peng = (GameObject)UnityEngine.Object.Instantiate (Resources.Load ("Sc0005/pengR"));
 					peng.name = "pengR" + (int)rGang [i];
 					peng.transform.parent = GameObject.Find ("Majiang/right").transform;
@@ -952,7 +952,7 @@ namespace Lantatix.Sc0005
 			}
 			Debuger.Log("----------------oRArr:" + oRArr.Count + "====rGang====" + rGang.Count);
 			for (int i = 0; i < rDgang.Count; i++) {
-				bool flag = false;
+				bool reused = false;
 				for (int j = 0; j < oRArr.Count; j++) {
 					if ((int)oRArr [j] == (int)rDgang [i]) {
 						GameObject pengGameObj = GameObject.Find ("Majiang/right/pengR" + oRArr [j]);
@@ -971,12 +971,12 @@ namespace Lantatix.Sc0005
 							}
 							psprite.MakePixelPerfect ();
 						}
-						flag = true;
+						reused = true;
 						oRArr.RemoveAt (j);
 						break;
 					}
 				}
-				if (!flag) {
+				if (!reused) {
 					GameObject peng = (GameObject)UnityEngine.Object.Instantiate (Resources.Load ("Sc0005/pengR"));
 					peng.name = "pengR" + (int)rDgang [i];
 					peng.transform.parent = GameObject.Find ("Majiang/right").transform;
@@ -1000,7 +1000,7 @@ namespace Lantatix.Sc0005
 			}
 			Debuger.Log("----------------oRArr:" + oRArr.Count + "====rDgang====" + rDgang.Count);
 			for (int i = 0; i < rTgang.Count; i++) {
-				bool flag = false;
+				bool reused = false;
 				for (int j = 0; j < oRArr.Count; j++) {
 					if ((int)oRArr [j] == (int)rTgang [i]) {
 						GameObject pengGameObj = GameObject.Find ("Majiang/right/pengR" + oRArr [j]);
@@ -1015,12 +1015,12 @@ namespace Lantatix.Sc0005
 							}
 							psprite.MakePixelPerfect ();
 						}
-						flag = true;
+						reused = true;
 						oRArr.RemoveAt (j);
 						break;
 					}
 				}
-				if (!flag) {
+				if (!reused) {
 					GameObject peng = (GameObject)UnityEngine.Object.Instantiate (Resources.Load ("Sc0005/pengR"));
 					peng.name = "pengR" + (int)rTgang [i];
 					peng.transform.parent = GameObject.Find ("Majiang/right").transform;
@@ -1040,7 +1040,7 @@ namespace Lantatix.Sc0005
 			}
 			Debuger.Log("----------------oRArr:" + oRArr.Count + "====rTgang====" + rTgang.Count);
 			for (int i = 0; i < rNgang.Count; i++) {
-				bool flag = false;
+				bool reused = false;
 				for (int j = 0; j < oRArr.Count; j++) {
 					if ((int)oRArr [j] == (int)rNgang [i]) {
 						GameObject pengGameObj = GameObject.Find ("Majiang/right/pengR" + oRArr [j]);
@@ -1056,12 +1056,12 @@ namespace Lantatix.Sc0005
 							}
 							psprite.MakePixelPerfect ();
 						}
-						flag = true;
+						reused = true;
 						oRArr .RemoveAt(j);
 						break;
 					}
 				}
-				if (!flag) {
+				if (!reused) {
 					GameObject peng = (GameObject)UnityEngine.Object.Instantiate (Resources.Load ("Sc0005/pengR"));
 					peng.name = "pengR" + (int)rNgang [i];
 					peng.transform.parent = GameObject.Find ("Majiang/right").transform;
@@ -1095,7 +1095,7 @@ namespace Lantatix.Sc0005
 				}
 			}
 			for (int i = 0; i < tPeng.Count; i++) {
-				bool flag = false;
+				bool reused = false;
 				for (int j = 0; j < oTArr.Count; j++) {
 					// The stored suffix is 50 - tile, so the comparison is against that value
 					// rather than the tile id.
@@ -1109,12 +1109,12 @@ namespace Lantatix.Sc0005
 								psprite.enabled = false;
 							}
 						}
-						flag = true;
+						reused = true;
 						oTArr.RemoveAt (j);
 						break;
 					}
 				}
-				if (!flag) {
+				if (!reused) {
 					GameObject peng = (GameObject)UnityEngine.Object.Instantiate (Resources.Load ("Sc0005/Tpeng"));
 					peng.name = "Tpeng" + (50 - (int)tPeng [i]);
 					peng.transform.parent = GameObject.Find ("Majiang/top").transform;
@@ -1134,7 +1134,7 @@ namespace Lantatix.Sc0005
 			}
 			Debuger.Log("=======================================oTArr: "+oTArr.Count+"===tPeng:"+tPeng.Count);
 			for (int i = 0; i < tGang.Count; i++) {
-				bool flag = false;
+				bool reused = false;
 				for (int j = 0; j < oTArr.Count; j++) {
 					if ((int)oTArr [j] == 50 - (int)tGang [i]) {
 						GameObject pengGameObj = GameObject.Find ("Majiang/top/Tpeng" + oTArr [j]);
@@ -1146,12 +1146,12 @@ namespace Lantatix.Sc0005
 							}
 							psprite.MakePixelPerfect ();
 						}
-						flag = true;
+						reused = true;
 						oTArr .RemoveAt(j);
 						break;
 					}
 				}
-				if (!flag) {
+				if (!reused) {
 					GameObject peng = (GameObject)UnityEngine.Object.Instantiate (Resources.Load ("Sc0005/Tpeng"));
 					peng.name = "Tpeng" + (50 - (int)tGang [i]);
 					peng.transform.parent = GameObject.Find ("Majiang/top").transform;
@@ -1168,7 +1168,7 @@ namespace Lantatix.Sc0005
 			}
 			Debuger.Log("=======================================oTArr: "+oTArr.Count+"===tGang:"+tGang.Count);
 			for (int i = 0; i < tDgang.Count; i++) {
-				bool flag = false;
+				bool reused = false;
 				for (int j = 0; j < oTArr.Count; j++) {
 					if ((int)oTArr [j] == 50 - (int)tDgang [i]) {
 						GameObject pengGameObj = GameObject.Find ("Majiang/top/Tpeng" + oTArr [j]);
@@ -1181,12 +1181,12 @@ namespace Lantatix.Sc0005
 							}
 							psprite.MakePixelPerfect ();
 						}
-						flag = true;
+						reused = true;
 						oTArr.RemoveAt (j);
 						break;
 					}
 				}
-				if (!flag) {
+				if (!reused) {
 					GameObject peng = (GameObject)UnityEngine.Object.Instantiate (Resources.Load ("Sc0005/Tpeng"));
 					peng.name = "Tpeng" + (50 - (int)tDgang [i]);
 					peng.transform.parent = GameObject.Find ("Majiang/top").transform;
@@ -1206,7 +1206,7 @@ namespace Lantatix.Sc0005
 			}
 			Debuger.Log("=======================================oTArr: "+oTArr.Count+"===tDgang:"+tDgang.Count);
 			for (int i = 0; i < tTgang.Count; i++) {
-				bool flag = false;
+				bool reused = false;
 				for (int j = 0; j < oTArr.Count; j++) {
 					if ((int)oTArr [j] == 50 - (int)tTgang [i]) {
 						GameObject pengGameObj = GameObject.Find ("Majiang/top/Tpeng" + oTArr [j]);
@@ -1218,12 +1218,12 @@ namespace Lantatix.Sc0005
 							}
 							psprite.MakePixelPerfect ();
 						}
-						flag = true;
+						reused = true;
 						oTArr.RemoveAt (j);
 						break;
 					}
 				}
-				if (!flag) {
+				if (!reused) {
 					GameObject peng = (GameObject)UnityEngine.Object.Instantiate (Resources.Load ("Sc0005/Tpeng"));
 					peng.name = "Tpeng" + (50 - (int)tTgang [i]);
 					peng.transform.parent = GameObject.Find ("Majiang/top").transform;
@@ -1239,7 +1239,7 @@ namespace Lantatix.Sc0005
 				}
 			}
 			for (int i = 0; i < tNgang.Count; i++) {
-				bool flag = false;
+				bool reused = false;
 				for (int j = 0; j < oTArr.Count; j++) {
 					if ((int)oTArr [j] == 50 - (int)tNgang [i]) {
 						GameObject pengGameObj = GameObject.Find ("Majiang/top/Tpeng" + oTArr [j]);
@@ -1254,12 +1254,12 @@ namespace Lantatix.Sc0005
 							}
 							psprite.MakePixelPerfect ();
 						}
-						flag = true;
+						reused = true;
 						oTArr .RemoveAt(j);
 						break;
 					}
 				}
-				if (!flag) {
+				if (!reused) {
 					GameObject peng = (GameObject)UnityEngine.Object.Instantiate (Resources.Load ("Sc0005/Tpeng"));
 					peng.name = "Tpeng" + (50 - (int)tNgang [i]);
 					peng.transform.parent = GameObject.Find ("Majiang/top").transform;
@@ -1289,7 +1289,7 @@ namespace Lantatix.Sc0005
 				}
 			}
 			for (int i = 0; i < lPeng.Count; i++) {
-				bool flag = false;
+				bool reused = false;
 				for (int j = 0; j < oLArr.Count; j++) {
 					if ((int)oLArr [j] == (int)lPeng [i]) {
 						GameObject pengGameObj = GameObject.Find ("Majiang/left/AengL" + oLArr [j]);
@@ -1304,12 +1304,12 @@ namespace Lantatix.Sc0005
 								psprite.enabled = false;
 							}
 						}
-						flag = true;
+						reused = true;
 						oLArr.RemoveAt (j);
 						break;
 					}
 				}
-				if (!flag) {
+				if (!reused) {
 					GameObject peng = (GameObject)UnityEngine.Object.Instantiate (Resources.Load ("Sc0005/AengL"));
 					peng.name = "AengL" + (int)lPeng [i];
 					peng.transform.parent = GameObject.Find ("Majiang/left").transform;
@@ -1332,7 +1332,7 @@ namespace Lantatix.Sc0005
 			}
             for (int i = 0; i < lGang.Count; i++)
             {
-                bool flag = false;
+                bool reused = false;
                 for (int j = 0; j < oLArr.Count; j++)
                 {
                     if ((int)oLArr[j] == (int)lGang[i])
@@ -1352,12 +1352,12 @@ namespace Lantatix.Sc0005
                             }
                             psprite.MakePixelPerfect();
                         }
-                        flag = true;
+                        reused = true;
                         oLArr.RemoveAt(j);
                         break;
                     }
                 }
-                if (!flag)
+                if (!reused)
                 {
                     GameObject peng = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Sc0005/AengL"));
                     peng.name = "AengL" + (int)lGang[i];
@@ -1379,7 +1379,7 @@ namespace Lantatix.Sc0005
             }
             for (int i = 0; i < lDgang.Count; i++)
             {
-                bool flag = false;
+                bool reused = false;
                 for (int j = 0; j < oLArr.Count; j++)
                 {
                     if ((int)oLArr[j] == (int)lDgang[i])
@@ -1403,12 +1403,12 @@ namespace Lantatix.Sc0005
                             }
                             psprite.MakePixelPerfect();
                         }
-                        flag = true;
+                        reused = true;
                         oLArr.RemoveAt(j);
                         break;
                     }
                 }
-                if (!flag)
+                if (!reused)
                 {
                     GameObject peng = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Sc0005/AengL"));
                     peng.name = "AengL" + (int)lDgang[i];
@@ -1434,7 +1434,7 @@ namespace Lantatix.Sc0005
             }
             for (int i = 0; i < lTgang.Count; i++)
             {
-                bool flag = false;
+                bool reused = false;
                 for (int j = 0; j < oLArr.Count; j++)
                 {
                     if ((int)oLArr[j] == (int)lTgang[i])
@@ -1454,12 +1454,12 @@ namespace Lantatix.Sc0005
                             }
                             psprite.MakePixelPerfect();
                         }
-                        flag = true;
+                        reused = true;
                         oLArr.RemoveAt(j);
                         break;
                     }
                 }
-                if (!flag)
+                if (!reused)
                 {
                     GameObject peng = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Sc0005/AengL"));
                     peng.name = "AengL" + (int)lTgang[i];
@@ -1481,7 +1481,7 @@ namespace Lantatix.Sc0005
             }
             for (int i = 0; i < lNgang.Count; i++)
             {
-                bool flag = false;
+                bool reused = false;
                 for (int j = 0; j < oLArr.Count; j++)
                 {
                     if ((int)oLArr[j] == (int)lNgang[i])
@@ -1500,12 +1500,12 @@ namespace Lantatix.Sc0005
                             }
                             psprite.MakePixelPerfect();
                         }
-                        flag = true;
+                        reused = true;
                         oLArr.RemoveAt(j);
                         break;
                     }
                 }
-                if (!flag)
+                if (!reused)
                 {
                     GameObject peng = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Sc0005/AengL"));
                     peng.name = "AengL" + (int)lNgang[i];
