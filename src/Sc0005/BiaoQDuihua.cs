@@ -19,23 +19,23 @@ namespace Lantatix.Sc0005
         private bool isBiaoqloading;
         private bool isDuihLloading;
    
-        private GameObject obj1;
-        private GameObject obj2;
-        private GameObject obj3;
-        private GameObject obj4;
-        private GameObject obj5;
-        private GameObject obj6;
-        private GameObject obj7;
-        private GameObject obj8;
+        private GameObject biaoqShown1;
+        private GameObject biaoqShown2;
+        private GameObject biaoqShown3;
+        private GameObject biaoqShown4;
+        private GameObject duihShown1;
+        private GameObject duihShown2;
+        private GameObject duihShown3;
+        private GameObject duihShown4;
 
-        private int framCount1;
-        private int framCount2;
-        private int framCount3;
-        private int framCount4;
-        private int framCount5;
-        private int framCount6;
-        private int framCount7;
-        private int framCount8;
+        private int biaoqFrames1;
+        private int biaoqFrames2;
+        private int biaoqFrames3;
+        private int biaoqFrames4;
+        private int duihFrames1;
+        private int duihFrames2;
+        private int duihFrames3;
+        private int duihFrames4;
 
 
         /// <summary>
@@ -49,15 +49,15 @@ namespace Lantatix.Sc0005
 
 
         void Start () {
-            framCount2 = 0;
-            framCount3 = 0;
-            framCount4 = 0;
-            framCount1 = 0;
+            biaoqFrames2 = 0;
+            biaoqFrames3 = 0;
+            biaoqFrames4 = 0;
+            biaoqFrames1 = 0;
 
-            framCount5 = 0;
-            framCount6 = 0;
-            framCount7 = 0;
-            framCount8 = 0;
+            duihFrames1 = 0;
+            duihFrames2 = 0;
+            duihFrames3 = 0;
+            duihFrames4 = 0;
 
             isbuttondh = true;
             isbuttonbq= true;
@@ -167,8 +167,8 @@ namespace Lantatix.Sc0005
                     }
                     // Storing the shown object starts its 120-frame countdown in DuihuaZs, from
                     // 0 again when a new phrase replaces one still shown.
-                    obj5 = WindowShows.playerDuih;
-                    framCount5 = 0;
+                    duihShown1 = WindowShows.playerDuih;
+                    duihFrames1 = 0;
                   
                     break;
                 case 2:
@@ -186,8 +186,8 @@ namespace Lantatix.Sc0005
                     {
                         GameObject.Find("Wduih" + SceneSet.bq.action).GetComponent<AudioSource>().Play();
                     }
-                    obj6 = WindowShows.rightDuih;
-                    framCount6 = 0;
+                    duihShown2 = WindowShows.rightDuih;
+                    duihFrames2 = 0;
                     break;
                 case 3:
                     WindowShows.topDuih.SetActive(true);
@@ -204,8 +204,8 @@ namespace Lantatix.Sc0005
                     {
                         GameObject.Find("Wduih" + SceneSet.bq.action).GetComponent<AudioSource>().Play();
                     }
-                    obj7 = WindowShows.topDuih;
-                    framCount7 = 0;
+                    duihShown3 = WindowShows.topDuih;
+                    duihFrames3 = 0;
                     break;
                 case 4:
                     WindowShows.leftDuih.SetActive(true);
@@ -223,8 +223,8 @@ namespace Lantatix.Sc0005
                     {
                         GameObject.Find("Wduih" + SceneSet.bq.action).GetComponent<AudioSource>().Play();
                     }
-                    obj8 = WindowShows.leftDuih;
-                    framCount8 = 0;
+                    duihShown4 = WindowShows.leftDuih;
+                    duihFrames4 = 0;
                     break;
                 default:
 
@@ -238,59 +238,59 @@ namespace Lantatix.Sc0005
 
         private void DuihuaZs()
         {
-            if (obj5 != null)
+            if (duihShown1 != null)
             {
                 // Any integer mod 1 is 0, so the counter rises every frame and the phrase lasts
                 // 120 frames, about two seconds at 60 fps.
                 if (Time.frameCount % 1 == 0)
-                    framCount5++;
-                if (framCount5 == 120)
+                    duihFrames1++;
+                if (duihFrames1 == 120)
                 {
-                    obj5.SetActive(false);
+                    duihShown1.SetActive(false);
                     // Only the local seat re-enables the phrase button, so it can't send another
                     // phrase until its own bubble hides.
                     isbuttondh = true;
-                    obj5 = null;
-                    framCount5 = 0;
+                    duihShown1 = null;
+                    duihFrames1 = 0;
                 }
             }
 
 
-            if (obj6 != null)
+            if (duihShown2 != null)
             {
                 if (Time.frameCount % 1 == 0)
-                    framCount6++;
-                if (framCount6 == 120)
+                    duihFrames2++;
+                if (duihFrames2 == 120)
                 {
-                    obj6.SetActive(false);
-                    obj6 = null;
-                    framCount6 = 0;
+                    duihShown2.SetActive(false);
+                    duihShown2 = null;
+                    duihFrames2 = 0;
                   
                 }
             }
 
-            if (obj7 != null)
+            if (duihShown3 != null)
             {
                 if (Time.frameCount % 1 == 0)
-                    framCount7++;
-                if (framCount7 == 120)
+                    duihFrames3++;
+                if (duihFrames3 == 120)
                 {
-                    obj7.SetActive(false);
-                    obj7 = null;
-                    framCount7 = 0;
+                    duihShown3.SetActive(false);
+                    duihShown3 = null;
+                    duihFrames3 = 0;
                 }
             }
 
 
-            if (obj8 != null)
+            if (duihShown4 != null)
             {
                 if (Time.frameCount % 1 == 0)
-                    framCount8++;
-                if (framCount8 == 120)
+                    duihFrames4++;
+                if (duihFrames4 == 120)
                 {
-                    obj8.SetActive(false);
-                    obj8 = null;
-                    framCount8 = 0;
+                    duihShown4.SetActive(false);
+                    duihShown4 = null;
+                    duihFrames4 = 0;
                 }
             }
         }
@@ -313,15 +313,15 @@ namespace Lantatix.Sc0005
                     // Sprite names are the emoticon numbers, matching the names 1 to 70 given in
                     // biaoQItem.
                     WindowShows.playerBiaoq.GetComponent<UISprite>().spriteName = SceneSet.bq.action.ToString();
-                    obj1 = WindowShows.playerBiaoq;
-                    framCount1 = 0;
+                    biaoqShown1 = WindowShows.playerBiaoq;
+                    biaoqFrames1 = 0;
 
                     // The scale is reset to 50 and the tween reset from 50 to 98 so each new
                     // emoticon replays its growth from the start.
-                    obj1.transform.localScale = new Vector3(50f, 50f, 1f);
-                    obj1.GetComponent<TweenScale>().Reset();
-                    obj1.GetComponent<TweenScale>().to = new Vector3(98f, 98f, 1f);
-                    obj1.GetComponent<TweenScale>().from = new Vector3(50f, 50f, 1f);
+                    biaoqShown1.transform.localScale = new Vector3(50f, 50f, 1f);
+                    biaoqShown1.GetComponent<TweenScale>().Reset();
+                    biaoqShown1.GetComponent<TweenScale>().to = new Vector3(98f, 98f, 1f);
+                    biaoqShown1.GetComponent<TweenScale>().from = new Vector3(50f, 50f, 1f);
                     break;
                 case 2:
                     WindowShows.rightBiaoq.SetActive(true);
@@ -330,13 +330,13 @@ namespace Lantatix.Sc0005
                     else
                         WindowShows.rightBiaoq.transform.localPosition = new Vector3(128f, 34f, -3f);
                     WindowShows.rightBiaoq.GetComponent<UISprite>().spriteName = SceneSet.bq.action.ToString();
-                    obj2 = WindowShows.rightBiaoq;
-                    framCount2 = 0;
+                    biaoqShown2 = WindowShows.rightBiaoq;
+                    biaoqFrames2 = 0;
 
-                    obj2.transform.localScale = new Vector3(50f, 50f, 1f);
-                    obj2.GetComponent<TweenScale>().Reset();
-                    obj2.GetComponent<TweenScale>().to = new Vector3(98f, 98f, 1f);
-                    obj2.GetComponent<TweenScale>().from = new Vector3(50f, 50f, 1f);
+                    biaoqShown2.transform.localScale = new Vector3(50f, 50f, 1f);
+                    biaoqShown2.GetComponent<TweenScale>().Reset();
+                    biaoqShown2.GetComponent<TweenScale>().to = new Vector3(98f, 98f, 1f);
+                    biaoqShown2.GetComponent<TweenScale>().from = new Vector3(50f, 50f, 1f);
                     break;
                 case 3:
                     WindowShows.topBiaoq.SetActive(true);
@@ -345,13 +345,13 @@ namespace Lantatix.Sc0005
                     else
                         WindowShows.topBiaoq.transform.localPosition = new Vector3(-9f, 120f, -3f);
                     WindowShows.topBiaoq.GetComponent<UISprite>().spriteName = SceneSet.bq.action.ToString();
-                    obj3 = WindowShows.topBiaoq;
-                    framCount3 = 0;
+                    biaoqShown3 = WindowShows.topBiaoq;
+                    biaoqFrames3 = 0;
 
-                    obj3.transform.localScale = new Vector3(50f, 50f, 1f);
-                    obj3.GetComponent<TweenScale>().Reset();
-                    obj3.GetComponent<TweenScale>().to = new Vector3(98f, 98f, 1f);
-                    obj3.GetComponent<TweenScale>().from = new Vector3(50f, 50f, 1f);
+                    biaoqShown3.transform.localScale = new Vector3(50f, 50f, 1f);
+                    biaoqShown3.GetComponent<TweenScale>().Reset();
+                    biaoqShown3.GetComponent<TweenScale>().to = new Vector3(98f, 98f, 1f);
+                    biaoqShown3.GetComponent<TweenScale>().from = new Vector3(50f, 50f, 1f);
                     break;
 
                 case 4:
@@ -361,13 +361,13 @@ namespace Lantatix.Sc0005
                     else
                         WindowShows.leftBiaoq.transform.localPosition = new Vector3(-120f, 12f, 0f);
                     WindowShows.leftBiaoq.GetComponent<UISprite>().spriteName = SceneSet.bq.action.ToString();
-                    obj4 = WindowShows.leftBiaoq;
-                    framCount4 = 0;
+                    biaoqShown4 = WindowShows.leftBiaoq;
+                    biaoqFrames4 = 0;
 
-                    obj4.transform.localScale = new Vector3(50f, 50f, 1f);
-                    obj4.GetComponent<TweenScale>().Reset();
-                    obj4.GetComponent<TweenScale>().to = new Vector3(98f, 98f, 1f);
-                    obj4.GetComponent<TweenScale>().from = new Vector3(50f, 50f, 1f);
+                    biaoqShown4.transform.localScale = new Vector3(50f, 50f, 1f);
+                    biaoqShown4.GetComponent<TweenScale>().Reset();
+                    biaoqShown4.GetComponent<TweenScale>().to = new Vector3(98f, 98f, 1f);
+                    biaoqShown4.GetComponent<TweenScale>().from = new Vector3(50f, 50f, 1f);
                     break;
             }
 
@@ -377,56 +377,56 @@ namespace Lantatix.Sc0005
         private void BaoQingZs()
         {
            
-            if (obj1 != null)
+            if (biaoqShown1 != null)
             {
                 if (Time.frameCount % 1 == 0)
-                    framCount1++;
+                    biaoqFrames1++;
                 // Emoticons hide after 60 frames, half the time of chat phrases.
-                if (framCount1 == 60)
+                if (biaoqFrames1 == 60)
                 {
-                    obj1.SetActive(false);
+                    biaoqShown1.SetActive(false);
                     // Only the local seat's emoticon re-enables the emoticon button.
                     isbuttonbq = true;
-                    obj1 = null;
-                    framCount1 = 0;
+                    biaoqShown1 = null;
+                    biaoqFrames1 = 0;
                 }
             }
 
 
-            if (obj2 != null)
+            if (biaoqShown2 != null)
             {
                 if (Time.frameCount % 1 == 0)
-                    framCount2++;
-                if (framCount2 == 60)
+                    biaoqFrames2++;
+                if (biaoqFrames2 == 60)
                 {
-                    obj2.SetActive(false);
-                    obj2 = null;
-                    framCount2 = 0;
+                    biaoqShown2.SetActive(false);
+                    biaoqShown2 = null;
+                    biaoqFrames2 = 0;
                 }
             }
 
-            if (obj3 != null)
+            if (biaoqShown3 != null)
             {
                 if (Time.frameCount % 1 == 0)
-                    framCount3++;
-                if (framCount3 == 60)
+                    biaoqFrames3++;
+                if (biaoqFrames3 == 60)
                 {
-                    obj3.SetActive(false);
-                    obj3 = null;
-                    framCount3 = 0;
+                    biaoqShown3.SetActive(false);
+                    biaoqShown3 = null;
+                    biaoqFrames3 = 0;
                 }
             }
 
 
-            if (obj4 != null)
+            if (biaoqShown4 != null)
             {
                 if (Time.frameCount % 1 == 0)
-                    framCount4++;
-                if (framCount4 == 60)
+                    biaoqFrames4++;
+                if (biaoqFrames4 == 60)
                 {
-                    obj4.SetActive(false);
-                    obj4 = null;
-                    framCount4 = 0;
+                    biaoqShown4.SetActive(false);
+                    biaoqShown4 = null;
+                    biaoqFrames4 = 0;
                 }
             }
         }
