@@ -429,9 +429,9 @@ namespace Lantatix.Sc0005
                 // shows the count held.
                 for (int i = 0; i < liwuges.Count; i++)
                 {
-                    UILabel lalt = GameObject.Find("Button" + ((Gife)liwuges[i]).id).GetComponentInChildren<UILabel>();
+                    UILabel countLabel = GameObject.Find("Button" + ((Gife)liwuges[i]).id).GetComponentInChildren<UILabel>();
                     int cnt = ((Gife)liwuges[i]).cnt;
-                    lalt.text = cnt.ToString();
+                    countLabel.text = cnt.ToString();
                 }
                 iszengs = false;
             }
@@ -444,9 +444,9 @@ namespace Lantatix.Sc0005
                     if (((Gife)liwuges[i]).id == propId)
                     {
                         ((Gife)liwuges[i]).cnt--;
-                        UILabel lalt = GameObject.Find("Button" + ((Gife)liwuges[i]).id).GetComponentInChildren<UILabel>();
+                        UILabel countLabel = GameObject.Find("Button" + ((Gife)liwuges[i]).id).GetComponentInChildren<UILabel>();
                         int cnt = ((Gife)liwuges[i]).cnt;
-                        lalt.text = cnt.ToString();
+                        countLabel.text = cnt.ToString();
                     }
                 }
                 WindowShows.Texts.GetComponent<UILabel>().enabled = true;
@@ -1213,10 +1213,10 @@ namespace Lantatix.Sc0005
         void PlayerUser()//登陆成功之后初始化界面
         {
             WindowShows.playericon.enabled = true;
-            UISprite lefts = GameObject.Find("playeruser/isreading").GetComponent<UISprite>();
+            UISprite playerReadySprite = GameObject.Find("playeruser/isreading").GetComponent<UISprite>();
             if (player1.isReady == 1)
             {
-                lefts.spriteName = "reading";
+                playerReadySprite.spriteName = "reading";
                 // Once the local player is ready, the auto-return countdown stops and the start
                 // button goes away.
                 iscs = false;
@@ -1245,14 +1245,14 @@ namespace Lantatix.Sc0005
             }
             WindowShows.user1.GetComponentsInChildren<UILabel>()[0].text = player1.douNum.ToString();
             WindowShows.user1.GetComponentsInChildren<UILabel>()[1].text = player1.nickname.ToString();
-            UISprite sprit1 = GameObject.Find("rightuser/isreading").GetComponent<UISprite>();
+            UISprite rightReadySprite = GameObject.Find("rightuser/isreading").GetComponent<UISprite>();
             if (player2.isReady == 1)
             {
-                sprit1.spriteName = "reading";
+                rightReadySprite.spriteName = "reading";
             }
             else
             {
-                sprit1.spriteName = "waitting";
+                rightReadySprite.spriteName = "waitting";
             }
             if (player2.id == 0)
             {
@@ -1283,14 +1283,14 @@ namespace Lantatix.Sc0005
                     WindowShows.user2.GetComponentsInChildren<UISprite>()[2].spriteName = "bi";
                 }
             }
-            UISprite sprit2 = GameObject.Find("topuser/isreading").GetComponent<UISprite>();
+            UISprite topReadySprite = GameObject.Find("topuser/isreading").GetComponent<UISprite>();
             if (player3.isReady == 1)
             {
-                sprit2.spriteName = "reading";
+                topReadySprite.spriteName = "reading";
             }
             else
             {
-                sprit2.spriteName = "waitting";
+                topReadySprite.spriteName = "waitting";
             }
             if (player3.id == 0)
             {
@@ -1321,14 +1321,14 @@ namespace Lantatix.Sc0005
                     WindowShows.user3.GetComponentsInChildren<UISprite>()[2].spriteName = "bi";
                 }
             }
-            UISprite sprit3 = GameObject.Find("leftuser/isreading").GetComponent<UISprite>();
+            UISprite leftReadySprite = GameObject.Find("leftuser/isreading").GetComponent<UISprite>();
             if (player4.isReady == 1)
             {
-                sprit3.spriteName = "reading";
+                leftReadySprite.spriteName = "reading";
             }
             else
             {
-                sprit3.spriteName = "waitting";
+                leftReadySprite.spriteName = "waitting";
             }
             if (player4.id == 0)
             {
