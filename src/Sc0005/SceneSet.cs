@@ -430,8 +430,7 @@ namespace Lantatix.Sc0005
                 for (int i = 0; i < liwuges.Count; i++)
                 {
                     UILabel countLabel = GameObject.Find("Button" + ((Gife)liwuges[i]).id).GetComponentInChildren<UILabel>();
-                    int cnt = ((Gife)liwuges[i]).cnt;
-                    countLabel.text = cnt.ToString();
+                    countLabel.text = ((Gife)liwuges[i]).cnt.ToString();
                 }
                 iszengs = false;
             }
@@ -445,8 +444,7 @@ namespace Lantatix.Sc0005
                     {
                         ((Gife)liwuges[i]).cnt--;
                         UILabel countLabel = GameObject.Find("Button" + ((Gife)liwuges[i]).id).GetComponentInChildren<UILabel>();
-                        int cnt = ((Gife)liwuges[i]).cnt;
-                        countLabel.text = cnt.ToString();
+                        countLabel.text = ((Gife)liwuges[i]).cnt.ToString();
                     }
                 }
                 WindowShows.Texts.GetComponent<UILabel>().enabled = true;
@@ -1193,7 +1191,7 @@ namespace Lantatix.Sc0005
         /// </summary>
         AppUser getPlayer(JsonData seat)
         {
-            AppUser info = new AppUser()
+            return new AppUser()
             {
                 id = (int)seat["playerId"],
                 roleId = (int)seat["roleId"],
@@ -1203,7 +1201,6 @@ namespace Lantatix.Sc0005
                 douNum = (int)seat["douNum"],
                 honor = (int)seat["honour"]
             };
-            return info;
         }
         /// <summary>
         /// Draws all four seats from player1–4 after a step-0 or step-1 reply. Seats with id 0 are
