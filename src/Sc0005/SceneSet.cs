@@ -2108,7 +2108,7 @@ namespace Lantatix.Sc0005
                             strInfo = (string)json["info"];
                             status = 2;
                         }
-                        else if ((int)json["code"] == 500)
+                        else if ((int)json["code"] == Code.FAIL)
                         {
                             strInfo = (string)json["info"];
                             status = 3;
