@@ -429,9 +429,8 @@ namespace Lantatix.Sc0005
                 // shows the count held.
                 for (int i = 0; i < liwuges.Count; i++)
                 {
-                    UILabel lalt = GameObject.Find("Button" + ((Gife)liwuges[i]).id).GetComponentInChildren<UILabel>();
-                    int cnt = ((Gife)liwuges[i]).cnt;
-                    lalt.text = cnt.ToString();
+                    UILabel countLabel = GameObject.Find("Button" + ((Gife)liwuges[i]).id).GetComponentInChildren<UILabel>();
+                    countLabel.text = ((Gife)liwuges[i]).cnt.ToString();
                 }
                 iszengs = false;
             }
@@ -444,9 +443,8 @@ namespace Lantatix.Sc0005
                     if (((Gife)liwuges[i]).id == propId)
                     {
                         ((Gife)liwuges[i]).cnt--;
-                        UILabel lalt = GameObject.Find("Button" + ((Gife)liwuges[i]).id).GetComponentInChildren<UILabel>();
-                        int cnt = ((Gife)liwuges[i]).cnt;
-                        lalt.text = cnt.ToString();
+                        UILabel countLabel = GameObject.Find("Button" + ((Gife)liwuges[i]).id).GetComponentInChildren<UILabel>();
+                        countLabel.text = ((Gife)liwuges[i]).cnt.ToString();
                     }
                 }
                 WindowShows.Texts.GetComponent<UILabel>().enabled = true;
@@ -1193,7 +1191,7 @@ namespace Lantatix.Sc0005
         /// </summary>
         AppUser getPlayer(JsonData seat)
         {
-            AppUser info = new AppUser()
+            return new AppUser()
             {
                 id = (int)seat["playerId"],
                 roleId = (int)seat["roleId"],
@@ -1203,7 +1201,6 @@ namespace Lantatix.Sc0005
                 douNum = (int)seat["douNum"],
                 honor = (int)seat["honour"]
             };
-            return info;
         }
         /// <summary>
         /// Draws all four seats from player1–4 after a step-0 or step-1 reply. Seats with id 0 are
@@ -1213,10 +1210,10 @@ namespace Lantatix.Sc0005
         void PlayerUser()//登陆成功之后初始化界面
         {
             WindowShows.playericon.enabled = true;
-            UISprite lefts = GameObject.Find("playeruser/isreading").GetComponent<UISprite>();
+            UISprite playerReadySprite = GameObject.Find("playeruser/isreading").GetComponent<UISprite>();
             if (player1.isReady == 1)
             {
-                lefts.spriteName = "reading";
+                playerReadySprite.spriteName = "reading";
                 // Once the local player is ready, the auto-return countdown stops and the start
                 // button goes away.
                 iscs = false;
@@ -1245,14 +1242,14 @@ namespace Lantatix.Sc0005
             }
             WindowShows.user1.GetComponentsInChildren<UILabel>()[0].text = player1.douNum.ToString();
             WindowShows.user1.GetComponentsInChildren<UILabel>()[1].text = player1.nickname.ToString();
-            UISprite sprit1 = GameObject.Find("rightuser/isreading").GetComponent<UISprite>();
+            UISprite rightReadySprite = GameObject.Find("rightuser/isreading").GetComponent<UISprite>();
             if (player2.isReady == 1)
             {
-                sprit1.spriteName = "reading";
+                rightReadySprite.spriteName = "reading";
             }
             else
             {
-                sprit1.spriteName = "waitting";
+                rightReadySprite.spriteName = "waitting";
             }
             if (player2.id == 0)
             {
@@ -1283,14 +1280,14 @@ namespace Lantatix.Sc0005
                     WindowShows.user2.GetComponentsInChildren<UISprite>()[2].spriteName = "bi";
                 }
             }
-            UISprite sprit2 = GameObject.Find("topuser/isreading").GetComponent<UISprite>();
+            UISprite topReadySprite = GameObject.Find("topuser/isreading").GetComponent<UISprite>();
             if (player3.isReady == 1)
             {
-                sprit2.spriteName = "reading";
+                topReadySprite.spriteName = "reading";
             }
             else
             {
-                sprit2.spriteName = "waitting";
+                topReadySprite.spriteName = "waitting";
             }
             if (player3.id == 0)
             {
@@ -1321,14 +1318,14 @@ namespace Lantatix.Sc0005
                     WindowShows.user3.GetComponentsInChildren<UISprite>()[2].spriteName = "bi";
                 }
             }
-            UISprite sprit3 = GameObject.Find("leftuser/isreading").GetComponent<UISprite>();
+            UISprite leftReadySprite = GameObject.Find("leftuser/isreading").GetComponent<UISprite>();
             if (player4.isReady == 1)
             {
-                sprit3.spriteName = "reading";
+                leftReadySprite.spriteName = "reading";
             }
             else
             {
-                sprit3.spriteName = "waitting";
+                leftReadySprite.spriteName = "waitting";
             }
             if (player4.id == 0)
             {
@@ -2111,7 +2108,7 @@ namespace Lantatix.Sc0005
                             strInfo = (string)json["info"];
                             status = 2;
                         }
-                        else if ((int)json["code"] == 500)
+                        else if ((int)json["code"] == Code.FAIL)
                         {
                             strInfo = (string)json["info"];
                             status = 3;
