@@ -959,7 +959,7 @@ namespace Lantatix.Sc0005
 						for (int k = 0; k < 4; k++) {
 							UISprite psprite = pengGameObj.GetComponentsInChildren<UISprite> () [k];
 							if (k == 3) {
-								// The pDgang and pNgang variants for the right seat use sprite
+								// The rDgang and rNgang variants for the right seat use sprite
 								// "ltG" for the fourth tile. The first three keep the tile face
 								// and depth.
 								psprite.spriteName = "ltG";
@@ -1248,7 +1248,7 @@ namespace Lantatix.Sc0005
 							psprite.spriteName = "T" + (int)tNgang [i];
 							if (k == 3) {
 								psprite.enabled = true;
-								// This pNgang case sets the fourth sprite to "topG" after the
+								// This tNgang case sets the fourth sprite to "topG" after the
 								// face, and the last assignment is the one that applies.
 								psprite.spriteName = "topG";
 							}

@@ -338,7 +338,7 @@ namespace Lantatix.Sc0008
 			try{
 				pclient=PomeloClientUtils.getPclient();
 				JsonObject param1 = new JsonObject();
-				param1.Add("version",10);
+				param1.Add("version",PomeloClientUtils.version);
 				param1.Add("playerId",AppData.playerId);
 				// This callback only fills hintArr and sets isOk; rows are built in Update.
 				pclient.request("area.custHandler.getHint",param1,(JsonObject data) =>{
