@@ -574,8 +574,7 @@ namespace Lantatix.Sc0005
 						
 							// An odd roleId selects the "M" voice set and an even one the "W" set.
 							// The same parity rule is used for every seat's cues.
-							int m = SceneSet.player1.roleId%2;
-							if(m==1){
+							if(SceneSet.player1.roleId%2==1){
 								if (SceneSet.mj.cardId == 11)
                                 {
                                     GameObject.Find("M" + SceneSet.mj.cardId + "_" + randomint(2)).GetComponent<AudioSource>().Play();
@@ -631,8 +630,7 @@ namespace Lantatix.Sc0005
 					CardClick.gogo = null;
                         WindowShows.Ppeng.MakePixelPerfect();
 						
-						int mm0 = SceneSet.player1.roleId%2;
-						if(mm0==1){
+						if(SceneSet.player1.roleId%2==1){
 							GameObject.Find("Mpeng" + randomint(4)).GetComponent<AudioSource>().Play();
 						}else{
 							GameObject.Find("Wpeng" + randomint(4)).GetComponent<AudioSource>().Play();
@@ -646,8 +644,7 @@ namespace Lantatix.Sc0005
                         WindowShows.Ppeng.enabled = true;
                         WindowShows.Ppeng.spriteName = "peng4";
                         WindowShows.Ppeng.MakePixelPerfect();
-						int mm1 = SceneSet.player1.roleId%2;
-						if(mm1==1){
+						if(SceneSet.player1.roleId%2==1){
 							GameObject.Find("Mmg" + randomint(3)).GetComponent<AudioSource>().Play();
 						}else{
 							GameObject.Find("Wmg" + randomint(3)).GetComponent<AudioSource>().Play();
@@ -667,8 +664,7 @@ namespace Lantatix.Sc0005
                         WindowShows.Ppeng.enabled = true;
                         WindowShows.Ppeng.spriteName = "peng5";
                         WindowShows.Ppeng.MakePixelPerfect();
-					int mm2 = SceneSet.player1.roleId%2;
-					if(mm2==1){
+					if(SceneSet.player1.roleId%2==1){
 						GameObject.Find("Mag" + randomint(2)).GetComponent<AudioSource>().Play();
 					}else{
 						GameObject.Find("Wag" + randomint(2)).GetComponent<AudioSource>().Play();
@@ -683,8 +679,7 @@ namespace Lantatix.Sc0005
                         WindowShows.Ppeng.enabled = true;
                         WindowShows.Ppeng.spriteName = "peng6";
                         WindowShows.Ppeng.MakePixelPerfect();
-						int mm3 = SceneSet.player1.roleId%2;
-						if(mm3==1){
+						if(SceneSet.player1.roleId%2==1){
 							GameObject.Find("Mzwg" + randomint(2)).GetComponent<AudioSource>().Play();
 						}else{
 							GameObject.Find("Wzwg" + randomint(2)).GetComponent<AudioSource>().Play();
@@ -692,8 +687,7 @@ namespace Lantatix.Sc0005
                         break;
                         case 7:
 						
-						int m2 = SceneSet.player1.roleId%2;
-						if(m2==1){
+						if(SceneSet.player1.roleId%2==1){
 							GameObject.Find("Mbaoting").GetComponent<AudioSource>().Play();
 						}else{
 							GameObject.Find("Wbaoting").GetComponent<AudioSource>().Play();
@@ -745,8 +739,7 @@ namespace Lantatix.Sc0005
                         WindowShows.Ppeng.enabled = true;
                         WindowShows.Ppeng.spriteName = "peng2";
                         WindowShows.Ppeng.MakePixelPerfect();
-						int mm4 = SceneSet.player1.roleId%2;
-						if(mm4==1){
+						if(SceneSet.player1.roleId%2==1){
 							 GameObject.Find("Mmg2").GetComponent<AudioSource>().Play();
 						}else{
 							GameObject.Find("Wmg2").GetComponent<AudioSource>().Play();
@@ -770,8 +763,7 @@ namespace Lantatix.Sc0005
                     {
                         WindowShows.cfji.enabled = true;
                         iscfj = true;
-					int m3 = SceneSet.player1.roleId%2;
-					if(m3==1){
+					if(SceneSet.player1.roleId%2==1){
 						GameObject.Find("Myaoji").GetComponent<AudioSource>().Play();
 					}else{
 						GameObject.Find("Wyaoji").GetComponent<AudioSource>().Play();
@@ -813,8 +805,7 @@ namespace Lantatix.Sc0005
                         iscfj = true;
                         if (SceneSet.mj.preActor == 1)
                         {
-						int m3 = SceneSet.player1.roleId%2;
-					if(m3==1){
+					if(SceneSet.player1.roleId%2==1){
 						GameObject.Find("Myaoji").GetComponent<AudioSource>().Play();
 					}else{
 						GameObject.Find("Wyaoji").GetComponent<AudioSource>().Play();
@@ -823,9 +814,8 @@ namespace Lantatix.Sc0005
                             WindowShows.pchongji.spriteName = "chong";
                         } else if (SceneSet.mj.preActor == 2)
                         {
-						int m3 = SceneSet.player2.roleId%2;
 					
-					if(m3==1){
+					if(SceneSet.player2.roleId%2==1){
 						GameObject.Find("Myaoji").GetComponent<AudioSource>().Play();
 					}else{
 						GameObject.Find("Wyaoji").GetComponent<AudioSource>().Play();
@@ -834,9 +824,8 @@ namespace Lantatix.Sc0005
                             WindowShows.rchongji.spriteName = "chong";
                         } else if (SceneSet.mj.preActor == 3)
                         {
-						int m3 = SceneSet.player3.roleId%2;
 					
-					if(m3==1){
+					if(SceneSet.player3.roleId%2==1){
 						GameObject.Find("Myaoji").GetComponent<AudioSource>().Play();
 					}else{
 						GameObject.Find("Wyaoji").GetComponent<AudioSource>().Play();
@@ -846,9 +835,8 @@ namespace Lantatix.Sc0005
                             WindowShows.tchongji.spriteName = "chong";
                         } else if (SceneSet.mj.preActor == 4)
                         {
-						int m3 = SceneSet.player4.roleId%2;
 					
-					if(m3==1){
+					if(SceneSet.player4.roleId%2==1){
 						GameObject.Find("Myaoji").GetComponent<AudioSource>().Play();
 					}else{
 						GameObject.Find("Wyaoji").GetComponent<AudioSource>().Play();
