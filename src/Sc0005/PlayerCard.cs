@@ -498,20 +498,17 @@ namespace Lantatix.Sc0005
         /// </summary>
         public static UISprite getLeftSprite(int x)
         {
-            UISprite ss = GameObject.Find("leftstand/left" + x).GetComponent<UISprite>();
-            return ss;
+            return GameObject.Find("leftstand/left" + x).GetComponent<UISprite>();
         }
 
         public static UISprite getRightSprite(int x)
         {
-            UISprite ss = GameObject.Find("rightstand/right" + x).GetComponent<UISprite>();
-            return ss;
+            return GameObject.Find("rightstand/right" + x).GetComponent<UISprite>();
         }
 
         public static UISprite getOtherSideSprite(int x)
         {
-            UISprite ss = GameObject.Find("topstand/top" + x).GetComponent<UISprite>();
-            return ss;
+            return GameObject.Find("topstand/top" + x).GetComponent<UISprite>();
         }
 
         /// <summary>
@@ -520,8 +517,7 @@ namespace Lantatix.Sc0005
         /// </summary>
         public static UISprite getSelftSprite(int x)
         {
-            UISprite ss = GameObject.Find("playerstand/player" + x + "/Background").GetComponent<UISprite>();
-            return ss;
+            return GameObject.Find("playerstand/player" + x + "/Background").GetComponent<UISprite>();
         }
 
         /// <summary>
@@ -2130,8 +2126,7 @@ namespace Lantatix.Sc0005
 		/// one of the objects suffixed 1, 2 or 3.
 		/// </summary>
 		private int randomint(int length){
-			int x=UnityEngine.Random.Range(1, length+1);
-			return x;
+			return UnityEngine.Random.Range(1, length+1);
 		}
 
 
