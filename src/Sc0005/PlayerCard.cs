@@ -2849,15 +2849,15 @@ namespace Lantatix.Sc0005
             {
                 dou.text = (endmj.dou).ToString();
             }
-            UILabel ting = GameObject.Find(name + "/hu").GetComponent<UILabel>();
+            UILabel hu = GameObject.Find(name + "/hu").GetComponent<UILabel>();
             if (endmj.hu > 0)
             {
                 // HuName returns null for flags it does not list. Concatenation treats null as
                 // empty, so only the number is shown.
-                ting.text = HuName(endmj.flag)+"+" + endmj.hu.ToString();
+                hu.text = HuName(endmj.flag)+"+" + endmj.hu.ToString();
             } else
             {
-                ting.text = HuName(endmj.flag)+ endmj.hu.ToString();
+                hu.text = HuName(endmj.flag)+ endmj.hu.ToString();
             }
             UILabel ji = GameObject.Find(name + "/ji").GetComponent<UILabel>();
             if (endmj.ji > 0)
@@ -2901,8 +2901,8 @@ namespace Lantatix.Sc0005
             }
             UILabel uName1 = GameObject.Find(name + "/name").GetComponent<UILabel>();
             uName1.text = endmj.nickname.ToString();
-            UISprite sss = GameObject.Find(name + "/tou").GetComponent<UISprite>();
-            sss.spriteName = "head" + endmj.roleId.ToString();
+            UISprite head = GameObject.Find(name + "/tou").GetComponent<UISprite>();
+            head.spriteName = "head" + endmj.roleId.ToString();
             // winnumb is drawn as up to three sprites: a sign, a tens digit and a ones digit. C#
             // division and remainder truncate toward zero, so -23 gives a tens of -2 and a ones of
             // -3, both made positive by Abs, and shows "jian 2 3". Values beyond two digits show
@@ -2917,36 +2917,36 @@ namespace Lantatix.Sc0005
             } else if (endmj.winnumb > 0)
             {
 				UISprite jiahao = GameObject.Find(name+"/geshu/Sprite1").GetComponent<UISprite>();
-                 UISprite tenth = GameObject.Find(name+"/geshu/Sprite3").GetComponent<UISprite>();
+                 UISprite ones = GameObject.Find(name+"/geshu/Sprite3").GetComponent<UISprite>();
 				 jiahao.spriteName = "jia";
 				 jiahao.MakePixelPerfect();
 				// The tens sprite is hidden under 10. Hidden sprites are not re-enabled by any
 				// code shown, so later rounds rely on the scene being reloaded.
 				if(endmj.winnumb>=10){
-				 	UISprite hundred = GameObject.Find(name+"/geshu/Sprite2").GetComponent<UISprite>();
-					hundred.spriteName = (endmj.winnumb/10).ToString();
-					 hundred.MakePixelPerfect();
+				 	UISprite tens = GameObject.Find(name+"/geshu/Sprite2").GetComponent<UISprite>();
+					tens.spriteName = (endmj.winnumb/10).ToString();
+					 tens.MakePixelPerfect();
 				}else{
 					GameObject.Find(name+"/geshu/Sprite2").SetActive(false);
 				}
-				tenth.spriteName = (endmj.winnumb%10).ToString();
+				ones.spriteName = (endmj.winnumb%10).ToString();
 
                
             } else if (endmj.winnumb < 0)
             {
 				 UISprite jianhao = GameObject.Find(name+"/geshu/Sprite1").GetComponent<UISprite>();
-                 UISprite tenth = GameObject.Find(name+"/geshu/Sprite3").GetComponent<UISprite>();
+                 UISprite ones = GameObject.Find(name+"/geshu/Sprite3").GetComponent<UISprite>();
 				jianhao.spriteName = "jian";
 				 jianhao.MakePixelPerfect();
 				if(endmj.winnumb<=-10){
-				 UISprite hundred = GameObject.Find(name+"/geshu/Sprite2").GetComponent<UISprite>();
-					hundred.spriteName = System.Math.Abs(endmj.winnumb/10).ToString();
-					hundred.MakePixelPerfect();
+				 UISprite tens = GameObject.Find(name+"/geshu/Sprite2").GetComponent<UISprite>();
+					tens.spriteName = System.Math.Abs(endmj.winnumb/10).ToString();
+					tens.MakePixelPerfect();
 				}else{
 					GameObject.Find(name+"/geshu/Sprite2").SetActive(false);
 				}
-				tenth.spriteName = System.Math.Abs(endmj.winnumb%10).ToString();
-               tenth.MakePixelPerfect();
+				ones.spriteName = System.Math.Abs(endmj.winnumb%10).ToString();
+               ones.MakePixelPerfect();
             }
             GameObject.Find(name+"/geshu").GetComponent<UITable>().repositionNow = true;
 
