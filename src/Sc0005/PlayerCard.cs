@@ -496,28 +496,28 @@ namespace Lantatix.Sc0005
         /// Slot lookups use GameObject.Find by path on every call, so a destroyed slot returns null
         /// and the GetComponent call fails. Callers must only ask for slots that still exist.
         /// </summary>
-        public static UISprite getLeftSprite(int x)
+        public static UISprite getLeftSprite(int slot)
         {
-            return GameObject.Find("leftstand/left" + x).GetComponent<UISprite>();
+            return GameObject.Find("leftstand/left" + slot).GetComponent<UISprite>();
         }
 
-        public static UISprite getRightSprite(int x)
+        public static UISprite getRightSprite(int slot)
         {
-            return GameObject.Find("rightstand/right" + x).GetComponent<UISprite>();
+            return GameObject.Find("rightstand/right" + slot).GetComponent<UISprite>();
         }
 
-        public static UISprite getOtherSideSprite(int x)
+        public static UISprite getOtherSideSprite(int slot)
         {
-            return GameObject.Find("topstand/top" + x).GetComponent<UISprite>();
+            return GameObject.Find("topstand/top" + slot).GetComponent<UISprite>();
         }
 
         /// <summary>
         /// Own hand slots hold the sprite on a Background child, so destroying a slot means
         /// destroying the parent.
         /// </summary>
-        public static UISprite getSelftSprite(int x)
+        public static UISprite getSelftSprite(int slot)
         {
-            return GameObject.Find("playerstand/player" + x + "/Background").GetComponent<UISprite>();
+            return GameObject.Find("playerstand/player" + slot + "/Background").GetComponent<UISprite>();
         }
 
         /// <summary>
@@ -2050,20 +2050,20 @@ namespace Lantatix.Sc0005
         }
 
         /// <summary>
-        /// Removes up to x copies of the claimed card from the own hand list. For each removed
+        /// Removes up to limit copies of the claimed card from the own hand list. For each removed
         /// copy, while fewer than three have been counted, it also destroys one stand slot from the
         /// high end. So PP(4) drops four cards but at most three slots.
         /// </summary>
-        private void PP(int x)
+        private void PP(int limit)
         {
 
-            int cd = 0;
+            int matched = 0;
             for (int i = 0; i < stand.Count; i++)
             {
 
                 if ((int)stand [i] == SceneSet.mj.cardId)
                 {
-                    if (cd < x)
+                    if (matched < limit)
                     {
                         // The index is stepped back after RemoveAt because the next element shifts
                         // into position i. Without that, two adjacent equal cards would be half
@@ -2072,13 +2072,13 @@ namespace Lantatix.Sc0005
                         i--;
                         // At most three slots are destroyed per meld, even when four cards leave
                         // the list. The drawn card is shown outside the stand slots.
-                        if (cd < 3)
+                        if (matched < 3)
                         {
                             Destroy(getSelftSprite(14 - Ppeng).transform.parent.gameObject);
                             Ppeng++;
                         }
                     }
-                    cd++;
+                    matched++;
                 }
 
             }
@@ -2135,9 +2135,9 @@ namespace Lantatix.Sc0005
         /// relies on the counter naming the last Instantiate, so counters must only grow when a
         /// discard object is created.
         /// </summary>
-        void deletechu(int x)
+        void deletechu(int seat)
         {
-            switch (x)
+            switch (seat)
             {
                 case 1:
                     Destroy(GameObject.Find("Pcouch" + Pcount));
@@ -2820,23 +2820,23 @@ namespace Lantatix.Sc0005
         }
 
         /// <summary>
-        /// Fills one score row from endScore[x]. Unlike the bean panel, zero values get no plus
+        /// Fills one score row from endScore[row]. Unlike the bean panel, zero values get no plus
         /// sign here.
         /// </summary>
-        void Score(string name, int x)
+        void Score(string name, int row)
         {
-           Lantatix.Model.EndMj endmj = (Lantatix.Model.EndMj)SceneSet.omj.endScore[x];
+           Lantatix.Model.EndMj endmj = (Lantatix.Model.EndMj)SceneSet.omj.endScore[row];
 			if(Lantatix.Sc0003.MainPanel.model==1){
-				GameObject.Find("bi"+(x+1)).GetComponent<UISprite>().spriteName = "yinBi";
+				GameObject.Find("bi"+(row+1)).GetComponent<UISprite>().spriteName = "yinBi";
 			}else{
-				GameObject.Find("bi"+(x+1)).GetComponent<UISprite>().spriteName = "bi";
+				GameObject.Find("bi"+(row+1)).GetComponent<UISprite>().spriteName = "bi";
 			}
 			if(SceneSet.daTing==10){
-				GameObject.Find("score"+(x+1)+"/Background").GetComponent<UISprite>().spriteName = "xun";
+				GameObject.Find("score"+(row+1)+"/Background").GetComponent<UISprite>().spriteName = "xun";
 				WindowShows.warmObj.GetComponentsInChildren<UILabel>()[0].text ="温馨提示：点击    查看功勋算法";
 				WindowShows.warmObj.GetComponentsInChildren<UISprite>()[0].spriteName="xun";
 			}else{
-				GameObject.Find("score"+(x+1)+"/Background").GetComponent<UISprite>().spriteName = "score";
+				GameObject.Find("score"+(row+1)+"/Background").GetComponent<UISprite>().spriteName = "score";
 				WindowShows.warmObj.GetComponentsInChildren<UILabel>()[0].text ="温馨提示：点击    查看积分算法";
 				WindowShows.warmObj.GetComponentsInChildren<UISprite>()[0].spriteName="score";
 			}
@@ -2957,9 +2957,9 @@ namespace Lantatix.Sc0005
         /// Maps the server's hu flag to a label. Flags 0 and 1 have no label. The 11 to 19 range
         /// are self-drawn or gang-draw wins, and 21 to 30 other wins.
         /// </summary>
-        string HuName(int y)
+        string HuName(int flag)
         {
-            switch (y)
+            switch (flag)
             {
                 case 0:
                     return string.Empty;
