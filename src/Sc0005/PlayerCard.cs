@@ -1725,10 +1725,10 @@ namespace Lantatix.Sc0005
 			// one by name. Find on that name picks it up after reparenting.
 			obj.name="Rcouch"+ Rcount;
             obj.transform.parent = GameObject.Find("rightcouch").transform;
-			GameObject obj1 = GameObject.Find(obj.name);
-            obj1.transform.localPosition = new Vector3(0,0,0);
-			obj1.transform.localScale = new Vector3(37,29,1);
-            UISprite  sp = obj1.GetComponent<UISprite> ();
+			GameObject discard = GameObject.Find(obj.name);
+            discard.transform.localPosition = new Vector3(0,0,0);
+			discard.transform.localScale = new Vector3(37,29,1);
+            UISprite  sp = discard.GetComponent<UISprite> ();
             // Right discards take a falling depth, 29 for the first and 28 for the second, so
             // newer tiles draw beneath older ones in this column.
             sp.depth = 30 - Rcount;
@@ -1752,10 +1752,10 @@ namespace Lantatix.Sc0005
             GameObject obj = (GameObject)Instantiate(Resources.Load("Sc0005/Lcouch"));
             obj.name = "Lcouch" + Lcount;
             obj.transform.parent = GameObject.Find("leftcouch").transform;
-            GameObject obj1 = GameObject.Find(obj.name);
-            obj1.transform.localPosition = new Vector3(0, 0, 0);
-            obj1.transform.localScale = new Vector3(37, 29, 1);
-            UISprite sp = obj1.GetComponent<UISprite>();
+            GameObject discard = GameObject.Find(obj.name);
+            discard.transform.localPosition = new Vector3(0, 0, 0);
+            discard.transform.localScale = new Vector3(37, 29, 1);
+            UISprite sp = discard.GetComponent<UISprite>();
             // Left and top discards take a rising depth, so each newer tile draws over the
             // previous one.
             sp.depth = Lcount;
@@ -1780,10 +1780,10 @@ namespace Lantatix.Sc0005
             obj.name = "Tcouch" + Tcount;
             obj.transform.parent = GameObject.Find("topcouch").transform;
           
-			GameObject obj1 = GameObject.Find(obj.name);
-            obj1.transform.localPosition = new Vector3(0, 0, 0);
-            obj1.transform.localScale = new Vector3(34, 48,1);
-            UISprite sp = obj1.GetComponent<UISprite>();
+			GameObject discard = GameObject.Find(obj.name);
+            discard.transform.localPosition = new Vector3(0, 0, 0);
+            discard.transform.localScale = new Vector3(34, 48,1);
+            UISprite sp = discard.GetComponent<UISprite>();
             sp.depth = Tcount;
             sp.spriteName = "T" + SceneSet.mj.cardId;
 		 	GameObject.Find("topcouch").GetComponent<UIGrid>().repositionNow = true;
@@ -1807,10 +1807,10 @@ namespace Lantatix.Sc0005
             GameObject obj = (GameObject)Instantiate(Resources.Load("Sc0005/Pcouch"));
             obj.name = "Pcouch" + Pcount;
             obj.transform.parent = GameObject.Find("playercouch").transform;
-            GameObject obj1 = GameObject.Find(obj.name);
-            obj1.transform.localPosition = new Vector3(0, 0, 0);
-            obj1.transform.localScale = new Vector3(34, 48, 1);
-            UISprite sp = obj1.GetComponentInChildren<UISprite>();
+            GameObject discard = GameObject.Find(obj.name);
+            discard.transform.localPosition = new Vector3(0, 0, 0);
+            discard.transform.localScale = new Vector3(34, 48, 1);
+            UISprite sp = discard.GetComponentInChildren<UISprite>();
             // Own discards take the same falling depth as the right seat, starting at 29.
             sp.depth = 30 - Pcount;
             sp.spriteName = "T" + SceneSet.mj.cardId;
@@ -1887,15 +1887,15 @@ namespace Lantatix.Sc0005
             GameObject obj = (GameObject)Instantiate(Resources.Load("Sc0005/AengL"));
             obj.name = "AengL" + SceneSet.mj.cardId;
             obj.transform.parent = GameObject.Find("Majiang/left").transform;
-            GameObject obj1 = GameObject.Find(obj.name);
-            obj1.transform.localPosition = new Vector3(0, 0, 0);
-            obj1.transform.localScale = new Vector3(1, 1, 1);
+            GameObject meld = GameObject.Find(obj.name);
+            meld.transform.localPosition = new Vector3(0, 0, 0);
+            meld.transform.localScale = new Vector3(1, 1, 1);
             // The meld prefab is expected to hold at least four UISprite children. Index 3 is the
             // fourth tile, which other code toggles or replaces.
             for (int i = 0; i < 4; i++)
             {
 
-                UISprite ss = obj1.GetComponentsInChildren<UISprite>() [i];
+                UISprite ss = meld.GetComponentsInChildren<UISprite>() [i];
                 ss.spriteName = "L" + SceneSet.mj.cardId;
                 if (i < 3)
                 {
@@ -1944,12 +1944,12 @@ namespace Lantatix.Sc0005
             GameObject obj = (GameObject)Instantiate(Resources.Load("Sc0005/pengR"));
             obj.name = "pengR" + SceneSet.mj.cardId;
             obj.transform.parent = GameObject.Find("Majiang/right").transform;
-            GameObject obj1 = GameObject.Find(obj.name);
-            obj1.transform.localPosition = new Vector3(0, 0, 0);
-            obj1.transform.localScale = new Vector3(1, 1, 1);
+            GameObject meld = GameObject.Find(obj.name);
+            meld.transform.localPosition = new Vector3(0, 0, 0);
+            meld.transform.localScale = new Vector3(1, 1, 1);
             for (int i = 0; i < 4; i++)
             {
-                UISprite ss = obj1.GetComponentsInChildren<UISprite>() [i];
+                UISprite ss = meld.GetComponentsInChildren<UISprite>() [i];
                 ss.spriteName = "R" + SceneSet.mj.cardId;
                 if (i < 3)
                 {
@@ -1997,13 +1997,13 @@ namespace Lantatix.Sc0005
             obj.name = "Tpeng" + (50 - SceneSet.mj.cardId);
             Debuger.Log(-SceneSet.mj.cardId);
             obj.transform.parent = GameObject.Find("Majiang/top").transform;
-            GameObject obj1 = GameObject.Find(obj.name);
-            obj1.transform.localPosition = new Vector3(0, 0, 0);
-            obj1.transform.localScale = new Vector3(1, 1, 1);
+            GameObject meld = GameObject.Find(obj.name);
+            meld.transform.localPosition = new Vector3(0, 0, 0);
+            meld.transform.localScale = new Vector3(1, 1, 1);
             for (int i = 0; i < 4; i++)
             {
 
-                UISprite ss = obj1.GetComponentsInChildren<UISprite>() [i];
+                UISprite ss = meld.GetComponentsInChildren<UISprite>() [i];
                 ss.spriteName = "T" + SceneSet.mj.cardId;
 
             }
@@ -2036,13 +2036,13 @@ namespace Lantatix.Sc0005
             GameObject obj = (GameObject)Instantiate(Resources.Load("Sc0005/pengP"));
             obj.name = "pengP" + SceneSet.mj.cardId;
             obj.transform.parent = GameObject.Find("Majiang/player").transform;
-            GameObject obj1 = GameObject.Find(obj.name);
-            obj1.transform.localPosition = new Vector3(0, 0, 0);
-            obj1.transform.localScale = new Vector3(1, 1, 1);
+            GameObject meld = GameObject.Find(obj.name);
+            meld.transform.localPosition = new Vector3(0, 0, 0);
+            meld.transform.localScale = new Vector3(1, 1, 1);
             for (int i = 0; i < 4; i++)
             {
 
-                UISprite ss = obj1.GetComponentsInChildren<UISprite>() [i];
+                UISprite ss = meld.GetComponentsInChildren<UISprite>() [i];
                 ss.spriteName = "Pe" + SceneSet.mj.cardId;
                 ss.MakePixelPerfect();
             }
