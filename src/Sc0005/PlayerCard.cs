@@ -725,7 +725,7 @@ namespace Lantatix.Sc0005
                         WindowShows.playerMoCard.GetComponent<UIButtonSound>().enabled = false;
                         WindowShows.playerMoCard.GetComponent<UIButtonScale>().enabled = false;
                         // Destroying CardClick on the drawn card is final for this round. It is
-                        // not re-added by any code shown.
+                        // not re-added anywhere.
                         Destroy(WindowShows.playerMoCard.GetComponent<CardClick>());
                         Debuger.Log("PlayerHu");
                         break;
@@ -2920,8 +2920,8 @@ namespace Lantatix.Sc0005
                  UISprite ones = GameObject.Find(name+"/geshu/Sprite3").GetComponent<UISprite>();
 				 jiahao.spriteName = "jia";
 				 jiahao.MakePixelPerfect();
-				// The tens sprite is hidden under 10. Hidden sprites are not re-enabled by any
-				// code shown, so later rounds rely on the scene being reloaded.
+				// The tens sprite is hidden under 10. Hidden sprites are not re-enabled
+				// anywhere, so later rounds rely on the scene being reloaded.
 				if(endmj.winnumb>=10){
 				 	UISprite tens = GameObject.Find(name+"/geshu/Sprite2").GetComponent<UISprite>();
 					tens.spriteName = (endmj.winnumb/10).ToString();
