@@ -15,8 +15,8 @@ namespace Lantatix.Sc0005
         /// 查询是否可出牌
         /// </summary>
         public static bool ischu;
-        public static GameObject gogo;
-        public static GameObject gameObj;
+        public static GameObject raisedCard;
+        public static GameObject tappedCard;
         private void Start()
         {
             count = 0;
@@ -28,11 +28,11 @@ namespace Lantatix.Sc0005
         /// </summary>
         void OnClick()
         {
-            // gameObj records the last tile tapped, whether or not a play is currently allowed.
-            gameObj = this.gameObject;
+            // tappedCard records the last tile tapped, whether or not a play is currently allowed.
+            tappedCard = this.gameObject;
             Debuger.Log(goname + "goname");
             // Tile selection is shared through statics: goname is the last tapped tile's name,
-            // gogo the currently raised tile, count the raise toggle for that tile.
+            // raisedCard the currently raised tile, count the raise toggle for that tile.
             if (SceneSet.mj.nextActor == 1 && ischu)
             {
                 if (goname == gameObject.name)
@@ -54,13 +54,13 @@ namespace Lantatix.Sc0005
                 }
                 else
                 {
-                    if (gogo != null)
+                    if (raisedCard != null)
                     {
                         // Tapping a different tile lowers the previous one first, so only one tile
                         // is raised at a time; a tile raised or lowered before play was allowed is
                         // raised now with the play button.
-                        gogo.transform.localPosition = new Vector3(gogo.transform.localPosition.x, 0f, 0);
-                        gogo = gameObject;
+                        raisedCard.transform.localPosition = new Vector3(raisedCard.transform.localPosition.x, 0f, 0);
+                        raisedCard = gameObject;
                         count = 0;
                         gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, 20f, 0);
                         WindowShows.outCard.SetActive(true);
@@ -69,7 +69,7 @@ namespace Lantatix.Sc0005
                     else
                     {
                         count = 0;
-                        gogo = gameObject;
+                        raisedCard = gameObject;
                         gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, 20f, 0);
                         WindowShows.outCard.SetActive(true);
                     }
@@ -81,12 +81,12 @@ namespace Lantatix.Sc0005
             else
             {
                 Debuger.Log("hhhhhhhhhhhhh" + count);
-                if (gogo != null)
+                if (raisedCard != null)
                 {
-                    if (gogo.name != gameObject.name)
+                    if (raisedCard.name != gameObject.name)
                     {
-                        gogo.transform.localPosition = new Vector3(gogo.transform.localPosition.x, 0f, 0);
-                        gogo = gameObject;
+                        raisedCard.transform.localPosition = new Vector3(raisedCard.transform.localPosition.x, 0f, 0);
+                        raisedCard = gameObject;
                         count = 0;
                         gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, 20f, 0);
                     }
@@ -108,7 +108,7 @@ namespace Lantatix.Sc0005
                 else
                 {
                     count = 0;
-                    gogo = gameObject;
+                    raisedCard = gameObject;
                     gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, 20f, 0);
                 }
             }
@@ -126,14 +126,14 @@ namespace Lantatix.Sc0005
             // The sprite name minus every "P" must parse as an integer; int.Parse throws
             // otherwise, before any state below changes.
             caName=caName.Replace("P", string.Empty);
-            for (int a = 0; a < PlayerCard.stand.Count;a++)
+            for (int i = 0; i < PlayerCard.stand.Count;i++)
             {
-                Debuger.Log((int)PlayerCard.stand[a]+"yy");
-                if ((int)PlayerCard.stand[a] == int.Parse(caName))
+                Debuger.Log((int)PlayerCard.stand[i]+"yy");
+                if ((int)PlayerCard.stand[i] == int.Parse(caName))
                 {
-                    Debuger.Log(PlayerCard.stand[a]);
+                    Debuger.Log(PlayerCard.stand[i]);
                     // Only the first match is removed, so a duplicate tile stays in the hand.
-                    PlayerCard.stand.RemoveAt(a);
+                    PlayerCard.stand.RemoveAt(i);
                     break;
                 }
             }
@@ -143,7 +143,7 @@ namespace Lantatix.Sc0005
             // Selection and play permission are cleared so no further tile is sent until ischu is
             // set again.
             goname = string.Empty;
-            gogo = null;
+            raisedCard = null;
             ischu = false;
 
         }

@@ -539,7 +539,7 @@ namespace Lantatix.Sc0005
                                 getSelftSprite(stand.Count - i + 1).spriteName = "P" + stand[i].ToString();
                                 getSelftSprite(stand.Count - i + 1).transform.parent.gameObject.transform.localPosition = new Vector3(getSelftSprite(stand.Count - i + 1).transform.parent.gameObject.transform.localPosition.x, 0, 0);
                             }
-						CardClick.gogo = null;
+						CardClick.raisedCard = null;
                         GameObject.Find("Majiang/player").GetComponent<UITable>().repositionNow = true;
                         WindowShows.playerMoCard.SetActive(true);
                         WindowShows.playerMoCard.GetComponentInChildren<UISprite>().spriteName = "P" + SceneSet.mj.cardId;
@@ -623,7 +623,7 @@ namespace Lantatix.Sc0005
                         WindowShows.Ppeng.enabled = true;
                         WindowShows.Ppeng.spriteName = "peng3";
                         WindowShows.Ppeng.MakePixelPerfect();
-					CardClick.gogo = null;
+					CardClick.raisedCard = null;
                         WindowShows.Ppeng.MakePixelPerfect();
 						
 						if(SceneSet.player1.roleId%2==1){
@@ -2090,7 +2090,7 @@ namespace Lantatix.Sc0005
                 ss.spriteName = "P" + stand[i].ToString();
                 ss.transform.parent.gameObject.transform.localPosition = new Vector3(ss.transform.parent.gameObject.transform.localPosition.x, 0, 0);
             }
-			CardClick.gogo=null;
+			CardClick.raisedCard=null;
             GameObject.Find("Majiang/player").GetComponent<UITable>().repositionNow = true;
         }
 
@@ -2116,7 +2116,7 @@ namespace Lantatix.Sc0005
                 ss.spriteName = "P" + stand[i].ToString();
                 ss.transform.parent.gameObject.transform.localPosition = new Vector3(ss.transform.parent.gameObject.transform.localPosition.x, 0, 0);
             }
-			CardClick.gogo=null;
+			CardClick.raisedCard=null;
             GameObject.Find("Majiang/player").GetComponent<UITable>().repositionNow = true;
         }
 		

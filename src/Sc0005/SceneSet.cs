@@ -2126,7 +2126,7 @@ namespace Lantatix.Sc0005
 
         void outCard()
         {
-            CardClick.Severs(CardClick.gameObj);
+            CardClick.Severs(CardClick.tappedCard);
         }
 
         #region 充值
