@@ -264,17 +264,17 @@ namespace Lantatix.Sc0005
                         }
                         // If the chosen id is not in the hand, the last tile is used so the id
                         // sent always exists; an empty hand would throw here.
-                        bool f = false;
+                        bool inHand = false;
                         for (int i = 0; i < PlayerCard.stand.Count; i++)
                         {
                             if ((int)PlayerCard.stand[i] == SceneSet.cardId)
                             {
 
-                                f = true;
+                                inHand = true;
                                 break;
                             }
                         }
-                        if (!f)
+                        if (!inHand)
                         {
                             SceneSet.cardId = (int)PlayerCard.stand[PlayerCard.stand.Count - 1];
                         }
@@ -331,17 +331,17 @@ namespace Lantatix.Sc0005
                         {
                             SceneSet.cardId = paizId;
                         }
-                        bool f = false;
+                        bool inHand = false;
                         for (int i = 0; i < PlayerCard.stand.Count; i++)
                         {
                             if ((int)PlayerCard.stand[i] == SceneSet.cardId)
                             {
 
-                                f = true;
+                                inHand = true;
                                 break;
                             }
                         }
-                        if (!f)
+                        if (!inHand)
                         {
                             SceneSet.cardId = (int)PlayerCard.stand[PlayerCard.stand.Count - 1];
                         }
