@@ -207,15 +207,15 @@ namespace Lantatix.Sc0005
                                 {
                                     /*---------进入员场----------*/
                                     pclient = PomeloClientUtils.getPclient();
-                                    JsonObject hall2 = new JsonObject();
-                                    hall2.Add("hallId", hallId);
-                                    hall2.Add("model", model);
-                                    hall2.Add("deskNum", deskNum);
-                                    hall2.Add("playerId", AppData.playerId);
+                                    JsonObject desk = new JsonObject();
+                                    desk.Add("hallId", hallId);
+                                    desk.Add("model", model);
+                                    desk.Add("deskNum", deskNum);
+                                    desk.Add("playerId", AppData.playerId);
                                     // Both desk requests send zpFlag 1, the same value on each
                                     // path.
-                                    hall2.Add("zpFlag", 1);
-                                    pclient.request("area.playerHandler.entryDesk", hall2, (JsonObject data3) =>
+                                    desk.Add("zpFlag", 1);
+                                    pclient.request("area.playerHandler.entryDesk", desk, (JsonObject data3) =>
                                     {
                                         String userStr2 = data3.ToString();
                                         JsonData userJson2 = JsonMapper.ToObject(userStr2);
@@ -244,13 +244,13 @@ namespace Lantatix.Sc0005
                         {
                             /*---------进入员场----------*/
                             pclient = PomeloClientUtils.getPclient();
-                            JsonObject hall2 = new JsonObject();
-                            hall2.Add("hallId", hallId);
-                            hall2.Add("model", model);
-                            hall2.Add("deskNum", deskNum);
-                            hall2.Add("playerId", AppData.playerId);
-                            hall2.Add("zpFlag", 1);
-                            pclient.request("area.playerHandler.entryDesk", hall2, (JsonObject data3) =>
+                            JsonObject desk = new JsonObject();
+                            desk.Add("hallId", hallId);
+                            desk.Add("model", model);
+                            desk.Add("deskNum", deskNum);
+                            desk.Add("playerId", AppData.playerId);
+                            desk.Add("zpFlag", 1);
+                            pclient.request("area.playerHandler.entryDesk", desk, (JsonObject data3) =>
                             {
                                 String userStr2 = data3.ToString();
                                 JsonData userJson2 = JsonMapper.ToObject(userStr2);
