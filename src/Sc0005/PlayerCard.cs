@@ -496,32 +496,28 @@ namespace Lantatix.Sc0005
         /// Slot lookups use GameObject.Find by path on every call, so a destroyed slot returns null
         /// and the GetComponent call fails. Callers must only ask for slots that still exist.
         /// </summary>
-        public static UISprite getLeftSprite(int x)
+        public static UISprite getLeftSprite(int slot)
         {
-            UISprite ss = GameObject.Find("leftstand/left" + x).GetComponent<UISprite>();
-            return ss;
+            return GameObject.Find("leftstand/left" + slot).GetComponent<UISprite>();
         }
 
-        public static UISprite getRightSprite(int x)
+        public static UISprite getRightSprite(int slot)
         {
-            UISprite ss = GameObject.Find("rightstand/right" + x).GetComponent<UISprite>();
-            return ss;
+            return GameObject.Find("rightstand/right" + slot).GetComponent<UISprite>();
         }
 
-        public static UISprite getOtherSideSprite(int x)
+        public static UISprite getOtherSideSprite(int slot)
         {
-            UISprite ss = GameObject.Find("topstand/top" + x).GetComponent<UISprite>();
-            return ss;
+            return GameObject.Find("topstand/top" + slot).GetComponent<UISprite>();
         }
 
         /// <summary>
         /// Own hand slots hold the sprite on a Background child, so destroying a slot means
         /// destroying the parent.
         /// </summary>
-        public static UISprite getSelftSprite(int x)
+        public static UISprite getSelftSprite(int slot)
         {
-            UISprite ss = GameObject.Find("playerstand/player" + x + "/Background").GetComponent<UISprite>();
-            return ss;
+            return GameObject.Find("playerstand/player" + slot + "/Background").GetComponent<UISprite>();
         }
 
         /// <summary>
@@ -543,7 +539,7 @@ namespace Lantatix.Sc0005
                                 getSelftSprite(stand.Count - i + 1).spriteName = "P" + stand[i].ToString();
                                 getSelftSprite(stand.Count - i + 1).transform.parent.gameObject.transform.localPosition = new Vector3(getSelftSprite(stand.Count - i + 1).transform.parent.gameObject.transform.localPosition.x, 0, 0);
                             }
-						CardClick.gogo = null;
+						CardClick.raisedCard = null;
                         GameObject.Find("Majiang/player").GetComponent<UITable>().repositionNow = true;
                         WindowShows.playerMoCard.SetActive(true);
                         WindowShows.playerMoCard.GetComponentInChildren<UISprite>().spriteName = "P" + SceneSet.mj.cardId;
@@ -574,8 +570,7 @@ namespace Lantatix.Sc0005
 						
 							// An odd roleId selects the "M" voice set and an even one the "W" set.
 							// The same parity rule is used for every seat's cues.
-							int m = SceneSet.player1.roleId%2;
-							if(m==1){
+							if(SceneSet.player1.roleId%2==1){
 								if (SceneSet.mj.cardId == 11)
                                 {
                                     GameObject.Find("M" + SceneSet.mj.cardId + "_" + randomint(2)).GetComponent<AudioSource>().Play();
@@ -628,11 +623,10 @@ namespace Lantatix.Sc0005
                         WindowShows.Ppeng.enabled = true;
                         WindowShows.Ppeng.spriteName = "peng3";
                         WindowShows.Ppeng.MakePixelPerfect();
-					CardClick.gogo = null;
+					CardClick.raisedCard = null;
                         WindowShows.Ppeng.MakePixelPerfect();
 						
-						int mm0 = SceneSet.player1.roleId%2;
-						if(mm0==1){
+						if(SceneSet.player1.roleId%2==1){
 							GameObject.Find("Mpeng" + randomint(4)).GetComponent<AudioSource>().Play();
 						}else{
 							GameObject.Find("Wpeng" + randomint(4)).GetComponent<AudioSource>().Play();
@@ -646,8 +640,7 @@ namespace Lantatix.Sc0005
                         WindowShows.Ppeng.enabled = true;
                         WindowShows.Ppeng.spriteName = "peng4";
                         WindowShows.Ppeng.MakePixelPerfect();
-						int mm1 = SceneSet.player1.roleId%2;
-						if(mm1==1){
+						if(SceneSet.player1.roleId%2==1){
 							GameObject.Find("Mmg" + randomint(3)).GetComponent<AudioSource>().Play();
 						}else{
 							GameObject.Find("Wmg" + randomint(3)).GetComponent<AudioSource>().Play();
@@ -667,8 +660,7 @@ namespace Lantatix.Sc0005
                         WindowShows.Ppeng.enabled = true;
                         WindowShows.Ppeng.spriteName = "peng5";
                         WindowShows.Ppeng.MakePixelPerfect();
-					int mm2 = SceneSet.player1.roleId%2;
-					if(mm2==1){
+					if(SceneSet.player1.roleId%2==1){
 						GameObject.Find("Mag" + randomint(2)).GetComponent<AudioSource>().Play();
 					}else{
 						GameObject.Find("Wag" + randomint(2)).GetComponent<AudioSource>().Play();
@@ -683,8 +675,7 @@ namespace Lantatix.Sc0005
                         WindowShows.Ppeng.enabled = true;
                         WindowShows.Ppeng.spriteName = "peng6";
                         WindowShows.Ppeng.MakePixelPerfect();
-						int mm3 = SceneSet.player1.roleId%2;
-						if(mm3==1){
+						if(SceneSet.player1.roleId%2==1){
 							GameObject.Find("Mzwg" + randomint(2)).GetComponent<AudioSource>().Play();
 						}else{
 							GameObject.Find("Wzwg" + randomint(2)).GetComponent<AudioSource>().Play();
@@ -692,8 +683,7 @@ namespace Lantatix.Sc0005
                         break;
                         case 7:
 						
-						int m2 = SceneSet.player1.roleId%2;
-						if(m2==1){
+						if(SceneSet.player1.roleId%2==1){
 							GameObject.Find("Mbaoting").GetComponent<AudioSource>().Play();
 						}else{
 							GameObject.Find("Wbaoting").GetComponent<AudioSource>().Play();
@@ -735,7 +725,7 @@ namespace Lantatix.Sc0005
                         WindowShows.playerMoCard.GetComponent<UIButtonSound>().enabled = false;
                         WindowShows.playerMoCard.GetComponent<UIButtonScale>().enabled = false;
                         // Destroying CardClick on the drawn card is final for this round. It is
-                        // not re-added by any code shown.
+                        // not re-added anywhere.
                         Destroy(WindowShows.playerMoCard.GetComponent<CardClick>());
                         Debuger.Log("PlayerHu");
                         break;
@@ -745,8 +735,7 @@ namespace Lantatix.Sc0005
                         WindowShows.Ppeng.enabled = true;
                         WindowShows.Ppeng.spriteName = "peng2";
                         WindowShows.Ppeng.MakePixelPerfect();
-						int mm4 = SceneSet.player1.roleId%2;
-						if(mm4==1){
+						if(SceneSet.player1.roleId%2==1){
 							 GameObject.Find("Mmg2").GetComponent<AudioSource>().Play();
 						}else{
 							GameObject.Find("Wmg2").GetComponent<AudioSource>().Play();
@@ -770,8 +759,7 @@ namespace Lantatix.Sc0005
                     {
                         WindowShows.cfji.enabled = true;
                         iscfj = true;
-					int m3 = SceneSet.player1.roleId%2;
-					if(m3==1){
+					if(SceneSet.player1.roleId%2==1){
 						GameObject.Find("Myaoji").GetComponent<AudioSource>().Play();
 					}else{
 						GameObject.Find("Wyaoji").GetComponent<AudioSource>().Play();
@@ -813,8 +801,7 @@ namespace Lantatix.Sc0005
                         iscfj = true;
                         if (SceneSet.mj.preActor == 1)
                         {
-						int m3 = SceneSet.player1.roleId%2;
-					if(m3==1){
+					if(SceneSet.player1.roleId%2==1){
 						GameObject.Find("Myaoji").GetComponent<AudioSource>().Play();
 					}else{
 						GameObject.Find("Wyaoji").GetComponent<AudioSource>().Play();
@@ -823,9 +810,8 @@ namespace Lantatix.Sc0005
                             WindowShows.pchongji.spriteName = "chong";
                         } else if (SceneSet.mj.preActor == 2)
                         {
-						int m3 = SceneSet.player2.roleId%2;
 					
-					if(m3==1){
+					if(SceneSet.player2.roleId%2==1){
 						GameObject.Find("Myaoji").GetComponent<AudioSource>().Play();
 					}else{
 						GameObject.Find("Wyaoji").GetComponent<AudioSource>().Play();
@@ -834,9 +820,8 @@ namespace Lantatix.Sc0005
                             WindowShows.rchongji.spriteName = "chong";
                         } else if (SceneSet.mj.preActor == 3)
                         {
-						int m3 = SceneSet.player3.roleId%2;
 					
-					if(m3==1){
+					if(SceneSet.player3.roleId%2==1){
 						GameObject.Find("Myaoji").GetComponent<AudioSource>().Play();
 					}else{
 						GameObject.Find("Wyaoji").GetComponent<AudioSource>().Play();
@@ -846,9 +831,8 @@ namespace Lantatix.Sc0005
                             WindowShows.tchongji.spriteName = "chong";
                         } else if (SceneSet.mj.preActor == 4)
                         {
-						int m3 = SceneSet.player4.roleId%2;
 					
-					if(m3==1){
+					if(SceneSet.player4.roleId%2==1){
 						GameObject.Find("Myaoji").GetComponent<AudioSource>().Play();
 					}else{
 						GameObject.Find("Wyaoji").GetComponent<AudioSource>().Play();
@@ -1741,10 +1725,10 @@ namespace Lantatix.Sc0005
 			// one by name. Find on that name picks it up after reparenting.
 			obj.name="Rcouch"+ Rcount;
             obj.transform.parent = GameObject.Find("rightcouch").transform;
-			GameObject obj1 = GameObject.Find(obj.name);
-            obj1.transform.localPosition = new Vector3(0,0,0);
-			obj1.transform.localScale = new Vector3(37,29,1);
-            UISprite  sp = obj1.GetComponent<UISprite> ();
+			GameObject discard = GameObject.Find(obj.name);
+            discard.transform.localPosition = new Vector3(0,0,0);
+			discard.transform.localScale = new Vector3(37,29,1);
+            UISprite  sp = discard.GetComponent<UISprite> ();
             // Right discards take a falling depth, 29 for the first and 28 for the second, so
             // newer tiles draw beneath older ones in this column.
             sp.depth = 30 - Rcount;
@@ -1768,10 +1752,10 @@ namespace Lantatix.Sc0005
             GameObject obj = (GameObject)Instantiate(Resources.Load("Sc0005/Lcouch"));
             obj.name = "Lcouch" + Lcount;
             obj.transform.parent = GameObject.Find("leftcouch").transform;
-            GameObject obj1 = GameObject.Find(obj.name);
-            obj1.transform.localPosition = new Vector3(0, 0, 0);
-            obj1.transform.localScale = new Vector3(37, 29, 1);
-            UISprite sp = obj1.GetComponent<UISprite>();
+            GameObject discard = GameObject.Find(obj.name);
+            discard.transform.localPosition = new Vector3(0, 0, 0);
+            discard.transform.localScale = new Vector3(37, 29, 1);
+            UISprite sp = discard.GetComponent<UISprite>();
             // Left and top discards take a rising depth, so each newer tile draws over the
             // previous one.
             sp.depth = Lcount;
@@ -1796,10 +1780,10 @@ namespace Lantatix.Sc0005
             obj.name = "Tcouch" + Tcount;
             obj.transform.parent = GameObject.Find("topcouch").transform;
           
-			GameObject obj1 = GameObject.Find(obj.name);
-            obj1.transform.localPosition = new Vector3(0, 0, 0);
-            obj1.transform.localScale = new Vector3(34, 48,1);
-            UISprite sp = obj1.GetComponent<UISprite>();
+			GameObject discard = GameObject.Find(obj.name);
+            discard.transform.localPosition = new Vector3(0, 0, 0);
+            discard.transform.localScale = new Vector3(34, 48,1);
+            UISprite sp = discard.GetComponent<UISprite>();
             sp.depth = Tcount;
             sp.spriteName = "T" + SceneSet.mj.cardId;
 		 	GameObject.Find("topcouch").GetComponent<UIGrid>().repositionNow = true;
@@ -1823,10 +1807,10 @@ namespace Lantatix.Sc0005
             GameObject obj = (GameObject)Instantiate(Resources.Load("Sc0005/Pcouch"));
             obj.name = "Pcouch" + Pcount;
             obj.transform.parent = GameObject.Find("playercouch").transform;
-            GameObject obj1 = GameObject.Find(obj.name);
-            obj1.transform.localPosition = new Vector3(0, 0, 0);
-            obj1.transform.localScale = new Vector3(34, 48, 1);
-            UISprite sp = obj1.GetComponentInChildren<UISprite>();
+            GameObject discard = GameObject.Find(obj.name);
+            discard.transform.localPosition = new Vector3(0, 0, 0);
+            discard.transform.localScale = new Vector3(34, 48, 1);
+            UISprite sp = discard.GetComponentInChildren<UISprite>();
             // Own discards take the same falling depth as the right seat, starting at 29.
             sp.depth = 30 - Pcount;
             sp.spriteName = "T" + SceneSet.mj.cardId;
@@ -1903,15 +1887,15 @@ namespace Lantatix.Sc0005
             GameObject obj = (GameObject)Instantiate(Resources.Load("Sc0005/AengL"));
             obj.name = "AengL" + SceneSet.mj.cardId;
             obj.transform.parent = GameObject.Find("Majiang/left").transform;
-            GameObject obj1 = GameObject.Find(obj.name);
-            obj1.transform.localPosition = new Vector3(0, 0, 0);
-            obj1.transform.localScale = new Vector3(1, 1, 1);
+            GameObject meld = GameObject.Find(obj.name);
+            meld.transform.localPosition = new Vector3(0, 0, 0);
+            meld.transform.localScale = new Vector3(1, 1, 1);
             // The meld prefab is expected to hold at least four UISprite children. Index 3 is the
             // fourth tile, which other code toggles or replaces.
             for (int i = 0; i < 4; i++)
             {
 
-                UISprite ss = obj1.GetComponentsInChildren<UISprite>() [i];
+                UISprite ss = meld.GetComponentsInChildren<UISprite>() [i];
                 ss.spriteName = "L" + SceneSet.mj.cardId;
                 if (i < 3)
                 {
@@ -1960,12 +1944,12 @@ namespace Lantatix.Sc0005
             GameObject obj = (GameObject)Instantiate(Resources.Load("Sc0005/pengR"));
             obj.name = "pengR" + SceneSet.mj.cardId;
             obj.transform.parent = GameObject.Find("Majiang/right").transform;
-            GameObject obj1 = GameObject.Find(obj.name);
-            obj1.transform.localPosition = new Vector3(0, 0, 0);
-            obj1.transform.localScale = new Vector3(1, 1, 1);
+            GameObject meld = GameObject.Find(obj.name);
+            meld.transform.localPosition = new Vector3(0, 0, 0);
+            meld.transform.localScale = new Vector3(1, 1, 1);
             for (int i = 0; i < 4; i++)
             {
-                UISprite ss = obj1.GetComponentsInChildren<UISprite>() [i];
+                UISprite ss = meld.GetComponentsInChildren<UISprite>() [i];
                 ss.spriteName = "R" + SceneSet.mj.cardId;
                 if (i < 3)
                 {
@@ -2013,13 +1997,13 @@ namespace Lantatix.Sc0005
             obj.name = "Tpeng" + (50 - SceneSet.mj.cardId);
             Debuger.Log(-SceneSet.mj.cardId);
             obj.transform.parent = GameObject.Find("Majiang/top").transform;
-            GameObject obj1 = GameObject.Find(obj.name);
-            obj1.transform.localPosition = new Vector3(0, 0, 0);
-            obj1.transform.localScale = new Vector3(1, 1, 1);
+            GameObject meld = GameObject.Find(obj.name);
+            meld.transform.localPosition = new Vector3(0, 0, 0);
+            meld.transform.localScale = new Vector3(1, 1, 1);
             for (int i = 0; i < 4; i++)
             {
 
-                UISprite ss = obj1.GetComponentsInChildren<UISprite>() [i];
+                UISprite ss = meld.GetComponentsInChildren<UISprite>() [i];
                 ss.spriteName = "T" + SceneSet.mj.cardId;
 
             }
@@ -2052,13 +2036,13 @@ namespace Lantatix.Sc0005
             GameObject obj = (GameObject)Instantiate(Resources.Load("Sc0005/pengP"));
             obj.name = "pengP" + SceneSet.mj.cardId;
             obj.transform.parent = GameObject.Find("Majiang/player").transform;
-            GameObject obj1 = GameObject.Find(obj.name);
-            obj1.transform.localPosition = new Vector3(0, 0, 0);
-            obj1.transform.localScale = new Vector3(1, 1, 1);
+            GameObject meld = GameObject.Find(obj.name);
+            meld.transform.localPosition = new Vector3(0, 0, 0);
+            meld.transform.localScale = new Vector3(1, 1, 1);
             for (int i = 0; i < 4; i++)
             {
 
-                UISprite ss = obj1.GetComponentsInChildren<UISprite>() [i];
+                UISprite ss = meld.GetComponentsInChildren<UISprite>() [i];
                 ss.spriteName = "Pe" + SceneSet.mj.cardId;
                 ss.MakePixelPerfect();
             }
@@ -2066,20 +2050,20 @@ namespace Lantatix.Sc0005
         }
 
         /// <summary>
-        /// Removes up to x copies of the claimed card from the own hand list. For each removed
+        /// Removes up to limit copies of the claimed card from the own hand list. For each removed
         /// copy, while fewer than three have been counted, it also destroys one stand slot from the
         /// high end. So PP(4) drops four cards but at most three slots.
         /// </summary>
-        private void PP(int x)
+        private void PP(int limit)
         {
 
-            int cd = 0;
+            int matched = 0;
             for (int i = 0; i < stand.Count; i++)
             {
 
                 if ((int)stand [i] == SceneSet.mj.cardId)
                 {
-                    if (cd < x)
+                    if (matched < limit)
                     {
                         // The index is stepped back after RemoveAt because the next element shifts
                         // into position i. Without that, two adjacent equal cards would be half
@@ -2088,13 +2072,13 @@ namespace Lantatix.Sc0005
                         i--;
                         // At most three slots are destroyed per meld, even when four cards leave
                         // the list. The drawn card is shown outside the stand slots.
-                        if (cd < 3)
+                        if (matched < 3)
                         {
                             Destroy(getSelftSprite(14 - Ppeng).transform.parent.gameObject);
                             Ppeng++;
                         }
                     }
-                    cd++;
+                    matched++;
                 }
 
             }
@@ -2106,7 +2090,7 @@ namespace Lantatix.Sc0005
                 ss.spriteName = "P" + stand[i].ToString();
                 ss.transform.parent.gameObject.transform.localPosition = new Vector3(ss.transform.parent.gameObject.transform.localPosition.x, 0, 0);
             }
-			CardClick.gogo=null;
+			CardClick.raisedCard=null;
             GameObject.Find("Majiang/player").GetComponent<UITable>().repositionNow = true;
         }
 
@@ -2132,7 +2116,7 @@ namespace Lantatix.Sc0005
                 ss.spriteName = "P" + stand[i].ToString();
                 ss.transform.parent.gameObject.transform.localPosition = new Vector3(ss.transform.parent.gameObject.transform.localPosition.x, 0, 0);
             }
-			CardClick.gogo=null;
+			CardClick.raisedCard=null;
             GameObject.Find("Majiang/player").GetComponent<UITable>().repositionNow = true;
         }
 		
@@ -2142,8 +2126,7 @@ namespace Lantatix.Sc0005
 		/// one of the objects suffixed 1, 2 or 3.
 		/// </summary>
 		private int randomint(int length){
-			int x=UnityEngine.Random.Range(1, length+1);
-			return x;
+			return UnityEngine.Random.Range(1, length+1);
 		}
 
 
@@ -2152,9 +2135,9 @@ namespace Lantatix.Sc0005
         /// relies on the counter naming the last Instantiate, so counters must only grow when a
         /// discard object is created.
         /// </summary>
-        void deletechu(int x)
+        void deletechu(int seat)
         {
-            switch (x)
+            switch (seat)
             {
                 case 1:
                     Destroy(GameObject.Find("Pcouch" + Pcount));
@@ -2837,23 +2820,23 @@ namespace Lantatix.Sc0005
         }
 
         /// <summary>
-        /// Fills one score row from endScore[x]. Unlike the bean panel, zero values get no plus
+        /// Fills one score row from endScore[row]. Unlike the bean panel, zero values get no plus
         /// sign here.
         /// </summary>
-        void Score(string name, int x)
+        void Score(string name, int row)
         {
-           Lantatix.Model.EndMj endmj = (Lantatix.Model.EndMj)SceneSet.omj.endScore[x];
+           Lantatix.Model.EndMj endmj = (Lantatix.Model.EndMj)SceneSet.omj.endScore[row];
 			if(Lantatix.Sc0003.MainPanel.model==1){
-				GameObject.Find("bi"+(x+1)).GetComponent<UISprite>().spriteName = "yinBi";
+				GameObject.Find("bi"+(row+1)).GetComponent<UISprite>().spriteName = "yinBi";
 			}else{
-				GameObject.Find("bi"+(x+1)).GetComponent<UISprite>().spriteName = "bi";
+				GameObject.Find("bi"+(row+1)).GetComponent<UISprite>().spriteName = "bi";
 			}
 			if(SceneSet.daTing==10){
-				GameObject.Find("score"+(x+1)+"/Background").GetComponent<UISprite>().spriteName = "xun";
+				GameObject.Find("score"+(row+1)+"/Background").GetComponent<UISprite>().spriteName = "xun";
 				WindowShows.warmObj.GetComponentsInChildren<UILabel>()[0].text ="温馨提示：点击    查看功勋算法";
 				WindowShows.warmObj.GetComponentsInChildren<UISprite>()[0].spriteName="xun";
 			}else{
-				GameObject.Find("score"+(x+1)+"/Background").GetComponent<UISprite>().spriteName = "score";
+				GameObject.Find("score"+(row+1)+"/Background").GetComponent<UISprite>().spriteName = "score";
 				WindowShows.warmObj.GetComponentsInChildren<UILabel>()[0].text ="温馨提示：点击    查看积分算法";
 				WindowShows.warmObj.GetComponentsInChildren<UISprite>()[0].spriteName="score";
 			}
@@ -2866,15 +2849,15 @@ namespace Lantatix.Sc0005
             {
                 dou.text = (endmj.dou).ToString();
             }
-            UILabel ting = GameObject.Find(name + "/hu").GetComponent<UILabel>();
+            UILabel hu = GameObject.Find(name + "/hu").GetComponent<UILabel>();
             if (endmj.hu > 0)
             {
                 // HuName returns null for flags it does not list. Concatenation treats null as
                 // empty, so only the number is shown.
-                ting.text = HuName(endmj.flag)+"+" + endmj.hu.ToString();
+                hu.text = HuName(endmj.flag)+"+" + endmj.hu.ToString();
             } else
             {
-                ting.text = HuName(endmj.flag)+ endmj.hu.ToString();
+                hu.text = HuName(endmj.flag)+ endmj.hu.ToString();
             }
             UILabel ji = GameObject.Find(name + "/ji").GetComponent<UILabel>();
             if (endmj.ji > 0)
@@ -2918,8 +2901,8 @@ namespace Lantatix.Sc0005
             }
             UILabel uName1 = GameObject.Find(name + "/name").GetComponent<UILabel>();
             uName1.text = endmj.nickname.ToString();
-            UISprite sss = GameObject.Find(name + "/tou").GetComponent<UISprite>();
-            sss.spriteName = "head" + endmj.roleId.ToString();
+            UISprite head = GameObject.Find(name + "/tou").GetComponent<UISprite>();
+            head.spriteName = "head" + endmj.roleId.ToString();
             // winnumb is drawn as up to three sprites: a sign, a tens digit and a ones digit. C#
             // division and remainder truncate toward zero, so -23 gives a tens of -2 and a ones of
             // -3, both made positive by Abs, and shows "jian 2 3". Values beyond two digits show
@@ -2934,36 +2917,36 @@ namespace Lantatix.Sc0005
             } else if (endmj.winnumb > 0)
             {
 				UISprite jiahao = GameObject.Find(name+"/geshu/Sprite1").GetComponent<UISprite>();
-                 UISprite tenth = GameObject.Find(name+"/geshu/Sprite3").GetComponent<UISprite>();
+                 UISprite ones = GameObject.Find(name+"/geshu/Sprite3").GetComponent<UISprite>();
 				 jiahao.spriteName = "jia";
 				 jiahao.MakePixelPerfect();
-				// The tens sprite is hidden under 10. Hidden sprites are not re-enabled by any
-				// code shown, so later rounds rely on the scene being reloaded.
+				// The tens sprite is hidden under 10. Hidden sprites are not re-enabled
+				// anywhere, so later rounds rely on the scene being reloaded.
 				if(endmj.winnumb>=10){
-				 	UISprite hundred = GameObject.Find(name+"/geshu/Sprite2").GetComponent<UISprite>();
-					hundred.spriteName = (endmj.winnumb/10).ToString();
-					 hundred.MakePixelPerfect();
+				 	UISprite tens = GameObject.Find(name+"/geshu/Sprite2").GetComponent<UISprite>();
+					tens.spriteName = (endmj.winnumb/10).ToString();
+					 tens.MakePixelPerfect();
 				}else{
 					GameObject.Find(name+"/geshu/Sprite2").SetActive(false);
 				}
-				tenth.spriteName = (endmj.winnumb%10).ToString();
+				ones.spriteName = (endmj.winnumb%10).ToString();
 
                
             } else if (endmj.winnumb < 0)
             {
 				 UISprite jianhao = GameObject.Find(name+"/geshu/Sprite1").GetComponent<UISprite>();
-                 UISprite tenth = GameObject.Find(name+"/geshu/Sprite3").GetComponent<UISprite>();
+                 UISprite ones = GameObject.Find(name+"/geshu/Sprite3").GetComponent<UISprite>();
 				jianhao.spriteName = "jian";
 				 jianhao.MakePixelPerfect();
 				if(endmj.winnumb<=-10){
-				 UISprite hundred = GameObject.Find(name+"/geshu/Sprite2").GetComponent<UISprite>();
-					hundred.spriteName = System.Math.Abs(endmj.winnumb/10).ToString();
-					hundred.MakePixelPerfect();
+				 UISprite tens = GameObject.Find(name+"/geshu/Sprite2").GetComponent<UISprite>();
+					tens.spriteName = System.Math.Abs(endmj.winnumb/10).ToString();
+					tens.MakePixelPerfect();
 				}else{
 					GameObject.Find(name+"/geshu/Sprite2").SetActive(false);
 				}
-				tenth.spriteName = System.Math.Abs(endmj.winnumb%10).ToString();
-               tenth.MakePixelPerfect();
+				ones.spriteName = System.Math.Abs(endmj.winnumb%10).ToString();
+               ones.MakePixelPerfect();
             }
             GameObject.Find(name+"/geshu").GetComponent<UITable>().repositionNow = true;
 
@@ -2974,9 +2957,9 @@ namespace Lantatix.Sc0005
         /// Maps the server's hu flag to a label. Flags 0 and 1 have no label. The 11 to 19 range
         /// are self-drawn or gang-draw wins, and 21 to 30 other wins.
         /// </summary>
-        string HuName(int y)
+        string HuName(int flag)
         {
-            switch (y)
+            switch (flag)
             {
                 case 0:
                     return string.Empty;
