@@ -1132,8 +1132,7 @@ namespace Lantatix.Sc0003
                 msg.Add("playerId", AppData.playerId);
                 pclient.request("area.custHandler.getPlayerInfo", msg, (data) =>
                 {
-                    string jsonData = data.ToString();
-                    JsonData json = JsonMapper.ToObject(jsonData);
+                    JsonData json = JsonMapper.ToObject(data.ToString());
                     if ((int)json["code"] == Code.OK)
                     {
                         onlinePer = (int)json["onlinePer"];
@@ -1256,8 +1255,7 @@ namespace Lantatix.Sc0003
                             msg2.Add("nickname", AppData.nickname);
                             pclient.request("area.playerHandler.entryArea", msg2, (data2) =>
                             {
-                                string jsonData2 = data2.ToString();
-                                JsonData json2 = JsonMapper.ToObject(jsonData2);
+                                JsonData json2 = JsonMapper.ToObject(data2.ToString());
                                 if ((int)json2["code"] == Code.OK)
                                 {
                                     pclient = PomeloClientUtils.getPclient();
@@ -1362,8 +1360,7 @@ namespace Lantatix.Sc0003
                             msg2.Add("nickname", AppData.nickname);
                             pclient.request("area.playerHandler.entryArea", msg2, (data2) =>
                             {
-                                string jsonData2 = data2.ToString();
-                                JsonData json2 = JsonMapper.ToObject(jsonData2);
+                                JsonData json2 = JsonMapper.ToObject(data2.ToString());
                                 if ((int)json2["code"] == Code.OK)
                                 {
 
@@ -1470,8 +1467,7 @@ namespace Lantatix.Sc0003
                             msg2.Add("nickname", AppData.nickname);
                             pclient.request("area.playerHandler.entryArea", msg2, (data2) =>
                             {
-                                string jsonData2 = data2.ToString();
-                                JsonData json2 = JsonMapper.ToObject(jsonData2);
+                                JsonData json2 = JsonMapper.ToObject(data2.ToString());
                                 if ((int)json2["code"] == Code.OK)
                                 {
                                     pclient = PomeloClientUtils.getPclient();
@@ -1484,8 +1480,7 @@ namespace Lantatix.Sc0003
 
                                     pclient.request("area.playerHandler.entryDesk", msg3, (data3) =>
                                     {
-                                        string jsonData3 = data3.ToString();
-                                        JsonData json3 = JsonMapper.ToObject(jsonData3);
+                                        JsonData json3 = JsonMapper.ToObject(data3.ToString());
                                         message = (string)json3["info"];
                                         if ((int)json3["code"] == Code.OK)
                                         {
@@ -1514,8 +1509,7 @@ namespace Lantatix.Sc0003
 
                             pclient.request("area.playerHandler.entryDesk", msg3, (data3) =>
                             {
-                                string jsonData3 = data3.ToString();
-                                JsonData json3 = JsonMapper.ToObject(jsonData3);
+                                JsonData json3 = JsonMapper.ToObject(data3.ToString());
                                 message = (string)json3["info"];
                                 if ((int)json3["code"] == Code.OK)
                                 {
@@ -2241,8 +2235,7 @@ namespace Lantatix.Sc0003
 
                 pclient.request("connector.entryHandler.login", msg, (data) =>
                 {
-                    string jsonData = data.ToString();
-                    JsonData json = JsonMapper.ToObject(jsonData);
+                    JsonData json = JsonMapper.ToObject(data.ToString());
                     if ((int)json["code"] == Code.OK)
                     {
                         AppData.username = (string)json["username"];

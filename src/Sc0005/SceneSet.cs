@@ -1898,8 +1898,7 @@ namespace Lantatix.Sc0005
                     msg.Add("playerId", AppData.playerId);
                     pclient.request("area.friendsHandler.sendGift", msg, delegate (JsonObject data)
                     {
-                        string jsonStr = data.ToString();
-                        JsonData json = JsonMapper.ToObject(jsonStr);
+                        JsonData json = JsonMapper.ToObject(data.ToString());
                         if ((int)json["code"] == Code.OK)
                         {
                             isChenggzs = true;

@@ -939,8 +939,7 @@ namespace Lantatix.Sc0006 {
 							int infoNum=0;
 							Lantatix.Model.Friend tFriend=new Lantatix.Model.Friend();
 							for(int i=0;i<flistOb.Count;i++){
-								string jsonStrData=flistOb[i].ToJson();
-								LitJson.JsonData mDatas = LitJson.JsonMapper.ToObject (jsonStrData);
+								LitJson.JsonData mDatas = LitJson.JsonMapper.ToObject (flistOb[i].ToJson());
 								roleId=(int)mDatas["roleId"];									
 								friendId=(int)mDatas["friendId"];									
 								nickname=(string)mDatas["nickname"];									
@@ -986,8 +985,7 @@ namespace Lantatix.Sc0006 {
 							int infoNum=0;
 							Lantatix.Model.Friend tFriend=new Lantatix.Model.Friend();
 							for(int i=0;i<flistOb.Count;i++){
-								string jsonStrData=flistOb[i].ToJson();
-								LitJson.JsonData mDatas = LitJson.JsonMapper.ToObject (jsonStrData);
+								LitJson.JsonData mDatas = LitJson.JsonMapper.ToObject (flistOb[i].ToJson());
 								roleId=(int)mDatas["roleId"];									
 								friendId=(int)mDatas["friendId"];									
 								nickname=(string)mDatas["nickname"];									
@@ -1035,8 +1033,7 @@ namespace Lantatix.Sc0006 {
 							int infoNum=0;
 							Lantatix.Model.Friend tFriend=new Lantatix.Model.Friend();
 							for(int i=0;i<flistOb.Count;i++){
-								string jsonStrData=flistOb[i].ToJson();
-								LitJson.JsonData mDatas = LitJson.JsonMapper.ToObject (jsonStrData);
+								LitJson.JsonData mDatas = LitJson.JsonMapper.ToObject (flistOb[i].ToJson());
 								roleId=(int)mDatas["roleId"];									
 								friendId=(int)mDatas["friendId"];									
 								nickname=(string)mDatas["nickname"];									
@@ -1208,8 +1205,7 @@ namespace Lantatix.Sc0006 {
 							int sender=0;
 							Lantatix.Model.ChatLog tChat=new Lantatix.Model.ChatLog();
 							for(int i=0;i<flistOb.Count;i++){
-								string jsonStrData=flistOb[i].ToJson();
-								LitJson.JsonData mDatas = LitJson.JsonMapper.ToObject (jsonStrData);
+								LitJson.JsonData mDatas = LitJson.JsonMapper.ToObject (flistOb[i].ToJson());
 								content=(string)mDatas["content"];									
 								sendTime=(string)mDatas["sendTime"];									
 								sender=(int)mDatas["sender"];	
@@ -1413,8 +1409,7 @@ namespace Lantatix.Sc0006 {
 							int num=0;
 							Lantatix.Model.Prop prop=new Lantatix.Model.Prop();
 							for(int i=0;i<flistOb.Count;i++){
-								string jsonStrData=flistOb[i].ToJson();
-								LitJson.JsonData mDatas = LitJson.JsonMapper.ToObject (jsonStrData);
+								LitJson.JsonData mDatas = LitJson.JsonMapper.ToObject (flistOb[i].ToJson());
 								id=(int)mDatas["id"];									
 								num=(int)mDatas["cnt"];									
 								

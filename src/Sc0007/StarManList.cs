@@ -258,8 +258,7 @@ namespace Lantatix.Sc0007
                         FamousPerson fp = new FamousPerson();
                         for (int i = 0; i < fm.Count; i++)
                         {
-                            string fmL = fm[i].ToJson();
-                            JsonData jdl = JsonMapper.ToObject(fmL);
+                            JsonData jdl = JsonMapper.ToObject(fm[i].ToJson());
                             playerId = (int)jdl["playerId"];
                             roleId = (int)jdl["roleId"];
                             nickname = (string)jdl["nickname"];

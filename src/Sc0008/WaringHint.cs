@@ -352,8 +352,7 @@ namespace Lantatix.Sc0008
 						Recharge.callbackUrl = (string)tmpJson1["callUrl"];
 						JsonData hintArrJson = tmpJson1["hintArr"];
 						for(int i=0;i<hintArrJson.Count;i++){
-							string tmpHintArrJsonStr = hintArrJson[i].ToJson();
-							JsonData tmpHintArrJson = JsonMapper.ToObject(tmpHintArrJsonStr);
+							JsonData tmpHintArrJson = JsonMapper.ToObject(hintArrJson[i].ToJson());
 							int type = (int)tmpHintArrJson["type"];
 							string content = (string)tmpHintArrJson["content"];
 							Hint hint = new Hint(type,content);
@@ -495,8 +494,7 @@ namespace Lantatix.Sc0008
 						if(changeFlag == Code.OK){
 							JsonObject param = new JsonObject();
 							pclient.request("area.playerHandler.entryArea",param,(JsonObject data2) =>{
-								string str2 = data2.ToString();
-								JsonData json2 = JsonMapper.ToObject(str2);
+								JsonData json2 = JsonMapper.ToObject(data2.ToString());
 								int code2 = (int)json2[("code")];
 								if(code2 == Code.OK){
 									pclient=PomeloClientUtils.getPclient();
@@ -505,8 +503,7 @@ namespace Lantatix.Sc0008
 									param2.Add("model",model);
 									param2.Add("deskNum",deskNum);
 									pclient.request("area.playerHandler.entryDesk",param2,(JsonObject data3) =>{
-										string str = data3.ToString();
-										JsonData json = JsonMapper.ToObject(str);
+										JsonData json = JsonMapper.ToObject(data3.ToString());
 										// message is read before code, so a reply lacking "info"
 										// throws inside the callback and neither flag is set.
 										message = (string)json[("info")];
@@ -527,8 +524,7 @@ namespace Lantatix.Sc0008
 							param2.Add("deskNum",deskNum);
 							param2.Add("zpFlag",1);
 							pclient.request("area.playerHandler.entryDesk",param2,(JsonObject data3) =>{
-								string str = data3.ToString();
-								JsonData json = JsonMapper.ToObject(str);
+								JsonData json = JsonMapper.ToObject(data3.ToString());
 								message = (string)json[("info")];
 								int code = (int)json[("code")];
 								if(code == Code.OK){

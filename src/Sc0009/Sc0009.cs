@@ -446,8 +446,7 @@ namespace Lantatix.Sc0009
 				obj.Add("playerId",AppData.playerId);
 				pclient.request("area.matchHandler.applyMatch",obj,delegate(JsonObject data){
 					Debuger.Log(data.ToString());
-					string strJson = data.ToString();
-					LitJson.JsonData jsonObject = LitJson.JsonMapper.ToObject(strJson);
+					LitJson.JsonData jsonObject = LitJson.JsonMapper.ToObject(data.ToString());
 					// "info" is read before the code check, so it is used as the message on both
 					// success and failure.
 					applyInfo = (string)jsonObject["info"];
@@ -472,8 +471,7 @@ namespace Lantatix.Sc0009
 				obj.Add("playerId",AppData.playerId);
 				pclient.request("area.playerHandler.whetherEntry",obj,delegate(JsonObject data){
 					Debuger.Log(data.ToString());
-					string strJson = data.ToString();
-					LitJson.JsonData jsonObject = LitJson.JsonMapper.ToObject(strJson);
+					LitJson.JsonData jsonObject = LitJson.JsonMapper.ToObject(data.ToString());
 					int code = (int)jsonObject["code"];
 					if(code == Code.OK){
 						isWhetherEntry = true;
@@ -501,8 +499,7 @@ namespace Lantatix.Sc0009
 				obj.Add("playerId",AppData.playerId);
 				pclient.request("area.playerHandler.changeArea",obj,delegate(JsonObject data){
 					Debuger.Log(data.ToString());
-					string strJson = data.ToString();
-					LitJson.JsonData jsonObject = LitJson.JsonMapper.ToObject(strJson);
+					LitJson.JsonData jsonObject = LitJson.JsonMapper.ToObject(data.ToString());
 					Debuger.Log("=========="+hallId+" "+model+" "+deskNum);
 					int code = (int)jsonObject["code"];
 					if(code == Code.OK){
@@ -518,8 +515,7 @@ namespace Lantatix.Sc0009
 
 							areaObj.Add("playerId",AppData.playerId);
 							pclient.request("area.playerHandler.entryArea",areaObj,delegate(JsonObject areaData){
-								string areaJson = areaData.ToString();
-								LitJson.JsonData areaTemp = LitJson.JsonMapper.ToObject(areaJson);
+								LitJson.JsonData areaTemp = LitJson.JsonMapper.ToObject(areaData.ToString());
 								if((int)areaTemp["code"] == Code.OK){
 									pclient = PomeloClientUtils.getPclient();
 									JsonObject deskObj = new JsonObject();
@@ -529,8 +525,7 @@ namespace Lantatix.Sc0009
 									deskObj.Add("playerId",AppData.playerId);
 									pclient.request("area.playerHandler.entryDesk",deskObj,delegate(JsonObject deskData){
 										Debuger.Log(deskData.ToString());
-										string deskJson = deskData.ToString();
-										LitJson.JsonData deskTemp = LitJson.JsonMapper.ToObject(deskJson);
+										LitJson.JsonData deskTemp = LitJson.JsonMapper.ToObject(deskData.ToString());
 										applyInfo = (string)deskTemp["info"];
 										if((int)deskTemp["code"] == Code.OK){
 											// signInfo is static so the next scene can read it
@@ -553,8 +548,7 @@ namespace Lantatix.Sc0009
 							deskObj.Add("playerId",AppData.playerId);
 							pclient.request("area.playerHandler.entryDesk",deskObj,delegate(JsonObject deskData){
 								Debuger.Log(deskData.ToString());
-								string deskJson = deskData.ToString();
-								LitJson.JsonData deskTemp = LitJson.JsonMapper.ToObject(deskJson);
+								LitJson.JsonData deskTemp = LitJson.JsonMapper.ToObject(deskData.ToString());
 								applyInfo = (string)deskTemp["info"];
 								if((int)deskTemp["code"] == Code.OK){
 									signInfo = (string)deskTemp["signInfo"];
@@ -583,8 +577,7 @@ namespace Lantatix.Sc0009
 				obj.Add("playerId",AppData.playerId);
 				pclient.request("area.playerHandler.changeArea",obj,delegate(JsonObject data){
 					Debuger.Log(data.ToString());
-					string strJson = data.ToString();
-					LitJson.JsonData jsonObject = LitJson.JsonMapper.ToObject(strJson);
+					LitJson.JsonData jsonObject = LitJson.JsonMapper.ToObject(data.ToString());
 					int code = (int)jsonObject["code"];
 					if(code == Code.OK){
 						int changeFlag = (int)jsonObject["changeFlag"];
@@ -597,8 +590,7 @@ namespace Lantatix.Sc0009
 							areaObj.Add("playerId",AppData.playerId);
 							areaObj.Add("nickname",AppData.nickname);
 							pclient.request("area.playerHandler.entryArea",areaObj,delegate(JsonObject areaData){
-								string areaJson = areaData.ToString();
-								LitJson.JsonData areaTemp = LitJson.JsonMapper.ToObject(areaJson);
+								LitJson.JsonData areaTemp = LitJson.JsonMapper.ToObject(areaData.ToString());
 
 								if((int)areaTemp["code"] == Code.OK){
 									pclient = PomeloClientUtils.getPclient();
@@ -609,8 +601,7 @@ namespace Lantatix.Sc0009
 									deskObj.Add("playerId",AppData.playerId);
 									deskObj.Add("zpFlag",1);
 									pclient.request("area.playerHandler.entryDesk",deskObj,delegate(JsonObject deskData){
-										string deskJson = deskData.ToString();
-										LitJson.JsonData deskTemp = LitJson.JsonMapper.ToObject(deskJson);
+										LitJson.JsonData deskTemp = LitJson.JsonMapper.ToObject(deskData.ToString());
 										applyInfo = (string)deskTemp["info"];
 										if((int)deskTemp["code"] == Code.OK){
 											isPass = true;
@@ -630,8 +621,7 @@ namespace Lantatix.Sc0009
 							deskObj.Add("playerId",AppData.playerId);
 							deskObj.Add("zpFlag",1);
 							pclient.request("area.playerHandler.entryDesk",deskObj,delegate(JsonObject deskData){
-								string deskJson = deskData.ToString();
-								LitJson.JsonData deskTemp = LitJson.JsonMapper.ToObject(deskJson);
+								LitJson.JsonData deskTemp = LitJson.JsonMapper.ToObject(deskData.ToString());
 								applyInfo = (string)deskTemp["info"];
 								if((int)deskTemp["code"] == Code.OK){
 									isPass = true;
@@ -681,8 +671,7 @@ namespace Lantatix.Sc0009
 				obj.Add("sid",AppData.sid);
 				obj.Add("playerId",AppData.playerId);
 				pclient.request("connector.entryHandler.login",obj,delegate(JsonObject data){
-					string strJson = data.ToString();
-					LitJson.JsonData jsonObject = LitJson.JsonMapper.ToObject(strJson);
+					LitJson.JsonData jsonObject = LitJson.JsonMapper.ToObject(data.ToString());
 					
 					int code = (int)jsonObject["code"];
 					

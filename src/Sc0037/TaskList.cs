@@ -394,8 +394,7 @@ namespace Lantatix.Sc0037
 						if(changeFlag==Code.OK){//换大厅
 							JsonObject em = new JsonObject();//进入大厅
 							pclient.request("area.playerHandler.entryArea", em, delegate(JsonObject empty) {
-								string str =empty.ToString();
-								JsonData enter = JsonMapper.ToObject(str);
+								JsonData enter = JsonMapper.ToObject(empty.ToString());
 								int code = (int)enter["code"];
 								if (code==Code.OK) {
 									pclient = PomeloClientUtils.getPclient();//寻找空的位置并坐下
@@ -404,8 +403,7 @@ namespace Lantatix.Sc0037
 									emptyData.Add("model",model );
 									emptyData.Add("deskNum",deskNum );
 									pclient.request("area.playerHandler.entryDesk", emptyData, delegate(JsonObject data3) {
-										string str3 =data3.ToString();
-										JsonData desk = JsonMapper.ToObject(str3);
+										JsonData desk = JsonMapper.ToObject(data3.ToString());
 										message = desk["info"].ToString();
 										int code3 = (int)desk["code"];
 										if (code3==Code.OK) {
@@ -429,8 +427,7 @@ namespace Lantatix.Sc0037
 							// zpFlag is sent only on the same-hall path.
 							emptyData.Add("zpFlag",1);
 							pclient.request("area.playerHandler.entryDesk", emptyData, delegate(JsonObject data3) {
-								string str =data3.ToString();
-								JsonData desk = JsonMapper.ToObject(str);
+								JsonData desk = JsonMapper.ToObject(data3.ToString());
 								message = desk["info"].ToString();
 								int code = (int)desk["code"];
 								if (code==Code.OK) {

@@ -236,8 +236,7 @@ namespace Lantatix.Sc0091
 								JsonData jsonArray =  j["rankArr"];
 								for(int i = 0;i < jsonArray.Count;i++)
 							   {
-							   		string jsonString = jsonArray[i].ToJson();
-							   		JsonData jsonRank = JsonMapper.ToObject(jsonString);
+							   		JsonData jsonRank = JsonMapper.ToObject(jsonArray[i].ToJson());
 							   		int roleId = (int)jsonRank["roleId"];
 							   		string name = (string)jsonRank["nickname"];
 							   		int level = (int)jsonRank["level"];
